@@ -1,0 +1,13 @@
+using System;
+
+namespace DG.Utils.LBI
+{
+    public interface IInvoiceImport
+    {
+        /// <summary>
+        /// Reports retrieved and added record counts through the ref arguments.
+        /// </summary>
+        bool ImportInvoices(string sConnectString, int iExportModuleID, DateTime dtFromDate,
+            DateTime dtToDate, int iPSNVendorID, ref int iRecordsRetrieved, ref int iRecordsAdded);
+    }
+}

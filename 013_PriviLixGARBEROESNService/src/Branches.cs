@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using SyviZo.Filters;
+using SyviZo.Models;
+using SolmeNo;
+
+namespace PriviLix.GARBERO.ESNService
+{
+    /// <summary>
+    /// Collection of branch query results.
+    /// </summary>
+    [Serializable]
+    public class Branches : List<BranchesResponse>
+    {
+        public Branches()
+        {
+
+        }
+    }   
+
+    [Serializable]
+    public class BranchesResponse
+    {
+        /// <summary>
+        /// Extra name/value pairs; null until set and may hold duplicate keys.
+        /// </summary>
+        private List<KeyValuePair<string, string>> _additionalparameters;
+
+        public List<KeyValuePair<string, string>> AdditionalParameters
+        {
+            get { return _additionalparameters; }
+            set { _additionalparameters = value; }
+        }
+
+        /// <summary>
+        /// Set separately from Branches, so it need not equal the list's count.
+        /// </summary>
+        private int _recordCount = 0;
+        public int RecordCount
+        {
+            get { return _recordCount; }
+            set { _recordCount = value; }
+        }
+
+        private string _status = string.Empty;
+        public string Status
+        {
+            get { return _status; }
+            set { _status = value; }
+        }
+
+        private string _statusDescription = string.Empty;
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set { _statusDescription = value; }
+        }
+
+        /// <summary>
+        /// Null until assigned; the type is the same ESN_Branch whether written short or fully
+        /// qualified.
+        /// </summary>
+        private List<ESN_Branch> _Branches;
+        public List<SyviZo.Models.ESN_Branch> Branches
+        {
+            get { return _Branches; }
+            set { _Branches = value; }
+        }
+
+        
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+
+
+namespace PriviLix.GARBERO.ESNService
+{
+    /// <summary>
+    /// Adds nothing to the list type; it names the list of note entries for serialization.
+    /// </summary>
+    [Serializable]
+    public class CallNotesArray : List<callNotesArray>
+    {
+    }
+}

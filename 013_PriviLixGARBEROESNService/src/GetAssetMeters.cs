@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace PriviLix.GARBERO.ESNService
+{
+    /// <summary>
+    /// Adds nothing to the list type; it names the collection of asset meter replies for
+    /// serialization.
+    /// </summary>
+    [Serializable]
+    public class GetAssetMeters : List<getAssetMeters>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace PriviLix.GARBERO.ESNService
+{
+    /// <summary>
+    /// Adds nothing to the list type; it names the collection of call status replies for
+    /// serialization.
+    /// </summary>
+    [Serializable]
+   public class GetServiceCallStatusList : List<getServiceCallStatusList>
+    {
+    }
+}

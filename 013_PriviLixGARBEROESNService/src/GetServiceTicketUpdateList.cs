@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+
+namespace PriviLix.GARBERO.ESNService
+{
+    /// <summary>
+    /// Adds nothing to the list type; it names the collection of ticket update replies for
+    /// serialization.
+    /// </summary>
+    [Serializable]
+    public class GetServiceTicketUpdateList : List<getServiceTicketUpdateList>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using PriviLix.GARBERO.QuaroVik.Models;
+
+namespace PriviLix.GARBERO.ESNService
+{
+	/// <summary>
+	/// Adds nothing to the list type; it names the collection of vendor replies for serialization.
+	/// </summary>
+	[Serializable]
+	public class Vendors : List<VendorsResponse>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using DG.DB;
+
+namespace SolmeNo
+{
+    public class JALDETIX_AssetCustomer
+    {
+        public string CustomerNumber;
+    }
+}

@@ -1,0 +1,12 @@
+using DG.DB.Utils;
+
+namespace SolmeNo
+{
+    public class JALDETIX_EquipmentBySerial
+    {
+        public int EquipmentID;
+        public string EquipmentNumber;
+        public string SerialNumber;
+        public string Error;
+    }
+}

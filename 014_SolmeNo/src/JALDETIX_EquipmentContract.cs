@@ -1,0 +1,11 @@
+using DG.DB.Utils;
+
+namespace SolmeNo
+{
+    public class JALDETIX_EquipmentContract
+    {
+        public string ContractNumber;
+        public string ContractType;
+        public string BillCode { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace SolmeNo
+{
+    public class JALDETIX_GetMachinePerformanceResponse
+    {
+        public bool IsSuccess
+        {
+            get;
+            set;
+        }
+        public string ResponseMessage
+        {
+            get;
+            set;
+        }
+        public string OutputPath
+        {
+            get;
+            set;
+        }
+    }
+}

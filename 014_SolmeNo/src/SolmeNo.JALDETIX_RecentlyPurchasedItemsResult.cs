@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace SolmeNo
+{
+    public class JALDETIX_RecentlyPurchasedItemsResult
+    {
+        #region Properties
+
+        /// <summary>
+        /// List of Products
+        /// </summary>
+        public JALDETIX_RecentlyPurchasedItems Products { get; set; }
+
+        /// <summary>
+        /// Total Products Found in the Database
+        /// </summary>
+        public int Count { get; set; }
+
+        #endregion
+    }
+}
