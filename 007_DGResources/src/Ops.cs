@@ -28,6 +28,14 @@ namespace DG.Resources
         /// Keeps hotkey markers when DisableDefaultMnemonics is on, but does not override
         /// StripMnemonic.
         /// </summary>
-        ForceMnemonic = 128
+        ForceMnemonic = 128,
+        /// <summary>Upper-cases the first letter of the text.</summary>
+        Capitalize = 256,
+        /// <summary>Gives the English plural of the text.</summary>
+        Plural = 512,
+        /// <summary>Returns the text as it is found, with none of the other changes.</summary>
+        LeaveAlone = 1024,
+        /// <summary>A missing key comes back as the plain key, without the brackets.</summary>
+        IgnoreMissing = 2048
     }
 }

@@ -504,9 +504,9 @@ namespace DG.Resources
             {
                 if (!CultureGetString(Strings.ResourceLib.commonstrings, sParent, sKey, out sRetVal))
                 {
-                    // Missing common strings come back in brackets, such as "[Save]". Message and
-                    // error lookups return the bare key instead.
-                    sRetVal = "[" + sKey + "]";
+                    // Missing common strings come back in brackets, such as "[Save]", unless
+                    // IgnoreMissing is set. Message and error lookups return the bare key instead.
+                    sRetVal = ContainsFlag(opFlags, Ops.IgnoreMissing) ? sKey : "[" + sKey + "]";
                 }
             }
             // Each placeholder number is replaced once, in order. Any argument type is allowed
@@ -573,11 +573,23 @@ namespace DG.Resources
 
         public static string FormatString(string sOutput, Ops opFlags)
         {
+            if (ContainsFlag(opFlags, Ops.LeaveAlone))
+            {
+                return sOutput;
+            }
             // Global disabling strips hotkeys unless ForceMnemonic is set. An explicit
             // StripMnemonic always wins, even over ForceMnemonic.
             if ((_bDisableDefaultMnemonics && !ContainsFlag(opFlags, Ops.ForceMnemonic)) || ContainsFlag(opFlags, Ops.StripMnemonic))
             {
                 sOutput = StripMnemonic(sOutput);
+            }
+            if (ContainsFlag(opFlags, Ops.Plural))
+            {
+                sOutput = Plural(sOutput);
+            }
+            if (ContainsFlag(opFlags, Ops.Capitalize) && sOutput.Length > 0)
+            {
+                sOutput = char.ToUpper(sOutput[0]) + sOutput.Substring(1);
             }
             // Colon, dots and the required marker exclude each other, in that order of priority.
             // The footnote "**" is added only together with a colon.
@@ -606,6 +618,20 @@ namespace DG.Resources
                 return Exclamation(sOutput);
             }
             return sOutput;
+        }
+
+        private static string Plural(string sOutput)
+        {
+            // "box" gives "boxes", "company" gives "companies", "database" gives "databases".
+            if (Regex.IsMatch(sOutput, "(s|x|z|ch|sh)$", RegexOptions.IgnoreCase))
+            {
+                return sOutput + "es";
+            }
+            if (Regex.IsMatch(sOutput, "[^aeiou]y$", RegexOptions.IgnoreCase))
+            {
+                return sOutput.Substring(0, sOutput.Length - 1) + "ies";
+            }
+            return sOutput + "s";
         }
 
         private static string Exclamation(string sOutput)
@@ -740,7 +766,8 @@ namespace DG.Resources
             bool bRetVal = false;
             bool bContinue = true; // have not hit the default culture yet
             sOutput = "";
-            string sCurrentCulture = Global.CurrentResourceCultureName;
+            // The invariant culture (no name, as under a C locale) reads the default en-US set.
+            string sCurrentCulture = Global.CurrentResourceCultureName == "" ? "en-US" : Global.CurrentResourceCultureName;
             // Walks from the current culture to its base cultures until a value is found.
             // GetBaseCulture returns "" at the end of the chain, GetRM returns null for that, and
             // the loop stops.

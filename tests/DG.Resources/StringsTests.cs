@@ -1,0 +1,31 @@
+using DG.Resources;
+using Xunit;
+
+namespace Backend.Tests.DG.Resources
+{
+    public class StringsTests
+    {
+        [Fact]
+        public void ShippedTextsComeBackWithTheOpsApplied()
+        {
+            Assert.Equal("Databases", Strings.StringGet("ErrMod", "Database", Ops.Capitalize | Ops.Plural));
+            Assert.Equal("OS user:", Strings.StringGet("ErrMod", "OSUser", Ops.AddColon));
+            Assert.Equal("An unexpected error occurred.", Strings.ErrorStringGet("", "UnexpectedException"));
+        }
+
+        [Fact]
+        public void MissingKeysAreMarkedUnlessIgnoredAndLeaveAloneSkipsFormatting()
+        {
+            Assert.Equal("[&NoSuchKey]", Strings.StringGet("", "&NoSuchKey", Ops.StripMnemonic | Ops.LeaveAlone));
+            Assert.Equal("NoSuchKey", Strings.StringGet("", "&NoSuchKey", Ops.StripMnemonic | Ops.IgnoreMissing));
+            Assert.Equal("companies", Strings.FormatString("company", Ops.Plural));
+        }
+
+        [Fact]
+        public void PlaceholdersAreFilledInOrder()
+        {
+            Assert.Equal("Value 7 is over 5", Strings.MessageStringGet("", "Value <@01amount> is over <@02>", "7", "5"));
+            Assert.Equal("[a b]", Strings.StringGet("", "<@01> <@02>", Ops.None, "a", "b"));
+        }
+    }
+}
