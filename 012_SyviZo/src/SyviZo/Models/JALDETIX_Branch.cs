@@ -6,7 +6,7 @@ namespace SyviZo.Models
     /// Branch record whose linked defaults (customers, warehouses, AR/AP branches) are
     /// RelatedEntity references, each of which may be null when not set.
     /// </summary>
-    public class JALDETIX_Branch
+    public class ESN_Branch
     {
         public int BranchID { get; set; }
         public string BranchNumber { get; set; }

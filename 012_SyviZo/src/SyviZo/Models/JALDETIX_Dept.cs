@@ -5,7 +5,7 @@ namespace SyviZo.Models
     /// <summary>
     /// Department record; NoteID and the dates are nullable for the same reason as on branches.
     /// </summary>
-    public class JALDETIX_Dept
+    public class ESN_Dept
     {
         public int DeptID { get; set; }
         public string DeptNumber { get; set; }

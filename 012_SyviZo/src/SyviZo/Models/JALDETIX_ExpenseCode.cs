@@ -6,7 +6,7 @@ namespace SyviZo.Models
     /// Unlike the other models, the ID is nullable while the dates are not, so a new code has a
     /// null ID and the dates default to DateTime.MinValue until assigned.
     /// </summary>
-    public class JALDETIX_ExpenseCode
+    public class ESN_ExpenseCode
     {
         public int? ExpenseCodeId { get; set; }
         public string ExpenseCode { get; set; }

@@ -6,7 +6,7 @@ namespace SyviZo.Models
     /// Job record; each of the five schedule dates is nullable so any stage can be left unset
     /// independently.
     /// </summary>
-    public class JALDETIX_Job
+    public class ESN_Job
     {
         public int JobID { get; set; }
         public string JobNumber { get; set; }

@@ -5,7 +5,7 @@ namespace SyviZo.Models
     /// <summary>
     /// Vendor record combining contact, purchasing, EFT banking and default-coding details.
     /// </summary>
-    public class JALDETIX_Vendor
+    public class ESN_Vendor
     {
         public int VendorId { get; set; }
         public string VendorNumber { get; set; }
