@@ -52,11 +52,11 @@ namespace DG.Utils
         {
 
           // Take the low 4 bits
-          replyint = (int)((AR[x] & 0xF) > 0 ? Math.Floor((decimal)(AR[x] & 0xF)) : Math.Ceiling((decimal)(AR[x] & 0xF)));
+          replyint = (int)((AR[x] & 0xF) > 0 ? System.Math.Floor((decimal)(AR[x] & 0xF)) : System.Math.Ceiling((decimal)(AR[x] & 0xF)));
           tmpstr = "0123456789ABCDEF"[replyint].ToString() + tmpstr;
 
           // Shift to get other 4 bits (do not need mask)
-          replyint = (int)(AR[x] / 16 > 0 ? Math.Floor((decimal)(AR[x] / 16)) : Math.Ceiling((decimal)(AR[x] / 16)));
+          replyint = (int)(AR[x] / 16 > 0 ? System.Math.Floor((decimal)(AR[x] / 16)) : System.Math.Ceiling((decimal)(AR[x] / 16)));
           tmpstr = "0123456789ABCDEF"[replyint].ToString() + tmpstr;
         }
       }

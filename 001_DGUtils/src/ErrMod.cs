@@ -1,6 +1,6 @@
 using System;
 using DG.Environment;
-using DG.Common.Diagnostics.EventLog;
+using static DG.Common.Diagnostics.EventLog;
 using System.Collections.Generic;
 using DG.Exceptions;
 using System.Diagnostics;

@@ -118,10 +118,10 @@ namespace DG.Utils.Obsolete
             {
                 if (strWhere.Length > 0)
                 {
-                    return strWhere + " And " + strField + " = " + Math.Abs(i).ToString();
+                    return strWhere + " And " + strField + " = " + System.Math.Abs(i).ToString();
                 }
                 {
-                    return strField + " = " + Math.Abs(i).ToString();
+                    return strField + " = " + System.Math.Abs(i).ToString();
                 }
             }
         }

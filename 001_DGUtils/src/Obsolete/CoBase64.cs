@@ -110,7 +110,7 @@ namespace DG.Utils.Obsolete
             }
             // Partial trailing bits are discarded: 4 characters give 24 bits, which is 3 bytes.
             byte[] array = new byte[((int)Floor((_lTotalBits / 8d)))];
-            Array.Copy(_arWorking, array, Math.Min(_arWorking.Length, array.Length));
+            Array.Copy(_arWorking, array, System.Math.Min(_arWorking.Length, array.Length));
             _arWorking = array;
             return BinaryToString(_arWorking);
         }
@@ -126,7 +126,7 @@ namespace DG.Utils.Obsolete
             if (lByteNbr > _arWorking.GetUpperBound(0))
             {
                 byte[] array = new byte[(lByteNbr + 1)];
-                Array.Copy(_arWorking, array, Math.Min(_arWorking.Length, array.Length));
+                Array.Copy(_arWorking, array, System.Math.Min(_arWorking.Length, array.Length));
                 _arWorking = array;
             }
             // A 6-bit group sits at bit offset lBitNbr; past offset 2 it spills into the next
@@ -142,7 +142,7 @@ namespace DG.Utils.Obsolete
                 if (((lByteNbr + 1) > _arWorking.GetUpperBound(0)))
                 {
                     byte[] array = new byte[(lByteNbr + 2)];
-                    Array.Copy(_arWorking, array, Math.Min(_arWorking.Length, array.Length));
+                    Array.Copy(_arWorking, array, System.Math.Min(_arWorking.Length, array.Length));
                     _arWorking = array;
                 }
                 _arWorking[(lByteNbr + 1)] = (byte)(_arWorking[(lByteNbr + 1)] | LShift(((byte)nBits), (8 - nBitsShift)));
@@ -196,12 +196,12 @@ namespace DG.Utils.Obsolete
 
         private byte LShift(byte nBits, int nDigits)
         {
-            return ((byte)(Floor(((double)nBits) * ((int)Math.Pow(2, nDigits))) & 255));
+            return ((byte)(Floor(((double)nBits) * ((int)System.Math.Pow(2, nDigits))) & 255));
         }
 
         private byte RShift(byte nBits, int nDigits)
         {
-            return ((byte)(Floor((((double)nBits) / ((int)Math.Pow(2, nDigits)))) & 255));
+            return ((byte)(Floor((((double)nBits) / ((int)System.Math.Pow(2, nDigits)))) & 255));
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace DG.Utils.Obsolete
         /// </summary>
         private int Floor(double dblInput)
         {
-            return (int)Convert.ToInt32(Math.Round(Convert.ToDouble(dblInput - 0.4999999999999), 0));
+            return (int)Convert.ToInt32(System.Math.Round(Convert.ToDouble(dblInput - 0.4999999999999), 0));
         }
 
         private string BinaryToString(byte[] AR)
