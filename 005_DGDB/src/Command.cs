@@ -13,7 +13,9 @@ namespace DG.DB
 	/// </summary>
 	public class Command
 	{
-        public enum ParameterDirection { IN, OUT, INOUT, RET };
+        public enum ParameterDirection { IN, OUT, INOUT, RET,
+            // Other spellings its callers use.
+            Input = IN, Output = OUT, Out = OUT, pdOutput = OUT, InputOutput = INOUT, compdInputOutput = INOUT, ReturnValue = RET };
 		internal SqlCommand _InternalCmd;
 
 		/// <summary>

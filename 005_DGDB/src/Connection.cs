@@ -6,7 +6,7 @@ using System.Reflection;
 
 using DG.DB;
 using DG.Common.Utils;
-using DG.Common.Utils.TrackedThreads;
+using static DG.Common.Utils.TrackedThreads;
 
 namespace DG.DB
 {
@@ -123,6 +123,12 @@ namespace DG.DB
         /// BeginExecuteSQLStringWithRS. It may hold "rs", "dbthreadex" and "callback".
         /// </summary>
         public delegate void ExecuteSQLStringWithRSCallback(Dictionary<string, object> stateObject);
+
+        /// <summary>
+        /// Flags of the database actions an operation asks rights for.
+        /// </summary>
+        [Flags]
+        public enum DatabaseActions { eSelect = 1, eUpdate = 2, eInsert = 4 }
 
         public static void CloseConnections()
         {
@@ -736,7 +742,7 @@ namespace DG.DB
             return _DBCon.GetNestedResults(sql, out rs);
         }
 
-        public static bool GetResults(string sql, out Results rs)
+        public static bool GetResults(string sql, ref Results rs)
         {
             return _DBCon.GetResults(sql, out rs);
         }
@@ -941,7 +947,7 @@ namespace DG.DB
             return _DBCon.RunScriptFromFile(sScriptPath, out sErr);
         }
 
-        public static bool RunScriptFromResource(System.Reflection.Assembly asm, string sFullResourceName, out string sErr)
+        public static bool RunScriptFromResource(System.Reflection.Assembly asm, string sFullResourceName, ref string sErr)
         {
             return _DBCon.RunScriptFromResource(asm, sFullResourceName, out sErr);
         }

@@ -167,7 +167,7 @@ namespace DG.DB
         }
         public bool GetSchemaDataBool(string ColumnName, string SchemaParam)
         {
-            return Conversion.General.ConvertToBool(FindSchemaRow(ColumnName)[SchemaParam].ToString());
+            return DG.Utils.Conversion.General.ConvertToBool(FindSchemaRow(ColumnName)[SchemaParam].ToString());
         }
         public int GetSchemaDataInt(string ColumnName, string SchemaParam)
         {

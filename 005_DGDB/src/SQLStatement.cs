@@ -315,7 +315,11 @@ namespace DG.DB
 		{
 			INSERT = 0,
 			UPDATE,
-			DELETE
+			DELETE,
+			// Other spellings its callers use.
+			Insert = INSERT, stINSERT = INSERT, stInsert = INSERT, STATE_INSERT = INSERT, statementInsert = INSERT,
+			Update = UPDATE, stUPDATE = UPDATE, stUpdate = UPDATE, STATE_UPDATE = UPDATE, statementUpdate = UPDATE,
+			Delete = DELETE, stDELETE = DELETE
 		}
 
 		public SQLString Where

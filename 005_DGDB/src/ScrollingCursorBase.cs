@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DG.Common.Utils.Format;
+using static DG.Common.Utils.Format;
 
 
 namespace DG.DB

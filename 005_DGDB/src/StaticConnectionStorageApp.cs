@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Data.Common;
 using DG.Exceptions;
-using DG.Common.Aspects;
 using DG.Common.Utils;
 
 namespace DG.DB

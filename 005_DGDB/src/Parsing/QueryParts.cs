@@ -12,7 +12,8 @@ namespace DG.DB.Parsing {
     Keyword,
     RelationalOp,
     LogicalOp,
-    ArithmeticOp
+    ArithmeticOp,
+    NoToken
   }
 
   internal enum TokenKeywordType {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web;
-using DG.Productivity.UtilsConvert;
 using System.Diagnostics;
 
 using DG.DB;
@@ -78,7 +77,7 @@ namespace DG.DB.Utils
                 // Lists every session on the database except those whose host process is this one,
                 // so the current program does not kill its own connection.
                 sSQL = "select spid from master..sysprocesses where dbid = db_id (" + Basic.SQLQuotedString(strDatabase) + ") AND hostprocess<>" + Process.GetCurrentProcess().Id.ToString();
-                if (DG.DB.Connection.GetResults(sSQL, out ors))
+                if (DG.DB.Connection.GetResults(sSQL, ref ors))
                 {
                     while (ors.HasMoreRecords())
                     {
@@ -99,7 +98,7 @@ namespace DG.DB.Utils
 
             // Just drop it, if it exists!
             sSQL = "SELECT * FROM master..sysdatabases WHERE name = " + Basic.SQLQuotedString ( strDatabase );
-            if ( DG.DB.Connection.GetResults ( sSQL, out ors ) )
+            if ( DG.DB.Connection.GetResults ( sSQL, ref ors ) )
             {
                 sSQL = "DROP DATABASE " + QuoteIdentifier(strDatabase);
                 DG.DB.Connection.Execute(sSQL);

@@ -40,7 +40,8 @@ namespace DG.Utils.Net {
                 {
                     // Poll takes microseconds, so the millisecond timeout is scaled; the default
                     // 5000 waits 5,000,000 µs, which is 5 seconds.
-                    if ( !_this.Poll( timeout * 1000, SelectMode.SelectWrite ) ) {
+                    // Off Windows a refused connect also polls writable; only Connected tells it apart.
+                    if ( !_this.Poll( timeout * 1000, SelectMode.SelectWrite ) || !_this.Connected ) {
                         //client not connecting
                         throw ( new Exception( "Unable to connect to host before timeout period." ) );
                     }

@@ -475,7 +475,7 @@ namespace DG.Utils.Net.DGClient
                     XmlDocument xdoc = new XmlDocument();
                     xdoc.XmlResolver = null;
                     xdoc.LoadXml(sXMLResponse);
-                    returned = (SubscriptionReturnValues)Enum.Parse(typeof(SubscriptionReturnValues), xdoc.DocumentElement.GetElementsByTagName("Value")[0].InnerText);
+                    returned = (SubscriptionReturnValues)System.Enum.Parse(typeof(SubscriptionReturnValues), xdoc.DocumentElement.GetElementsByTagName("Value")[0].InnerText);
                     DateTime timestamp = DateTime.Parse(xdoc.DocumentElement.GetElementsByTagName("Timestamp")[0].InnerText);
                     sDisplayMessage = xdoc.DocumentElement.GetElementsByTagName("Message")[0].InnerText;
                     sOptionalXMLResponseData = xdoc.DocumentElement.GetElementsByTagName("Data")[0].InnerText;
@@ -505,7 +505,7 @@ namespace DG.Utils.Net.DGClient
                         {
                             xmlFeature = (XmlElement)xn;
                             lastTimeValidatedSuccessfully = DateTime.Parse(xmlFeature.Attributes.GetNamedItem("Date").InnerText);
-                            previousResult = (SubscriptionReturnValues)Enum.Parse(typeof(SubscriptionReturnValues), xmlFeature.Attributes.GetNamedItem("Result").InnerText);
+                            previousResult = (SubscriptionReturnValues)System.Enum.Parse(typeof(SubscriptionReturnValues), xmlFeature.Attributes.GetNamedItem("Result").InnerText);
                         }
                     }
                 }
