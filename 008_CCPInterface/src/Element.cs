@@ -59,7 +59,7 @@ namespace CCPInterface
 
 			
 				//first check to see if the settings are stored at the company level
-                if (DG.DB.Connection.ExecuteSQLStringWithRs(sql, ref rs))
+                if (DG.DB.Connection.ExecuteSQLStringWithRs(sql, out rs))
 				{
 					while (rs.HasMoreRecords())
 					{

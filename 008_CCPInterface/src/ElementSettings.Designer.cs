@@ -1,4 +1,3 @@
-using coshCTL;
 using DG.Controls;
 
 namespace CCPInterface

@@ -3,10 +3,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data;
-using DG.DBUTL;
 using DG;
 using DG.DB;
-using DG.CTL;
 
 namespace CCPInterface
 {
@@ -69,7 +67,7 @@ namespace CCPInterface
                 sqlGetSettings.Append("SELECT * FROM CoSystem..CoCompanyRegValues WHERE [Name] LIKE '[@CompanyID]_Sage%'");
                 // Single quotes are doubled before the ID goes into the query text.
                 sqlGetSettings.addPreparedString("@CompanyID", sCompanyID.Replace("'", "''")); 
-                if (Connection.ExecuteSQLStringWithRs(sqlGetSettings, ref rs))
+                if (Connection.ExecuteSQLStringWithRs(sqlGetSettings, out rs))
                 {
                     //assign found values
                     while (rs.HasMoreRecords())
