@@ -416,6 +416,8 @@ namespace PriviLix.InetPipeline
             {
                 // Raises the serializer's object graph limit on every operation so large responses
                 // can be read.
+                if (op.Behaviors.Find<DataContractSerializerOperationBehavior>() == null)
+                    op.Behaviors.Add(new DataContractSerializerOperationBehavior(op));
                 op.Behaviors.Find<DataContractSerializerOperationBehavior>().MaxItemsInObjectGraph = Int32.MaxValue;
             }
 

@@ -2,8 +2,6 @@ using System;
 using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
-using PriviLix.Core;
-using PriviLix.InetPipeline.AncilliaryServices;
 using log4net;
 using log4net.Config;
 

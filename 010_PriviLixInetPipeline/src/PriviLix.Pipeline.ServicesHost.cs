@@ -7,8 +7,6 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
-using PriviLix.Core;
-using PriviLix.InetPipeline.AncilliaryServices;
 using PriviLix.InetPipeline.Encoder;
 using PriviLix.InetPipeline.ServiceModel;
 using log4net;
@@ -67,6 +65,10 @@ namespace PriviLix.InetPipeline
 			config.Save();
 		    ConfigurationManager.RefreshSection("appSettings");
             ConfigurationManager.RefreshSection("connectionStrings");
+			// Mono's RefreshSection does nothing and its config system keeps the configuration it read
+			// first; dropping that copy makes it read the saved file.
+			var configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+			configSystem?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(configSystem, null);
 
 		}
 
@@ -163,6 +165,8 @@ namespace PriviLix.InetPipeline
 			endpoint.Behaviors.Add(new FlatWsdlBehavior());
 			foreach (var op in endpoint.Contract.Operations)
 			{
+				if (op.Behaviors.Find<DataContractSerializerOperationBehavior>() == null)
+					op.Behaviors.Add(new DataContractSerializerOperationBehavior(op));
 				op.Behaviors.Find<DataContractSerializerOperationBehavior>().MaxItemsInObjectGraph = Int32.MaxValue;
 			}
 

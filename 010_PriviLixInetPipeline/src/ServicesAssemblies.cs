@@ -21,8 +21,8 @@ namespace PriviLix.InetPipeline
 
     public class ServicesAssemblies : List<ServicesAssembly>
     {
-        private const string RootKeyPath = "SOFTWARE\\PriviLix\\PriviLix Internet Services Host";
-        private const string RootPathsKeyPath = "SvcPaths";
+        internal const string RootKeyPath = "SOFTWARE\\PriviLix\\PriviLix Internet Services Host";
+        internal const string RootPathsKeyPath = "SvcPaths";
         private const string SectionRegexPattern = "<section name=\"privilixInetPipeline\"";
         private const string AppConfigFileExtension = ".config";
 
@@ -72,8 +72,8 @@ namespace PriviLix.InetPipeline
                             if (!assemblyNames.ContainsKey(configFile.Name))
                             {
                                 // Keyed by file name: only the first folder's copy is kept.
-                                // "C:\Svc\Foo.dll.config" becomes "c:\svc\foo.dll".
-                                assemblyNames.Add(configFile.Name, configFile.FullName.ToLowerInvariant().Replace(AppConfigFileExtension, string.Empty));
+                                // "C:\Svc\Foo.dll.config" becomes "C:\Svc\Foo.dll"; the case is kept for case-sensitive file systems.
+                                assemblyNames.Add(configFile.Name, configFile.FullName.Replace(AppConfigFileExtension, string.Empty));
                             }
                         }
                     }

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
-using PriviLix.Core;
 using log4net;
 
 namespace PriviLix.InetPipeline.ServiceModel
