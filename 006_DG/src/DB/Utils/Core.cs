@@ -85,8 +85,8 @@ namespace DG.DB.Utils
 					if(iLCutPos > 0)
 					{
 						sLTemp = sSQLServer;
-						sDGServer = sLTemp.Substring(0, Math.Min(sLTemp.Length, iLCutPos - 1));
-						sLTemp = sLTemp.Substring(sLTemp.Length - Math.Min(sLTemp.Length, sLTemp.Length - iLCutPos));
+						sDGServer = sLTemp.Substring(0, System.Math.Min(sLTemp.Length, iLCutPos - 1));
+						sLTemp = sLTemp.Substring(sLTemp.Length - System.Math.Min(sLTemp.Length, sLTemp.Length - iLCutPos));
 						// If the text after the first colon parses as a number, it is the port
 						// alone and the SQL server is the same host as the licence server.
 						// Otherwise it is read again as "port:sqlserver".
@@ -100,8 +100,8 @@ namespace DG.DB.Utils
 							iLCutPos = sLTemp.IndexOf(':') + 1;
 							if(iLCutPos > 0)
 							{
-								iDGServerPort = int.Parse(sLTemp.Substring(0, Math.Min(sLTemp.Length, iLCutPos - 1)));
-								sSQLServer = sLTemp.Substring(sLTemp.Length - Math.Min(sLTemp.Length, sLTemp.Length - iLCutPos));
+								iDGServerPort = int.Parse(sLTemp.Substring(0, System.Math.Min(sLTemp.Length, iLCutPos - 1)));
+								sSQLServer = sLTemp.Substring(sLTemp.Length - System.Math.Min(sLTemp.Length, sLTemp.Length - iLCutPos));
 							}
 							else
 							{
@@ -116,7 +116,7 @@ namespace DG.DB.Utils
 						// the SQL server.
 						iLCutPos = sSQLServer.IndexOf('\\') + 1;
 						if(iLCutPos > 0)
-							sDGServer = sSQLServer.Substring(0, Math.Min(sSQLServer.Length, iLCutPos - 1));
+							sDGServer = sSQLServer.Substring(0, System.Math.Min(sSQLServer.Length, iLCutPos - 1));
 						else
 							sDGServer = sSQLServer;
 					}
@@ -2314,7 +2314,7 @@ END");
 			private string AnOrA(string strValue, bool bUCaseFirstChar)
 			{
 				strValue = strValue.Trim();
-				string strLCheckChar = strValue.Substring(0, Math.Min(strValue.Length, 1)).ToLower();
+				string strLCheckChar = strValue.Substring(0, System.Math.Min(strValue.Length, 1)).ToLower();
 
 				string strResult = "a";
 
@@ -2530,8 +2530,14 @@ END");
 			cfgSO,
 			cfg,
 			cfgeInfo,
-			cfgeAgent
+			cfgeAgent,
+			// Names newer callers use for the keys above: the company's general settings, and
+			// the module whose settings they read (AR*, AP*, CB*, C/M defaults, S/H tax engine).
+			General = cfg, ProgramSettings = cfg, ConfigCompany = cfg, CompanyID = cfg, Ins2_DefaultTaxFlags = cfg,
+			USR_TAX = cfg, USR_TAX_CONSUMPTION = cfg, USR_TAX_RECONCILE = cfg,
+			Connection = cfgAR, AP_KEY_ENUM = cfgAP, CSHDSB_KEY_ENUM = cfgAP, Banking = cfgCB, REG_CM_DEFAULTS = cfgCM, coshDB = cfgSH
 		}
+		public const REG_SUBKEY_ENUM SITE_PARAMS_SUBKEY = REG_SUBKEY_ENUM.cfg;
 
 		[Flags]
 		public enum CO_RIGHTS_ENUM
@@ -3189,7 +3195,7 @@ EXECUTE(@Statements) ");
 
                     //Trim physical database name
                     int pos = lPhysicalName.LastIndexOf("/") + 1;
-                    if (pos > 0) lPhysicalName = lPhysicalName.Substring(0, Math.Min(lPhysicalName.Length, pos - 1));
+                    if (pos > 0) lPhysicalName = lPhysicalName.Substring(0, System.Math.Min(lPhysicalName.Length, pos - 1));
                     if (lPhysicalName.EndsWith(".mdf")) lPhysicalName = lPhysicalName.Substring(0, lPhysicalName.Length - 4);
 
                     // Actually do the restore

@@ -12,7 +12,9 @@ namespace DG.DB.Utils
     {
         public enum enmCategory
         {
-            EautomateLogin = 1, EinfoLogin = 2
+            EautomateLogin = 1, EinfoLogin = 2,
+            // The CoUsers login password under the names newer callers use.
+            UserAccount = EautomateLogin, CoUserPassword = EautomateLogin
         }
 
         protected DGProtectedDataValue.enmCategory _Category;
@@ -89,6 +91,8 @@ namespace DG.DB.Utils
             eadmin = 2,
             pip = 3,
             einfo = 4,
+            WPUser = 5,
+            CoUserPassword = 6,
         }
 
         /// <summary>

@@ -7,12 +7,9 @@ using System.Xml;
 using System.Runtime.Serialization.Json;
 
 using DG.Exceptions;
-using DG.Common.Services.Refresh.XML;
-using DG.Common.Services.Refresh;
 using DG.Resources;
-using DG.Common.Utils.Format;
+using static DG.Common.Utils.Format;
 using DG.DB;
-using DG.DB.CanExecute;
 using DG.DB.Parsing;
 
 namespace DG.DB.Utils.ControlBL
@@ -291,9 +288,9 @@ namespace DG.DB.Utils.ControlBL
         {
 
             int i = 0;
-            for (i = 1; i <= Filters.Count && (Filters[i].FilterName != sOldFilterName); i++);
+            for (i = 0; i < Filters.Count && (Filters[i].FilterName != sOldFilterName); i++);
            
-            if (i <= Filters.Count)
+            if (i < Filters.Count)
             {
                 if (!Filters[i].Complex)
                 {
@@ -317,9 +314,9 @@ namespace DG.DB.Utils.ControlBL
         public void DeleteFilter(string FilterName)
         {
             int i = 0;
-            for (i = 1; i <= Filters.Count && Filters[i].FilterName != FilterName; i++);
+            for (i = 0; i < Filters.Count && Filters[i].FilterName != FilterName; i++);
 
-            if (i <= Filters.Count)
+            if (i < Filters.Count)
             {
                 Filters.Remove(i);
             }

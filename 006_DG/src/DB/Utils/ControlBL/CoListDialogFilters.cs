@@ -9,8 +9,6 @@ using DG.Common.Utils;
 using DG.Exceptions;
 using DB = DG.DB;
 
-using DG.DB.Utils.ControlBL.China;
-using DG.DB.Utils.ControlBL.China.Chips;
 
 namespace DG.DB.Utils.ControlBL
 
@@ -574,8 +572,8 @@ namespace DG.DB.Utils.ControlBL
     {
       string sWhereDone = "";
 
-      enmRelationType enmRelType =  (enmRelationType)Enum.Parse(typeof(enmRelationType), sRelType);
-      enmColumnType enmType = (enmColumnType)Enum.Parse(typeof(enmColumnType), sDataType);
+      enmRelationType enmRelType =  (enmRelationType)System.Enum.Parse(typeof(enmRelationType), sRelType);
+      enmColumnType enmType = (enmColumnType)System.Enum.Parse(typeof(enmColumnType), sDataType);
       enmColumnType enmFromValueType = enmType;
       enmColumnType enmToValueType = enmType;
 
@@ -862,7 +860,7 @@ namespace DG.DB.Utils.ControlBL
   //######################################################################
   //## CoFilterColumn
   //######################################################################
-  public class CoListDialogFilterColumn : ControlBL.China.IListFilterColumnMetaInfo 
+  public class CoListDialogFilterColumn : ControlBL.IListFilterColumnMetaInfo 
   {
     private string _sColumnKey = "";
     private string _sDisplayName;
@@ -925,9 +923,9 @@ namespace DG.DB.Utils.ControlBL
       set
       {
         _sDataType = value;
-        if (Enum.IsDefined(typeof(CoListDialogFilterSet.enmColumnType), value) == true)
+        if (System.Enum.IsDefined(typeof(CoListDialogFilterSet.enmColumnType), value) == true)
         {
-          enmDataType = (CoListDialogFilterSet.enmColumnType)Enum.Parse(typeof(CoListDialogFilterSet.enmColumnType), value);
+          enmDataType = (CoListDialogFilterSet.enmColumnType)System.Enum.Parse(typeof(CoListDialogFilterSet.enmColumnType), value);
         }
         else
         {
