@@ -97,7 +97,7 @@ namespace SolmeNo
         /// Returns null when the query does not succeed. Only the ID, number and name are filled
         /// in; the other members stay unset.
         /// </summary>
-        public static JALDETIX_Vendor GetVendor(string sVendorNumber)
+        public static ESN_Vendor GetVendor(string sVendorNumber)
         {
             SQLString sql = new SQLString("SELECT " +
                     "VendorID, VendorNumber, VendorName " +
@@ -110,7 +110,7 @@ namespace SolmeNo
 
             if (Connection.ExecuteSQLStringWithRs(sql, out rs))
             {
-                JALDETIX_Vendor vendor = new JALDETIX_Vendor();
+                ESN_Vendor vendor = new ESN_Vendor();
 
                 vendor.VendorID = rs.FieldValueID("VendorID");
                 vendor.VendorNumber = rs.FieldValueString("VendorNumber");
@@ -494,7 +494,7 @@ namespace SolmeNo
         public string OnHoldCode { get; set; }
     } //VendorData
 
-    public class JALDETIX_Vendor
+    public class ESN_Vendor
     {
         public int VendorID { get; set; }
         public string VendorNumber { get; set; }
@@ -504,20 +504,20 @@ namespace SolmeNo
         public string State { get; set; }
         public string Zip { get; set; }
         public string Phone { get; set; }
-        public JALDETIX_Contact Contact {get;set;}
+        public ESN_Contact Contact {get;set;}
         public string Country { get; set; }
         public string WebSite { get; set; }
         public bool Active { get; set; }
-        public JALDETIX_Term Term { get; set; }
-        public JALDETIX_ShipMethod ShipMethod { get; set; }
-        public JALDETIX_Contact PurchaseContact { get; set; }
+        public ESN_Term Term { get; set; }
+        public ESN_ShipMethod ShipMethod { get; set; }
+        public ESN_Contact PurchaseContact { get; set; }
         public string EIN { get; set; }
         public string VendorAccountNumber { get; set; }
         public double CreditLimit { get; set; }
         public bool Do1099 { get; set; }
         public bool Hold { get; set; }
         public string Remarks { get; set; }
-        public JALDETIX_OnHoldCode OnHoldCode { get; set; }
+        public ESN_OnHoldCode OnHoldCode { get; set; }
 
         /// <summary>
         /// Adds a new vendor when VendorID is Basic.IDNull and updates the existing row otherwise,

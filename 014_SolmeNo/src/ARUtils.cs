@@ -365,9 +365,9 @@ namespace SolmeNo
         /// Reads the AR header for one invoice number. The customer and transaction-type filters
         /// are left empty.
         /// </summary>
-        public static JALDETIX_ARInvoice_Sales GetSalesInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Sales GetSalesInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
-            JALDETIX_ARInvoice_Sales invoice = new JALDETIX_ARInvoice_Sales();
+            ESN_ARInvoice_Sales invoice = new ESN_ARInvoice_Sales();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetARInvoiceHeaders");
@@ -387,7 +387,7 @@ namespace SolmeNo
                 // Only the first returned row is mapped. If the command fails, the default object
                 // created above is returned unchanged.
                 results.MoveFirst();
-                invoice = new JALDETIX_ARInvoice_Sales
+                invoice = new ESN_ARInvoice_Sales
                 {
                     InvoiceId = results.NZFieldValueID("InvoiceId"),
                     InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),       
@@ -434,9 +434,9 @@ namespace SolmeNo
         /// Reads one live sales invoice header, filtered by customer and invoice number together.
         /// Only the first row is used.
         /// </summary>
-        public static JALDETIX_SalesInvoice GetSalesInvoice(string customerNumber, string invoiceNumber)
+        public static ESN_SalesInvoice GetSalesInvoice(string customerNumber, string invoiceNumber)
         {
-            JALDETIX_SalesInvoice salesInvoice = new JALDETIX_SalesInvoice();
+            ESN_SalesInvoice salesInvoice = new ESN_SalesInvoice();
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetLiveSalesInvoiceByID");
             cmd.AddString("@vs_CustomerNumber", customerNumber);
@@ -446,7 +446,7 @@ namespace SolmeNo
             if (Connection.ExecuteCommandWithRs(cmd, out results))
             {
                 results.MoveFirst();
-                salesInvoice = new JALDETIX_SalesInvoice
+                salesInvoice = new ESN_SalesInvoice
                 {
                     InvoiceId = results.FieldValueID("InvoiceId"),
                     InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
@@ -485,9 +485,9 @@ namespace SolmeNo
         /// Returns the line details for a sales invoice. An id of zero or less skips the database
         /// call and gives an empty list.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Sales_Detail> GetSalesInvoiceDetails(int invoiceID)
+        public static List<ESN_ARInvoice_Sales_Detail> GetSalesInvoiceDetails(int invoiceID)
         {
-            List<JALDETIX_ARInvoice_Sales_Detail> salesInvoiceDetail = new List<JALDETIX_ARInvoice_Sales_Detail>();
+            List<ESN_ARInvoice_Sales_Detail> salesInvoiceDetail = new List<ESN_ARInvoice_Sales_Detail>();
 
             if (invoiceID > 0)
             {
@@ -501,7 +501,7 @@ namespace SolmeNo
                     // Rows are read in the order the procedure returns them, one detail per row.
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Sales_Detail detail = new JALDETIX_ARInvoice_Sales_Detail
+                        ESN_ARInvoice_Sales_Detail detail = new ESN_ARInvoice_Sales_Detail
                         {
                             ShipToContact = results.NZFieldValueString("ShipToContact"),
                             ItemNumber = results.NZFieldValueString("Item"),
@@ -535,9 +535,9 @@ namespace SolmeNo
         /// Returns the live sales invoice lines. An id of zero or less gives an empty list without
         /// querying.
         /// </summary>
-        public static List<JALDETIX_SalesInvoiceDetail> GetSalesInvoiceLines(int invoiceID)
+        public static List<ESN_SalesInvoiceDetail> GetSalesInvoiceLines(int invoiceID)
         {
-            List<JALDETIX_SalesInvoiceDetail> salesInvoiceLine = new List<JALDETIX_SalesInvoiceDetail>();
+            List<ESN_SalesInvoiceDetail> salesInvoiceLine = new List<ESN_SalesInvoiceDetail>();
             
             if (invoiceID > 0)
             {
@@ -550,7 +550,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_SalesInvoiceDetail detail = new JALDETIX_SalesInvoiceDetail
+                        ESN_SalesInvoiceDetail detail = new ESN_SalesInvoiceDetail
                         {
                             ItemNumber = results.NZFieldValueString("Item"),
                             SKU = results.NZFieldValueString("SKU"),
@@ -570,10 +570,10 @@ namespace SolmeNo
             return salesInvoiceLine;
         }
 
-        public static JALDETIX_SalesInvoicesResult GetLiveSalesInvoices(string customerNumber,string invoiceNumber, string poNumber, DateTime startDate, DateTime endDate, int curPage, int pageSize)
+        public static ESN_SalesInvoicesResult GetLiveSalesInvoices(string customerNumber,string invoiceNumber, string poNumber, DateTime startDate, DateTime endDate, int curPage, int pageSize)
         {
-            JALDETIX_SalesInvoicesResult invoicesResult = new JALDETIX_SalesInvoicesResult();
-            JALDETIX_SalesInvoicesList invoicesList = new JALDETIX_SalesInvoicesList();
+            ESN_SalesInvoicesResult invoicesResult = new ESN_SalesInvoicesResult();
+            ESN_SalesInvoicesList invoicesList = new ESN_SalesInvoicesList();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetLiveSalesInvoices");
@@ -593,7 +593,7 @@ namespace SolmeNo
             {
                 while (results.HasMoreRecords())
                 {
-                    JALDETIX_SalesInvoices invoices = new JALDETIX_SalesInvoices
+                    ESN_SalesInvoices invoices = new ESN_SalesInvoices
                         {
                             InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
                             CustomerNumber = results.NZFieldValueString("CustomerNumber"),
@@ -640,11 +640,11 @@ namespace SolmeNo
         /// </summary>
         /// <param name="invoiceNumber">The InvoiceNo for which to retrieve the Sales Invoice.</param>
         /// <returns>JALDETIX_ARInvoice_Sales instance containing the sales information.</returns>
-        public static JALDETIX_ARInvoice_Sales GetSalesInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Sales GetSalesInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
 
-            JALDETIX_ARInvoice_Sales invoice = GetSalesInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
-            List<JALDETIX_ARInvoice_Sales_Detail> salesInvoiceDetail = GetSalesInvoiceDetails(invoice.InvoiceId);
+            ESN_ARInvoice_Sales invoice = GetSalesInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
+            List<ESN_ARInvoice_Sales_Detail> salesInvoiceDetail = GetSalesInvoiceDetails(invoice.InvoiceId);
             invoice.SalesDetails = salesInvoiceDetail;
             return invoice;
         }
@@ -657,9 +657,9 @@ namespace SolmeNo
         /// </summary>
         /// <param name="invoiceNumber">The InvoiceNo for which to retrieve the Misc Charge Invoice.</param>
         /// <returns>JALDETIX_ARInvoice_Misc instance containing the misc charge information.</returns>
-        public static JALDETIX_ARInvoice_Misc GetMiscChargeInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Misc GetMiscChargeInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
-            JALDETIX_ARInvoice_Misc invoice = new JALDETIX_ARInvoice_Misc();
+            ESN_ARInvoice_Misc invoice = new ESN_ARInvoice_Misc();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetARInvoiceHeaders");
@@ -677,7 +677,7 @@ namespace SolmeNo
                 // Only the first row is mapped. If the command fails, a default object is
                 // returned.
                 results.MoveFirst();
-                invoice = new JALDETIX_ARInvoice_Misc
+                invoice = new ESN_ARInvoice_Misc
                 {
                     InvoiceId = results.NZFieldValueID("InvoiceId"),
                     InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
@@ -724,9 +724,9 @@ namespace SolmeNo
         /// Reads the description and amount lines straight from ARInvoiceDetails. An id of zero or
         /// less gives an empty list.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Misc_Detail> GetMiscChargeInvoiceDetails(int invoiceID)
+        public static List<ESN_ARInvoice_Misc_Detail> GetMiscChargeInvoiceDetails(int invoiceID)
         {
-            List<JALDETIX_ARInvoice_Misc_Detail> details = new List<JALDETIX_ARInvoice_Misc_Detail>();
+            List<ESN_ARInvoice_Misc_Detail> details = new List<ESN_ARInvoice_Misc_Detail>();
 
             if (invoiceID > 0)
             {
@@ -739,7 +739,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Misc_Detail detail = new JALDETIX_ARInvoice_Misc_Detail
+                        ESN_ARInvoice_Misc_Detail detail = new ESN_ARInvoice_Misc_Detail
                         {
                             InvoiceId = results.NZFieldValueID("InvoiceId"),
                             Description = results.NZFieldValueString("Description"),
@@ -760,13 +760,13 @@ namespace SolmeNo
         /// </summary>
         /// <param name="invoiceNumber">The InvoiceNo for which to retrieve the Misc Charge Invoice.</param>
         /// <returns>JALDETIX_ARInvoice_Misc instance containing the misc charge information.</returns>
-        public static JALDETIX_ARInvoice_Misc GetMiscChargeInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Misc GetMiscChargeInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
 
             // The header id drives the detail query, and a missing header yields an empty detail
             // list.
-            JALDETIX_ARInvoice_Misc invoice = GetMiscChargeInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
-            List<JALDETIX_ARInvoice_Misc_Detail> details = GetMiscChargeInvoiceDetails(invoice.InvoiceId);
+            ESN_ARInvoice_Misc invoice = GetMiscChargeInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
+            List<ESN_ARInvoice_Misc_Detail> details = GetMiscChargeInvoiceDetails(invoice.InvoiceId);
             invoice.Details = details;
             return invoice;
         }
@@ -777,9 +777,9 @@ namespace SolmeNo
         /// Uses the same header procedure and mapping as the sales invoice, mapped into the service
         /// type.
         /// </summary>
-        public static JALDETIX_ARInvoice_Service GetServiceInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Service GetServiceInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
-            JALDETIX_ARInvoice_Service invoice = new JALDETIX_ARInvoice_Service();
+            ESN_ARInvoice_Service invoice = new ESN_ARInvoice_Service();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetARInvoiceHeaders");
@@ -795,7 +795,7 @@ namespace SolmeNo
             if (Connection.ExecuteCommandWithRs(cmd, out results))
             {
                 results.MoveFirst();
-                invoice = new JALDETIX_ARInvoice_Service
+                invoice = new ESN_ARInvoice_Service
                 {
                     InvoiceId = results.NZFieldValueID("InvoiceId"),
                     InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
@@ -843,9 +843,9 @@ namespace SolmeNo
         /// Fills one service detail and also writes the work order number and date onto the invoice
         /// passed in, so the caller must pass the same header whose id is given.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Service_Detail> GetServiceInvoiceDetails(int invoiceId, JALDETIX_ARInvoice_Service invoice)
+        public static List<ESN_ARInvoice_Service_Detail> GetServiceInvoiceDetails(int invoiceId, ESN_ARInvoice_Service invoice)
         {
-            List<JALDETIX_ARInvoice_Service_Detail> details = new List<JALDETIX_ARInvoice_Service_Detail>();
+            List<ESN_ARInvoice_Service_Detail> details = new List<ESN_ARInvoice_Service_Detail>();
             // An id of zero or less returns at once, and the invoice's work order fields stay
             // untouched.
             if (invoiceId <= 0) { return details; }
@@ -861,7 +861,7 @@ namespace SolmeNo
                 // Only the first row is read. Any later rows returned by the procedure are
                 // ignored, so the list holds at most one detail.
                 results.MoveFirst();
-                JALDETIX_ARInvoice_Service_Detail detail = new JALDETIX_ARInvoice_Service_Detail
+                ESN_ARInvoice_Service_Detail detail = new ESN_ARInvoice_Service_Detail
                 {
                     CallNumber = results.NZFieldValueString("CallNumber"),
                     EquipmentNumber = results.NZFieldValueString("EquipmentNumber"),
@@ -905,13 +905,13 @@ namespace SolmeNo
         /// </summary>
         /// <param name="invoiceNumber">The InvoiceNo for which to retrieve the Service Invoice.</param>
         /// <returns>JALDETIX_ARInvoice_Service instance containing the Service Information.</returns>
-        public static JALDETIX_ARInvoice_Service GetServiceInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Service GetServiceInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
 
             // The header object is passed in so that GetServiceInvoiceDetails can fill in its work
             // order fields.
-            JALDETIX_ARInvoice_Service invoice = GetServiceInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
-            List<JALDETIX_ARInvoice_Service_Detail> details = GetServiceInvoiceDetails(invoice.InvoiceId, invoice);
+            ESN_ARInvoice_Service invoice = GetServiceInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
+            List<ESN_ARInvoice_Service_Detail> details = GetServiceInvoiceDetails(invoice.InvoiceId, invoice);
             invoice.Details = details;
             return invoice;
         }
@@ -929,9 +929,9 @@ namespace SolmeNo
         /// <param name="transactionTypeIdList">list of transaction types to return.</param>
         /// <param name="includeCreditsAndVoids">Whether or not to return credit and void invoices.</param>
         /// <returns>List of invoices for a customer.</returns>
-        public static List<JALDETIX_InvoiceListByCustomer> GetInvoicesForCustomer(string customerNumber, DateTime fromDate, DateTime toDate, string transactionTypeIdList, bool includeCreditsAndVoids = false)
+        public static List<ESN_InvoiceListByCustomer> GetInvoicesForCustomer(string customerNumber, DateTime fromDate, DateTime toDate, string transactionTypeIdList, bool includeCreditsAndVoids = false)
         {
-            List<JALDETIX_InvoiceListByCustomer> invoiceList = new List<JALDETIX_InvoiceListByCustomer>();
+            List<ESN_InvoiceListByCustomer> invoiceList = new List<ESN_InvoiceListByCustomer>();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetARInvoiceHeaders");
@@ -952,7 +952,7 @@ namespace SolmeNo
                 while (results.HasMoreRecords())
                 {
 
-                    JALDETIX_InvoiceListByCustomer addinvoice = new JALDETIX_InvoiceListByCustomer
+                    ESN_InvoiceListByCustomer addinvoice = new ESN_InvoiceListByCustomer
                     {
                         InvoiceId = results.NZFieldValueID("InvoiceId"),
                         InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
@@ -984,9 +984,9 @@ namespace SolmeNo
         /// <param name="transactionTypeIdList">list of transaction types to return.</param>
         /// <param name="includeCreditsAndVoids">Whether or not to return credit and void invoices.</param>
         /// <returns>List of invoices for a customer.</returns>
-        public static List<JALDETIX_InvoiceListByCustomer> GetInvoicesByCustomer(string customerNumber, DateTime fromDate, DateTime toDate, string transactionTypeIdList, bool includeCreditsAndVoids = false)
+        public static List<ESN_InvoiceListByCustomer> GetInvoicesByCustomer(string customerNumber, DateTime fromDate, DateTime toDate, string transactionTypeIdList, bool includeCreditsAndVoids = false)
         {
-            List<JALDETIX_InvoiceListByCustomer> invoiceList = new List<JALDETIX_InvoiceListByCustomer>();
+            List<ESN_InvoiceListByCustomer> invoiceList = new List<ESN_InvoiceListByCustomer>();
 
             foreach (var invoice in GetInvoicesForCustomer(customerNumber, fromDate, toDate, transactionTypeIdList, includeCreditsAndVoids))
             {
@@ -1003,9 +1003,9 @@ namespace SolmeNo
         /// Uses the same header procedure and mapping as the other invoice types, mapped into the
         /// contract type.
         /// </summary>
-        public static JALDETIX_ARInvoice_Contract GetContractInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Contract GetContractInvoice(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
-            JALDETIX_ARInvoice_Contract invoice = new JALDETIX_ARInvoice_Contract();
+            ESN_ARInvoice_Contract invoice = new ESN_ARInvoice_Contract();
 
             var cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetARInvoiceHeaders");
@@ -1021,7 +1021,7 @@ namespace SolmeNo
             if (Connection.ExecuteCommandWithRs(cmd, out results))
             {
                 results.MoveFirst();
-                invoice = new JALDETIX_ARInvoice_Contract
+                invoice = new ESN_ARInvoice_Contract
                 {
                     InvoiceId = results.NZFieldValueID("InvoiceId"),
                     InvoiceNumber = results.NZFieldValueString("InvoiceNumber"),
@@ -1070,9 +1070,9 @@ namespace SolmeNo
         /// N contract details makes 1 + 5N queries, not counting the meter queries for each overage
         /// group.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_Details> GetContractInvoiceDetails(int invoiceId)
+        public static List<ESN_ARInvoice_Contract_Details> GetContractInvoiceDetails(int invoiceId)
         {
-            List<JALDETIX_ARInvoice_Contract_Details> details = new List<JALDETIX_ARInvoice_Contract_Details>();
+            List<ESN_ARInvoice_Contract_Details> details = new List<ESN_ARInvoice_Contract_Details>();
 
             if (invoiceId > 0)
             {
@@ -1094,7 +1094,7 @@ namespace SolmeNo
                         // This id scopes every sub-query below to this contract detail. The same
                         // invoice can bill several contract details.
                         int contractDetailId = results.NZFieldValueInt("ContractDetailId");
-                        JALDETIX_ARInvoice_Contract_Details detail = new JALDETIX_ARInvoice_Contract_Details
+                        ESN_ARInvoice_Contract_Details detail = new ESN_ARInvoice_Contract_Details
                         {
                             ContractNumber = results.NZFieldValueString("ContractNumber"),
                             StartDate = results.NZFieldValueDateTime("StartDate"),
@@ -1126,9 +1126,9 @@ namespace SolmeNo
         /// Lists the billed equipment for one contract detail on the invoice, with its location and
         /// base amount.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_Base_Detail> GetContractInvoiceBaseDetails(int invoiceId, int contractDetailId)
+        public static List<ESN_ARInvoice_Contract_Base_Detail> GetContractInvoiceBaseDetails(int invoiceId, int contractDetailId)
         {
-            List<JALDETIX_ARInvoice_Contract_Base_Detail> details = new List<JALDETIX_ARInvoice_Contract_Base_Detail>();
+            List<ESN_ARInvoice_Contract_Base_Detail> details = new List<ESN_ARInvoice_Contract_Base_Detail>();
 
             if (invoiceId> 0)
             {
@@ -1152,7 +1152,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Contract_Base_Detail detail = new JALDETIX_ARInvoice_Contract_Base_Detail
+                        ESN_ARInvoice_Contract_Base_Detail detail = new ESN_ARInvoice_Contract_Base_Detail
                         {
                             EquipmentNumber = results.NZFieldValueString("EquipmentNumber"),
                             SerialNumber = results.NZFieldValueString("SerialNumber"),
@@ -1181,9 +1181,9 @@ namespace SolmeNo
         /// Lists the meter groups billed for one contract detail, each with the meters that make it
         /// up.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_Overage_Detail> GetContractInvoiceOverageDetails(int invoiceId, int contractDetailId)
+        public static List<ESN_ARInvoice_Contract_Overage_Detail> GetContractInvoiceOverageDetails(int invoiceId, int contractDetailId)
         {
-            List<JALDETIX_ARInvoice_Contract_Overage_Detail> details = new List<JALDETIX_ARInvoice_Contract_Overage_Detail>();
+            List<ESN_ARInvoice_Contract_Overage_Detail> details = new List<ESN_ARInvoice_Contract_Overage_Detail>();
 
             if (invoiceId > 0)
             {
@@ -1204,7 +1204,7 @@ namespace SolmeNo
                         // one query per group.
                         int billingMeterGroupId = results.NZFieldValueID("BillingMeterGroupID");
 
-                        JALDETIX_ARInvoice_Contract_Overage_Detail detail = new JALDETIX_ARInvoice_Contract_Overage_Detail
+                        ESN_ARInvoice_Contract_Overage_Detail detail = new ESN_ARInvoice_Contract_Overage_Detail
                         {
                             MeterGroupID = results.NZFieldValueID("ContractMeterGroupID"),
                             MeterGroup = results.NZFieldValueString("ContractMeterGroup"),
@@ -1230,9 +1230,9 @@ namespace SolmeNo
         /// Lists the meters in one billing meter group, with the readings and the share of copies
         /// and charges given to each. An id of zero or less gives an empty list.
         /// </summary>
-        private static List<JALDETIX_ARInvoice_Contract_Overage_Meter_Detail> GetContractInvoiceOverageMeterDetails(int billingMeterGroupId)
+        private static List<ESN_ARInvoice_Contract_Overage_Meter_Detail> GetContractInvoiceOverageMeterDetails(int billingMeterGroupId)
         {
-            List<JALDETIX_ARInvoice_Contract_Overage_Meter_Detail> details = new List<JALDETIX_ARInvoice_Contract_Overage_Meter_Detail>();
+            List<ESN_ARInvoice_Contract_Overage_Meter_Detail> details = new List<ESN_ARInvoice_Contract_Overage_Meter_Detail>();
 
             if (billingMeterGroupId > 0)
             {
@@ -1250,7 +1250,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Contract_Overage_Meter_Detail detail = new JALDETIX_ARInvoice_Contract_Overage_Meter_Detail
+                        ESN_ARInvoice_Contract_Overage_Meter_Detail detail = new ESN_ARInvoice_Contract_Overage_Meter_Detail
                         {
                             EquipmentNumber = results.NZFieldValueString("EquipmentNumber"),
                             MeterType = results.NZFieldValueString("MeterType"),
@@ -1276,9 +1276,9 @@ namespace SolmeNo
         /// <summary>
         /// Combines misc charges billed at contract level and at equipment level into one list.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_MiscCharge_Detail> GetContractInvoiceMiscChargeDetails(int invoiceId, int contractDetailId)
+        public static List<ESN_ARInvoice_Contract_MiscCharge_Detail> GetContractInvoiceMiscChargeDetails(int invoiceId, int contractDetailId)
         {
-            List<JALDETIX_ARInvoice_Contract_MiscCharge_Detail> details = new List<JALDETIX_ARInvoice_Contract_MiscCharge_Detail>();
+            List<ESN_ARInvoice_Contract_MiscCharge_Detail> details = new List<ESN_ARInvoice_Contract_MiscCharge_Detail>();
 
             if (invoiceId > 0)
             {
@@ -1302,7 +1302,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Contract_MiscCharge_Detail detail = new JALDETIX_ARInvoice_Contract_MiscCharge_Detail
+                        ESN_ARInvoice_Contract_MiscCharge_Detail detail = new ESN_ARInvoice_Contract_MiscCharge_Detail
                         {
                             MiscChargeCode = results.NZFieldValueString("MiscChargeCode"),
                             Description = results.NZFieldValueString("Description"),
@@ -1323,9 +1323,9 @@ namespace SolmeNo
         /// keeps only rows with a description, so a contract without an adjustment yields an empty
         /// list.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_Adjustment_Detail> GetContractInvoiceAdjustmentDetails(int invoiceId, int contractDetailId)
+        public static List<ESN_ARInvoice_Contract_Adjustment_Detail> GetContractInvoiceAdjustmentDetails(int invoiceId, int contractDetailId)
         {
-            List<JALDETIX_ARInvoice_Contract_Adjustment_Detail> details = new List<JALDETIX_ARInvoice_Contract_Adjustment_Detail>();
+            List<ESN_ARInvoice_Contract_Adjustment_Detail> details = new List<ESN_ARInvoice_Contract_Adjustment_Detail>();
 
             if (invoiceId > 0)
             {
@@ -1341,7 +1341,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Contract_Adjustment_Detail detail = new JALDETIX_ARInvoice_Contract_Adjustment_Detail
+                        ESN_ARInvoice_Contract_Adjustment_Detail detail = new ESN_ARInvoice_Contract_Adjustment_Detail
                         {
                             AdjustmentDescription = results.NZFieldValueString("ContractAdjDescription"),
                             BaseCharge = Convert.ToDecimal(results.NZFieldValueCurrency("ContractAdjBaseAmount")),
@@ -1361,9 +1361,9 @@ namespace SolmeNo
         /// equipment appear as a single charge. For example, rows of 25.00 and 15.00 for one unit
         /// give 40.00.
         /// </summary>
-        public static List<JALDETIX_ARInvoice_Contract_Lease_Detail> GetContractInvoiceLeaseDetails(int invoiceId, int contractDetailId)
+        public static List<ESN_ARInvoice_Contract_Lease_Detail> GetContractInvoiceLeaseDetails(int invoiceId, int contractDetailId)
         {
-            List<JALDETIX_ARInvoice_Contract_Lease_Detail> details = new List<JALDETIX_ARInvoice_Contract_Lease_Detail>();
+            List<ESN_ARInvoice_Contract_Lease_Detail> details = new List<ESN_ARInvoice_Contract_Lease_Detail>();
 
             if (invoiceId > 0)
             {
@@ -1384,7 +1384,7 @@ namespace SolmeNo
                 {
                     while (results.HasMoreRecords())
                     {
-                        JALDETIX_ARInvoice_Contract_Lease_Detail detail = new JALDETIX_ARInvoice_Contract_Lease_Detail
+                        ESN_ARInvoice_Contract_Lease_Detail detail = new ESN_ARInvoice_Contract_Lease_Detail
                         {
                             EquipmentNumber = results.NZFieldValueString("EquipmentNumber"),
                             LeaseCharge = Convert.ToDecimal(results.NZFieldValueCurrency("Amount"))
@@ -1398,12 +1398,12 @@ namespace SolmeNo
             return details;
         }
 
-        public static JALDETIX_ARInvoice_Contract GetContractInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
+        public static ESN_ARInvoice_Contract GetContractInvoiceResponse(string invoiceNumber, string invoiceMessageName1, string invoiceMessageName2)
         {
 
             // The header must load first, because its InvoiceId drives every contract sub-query.
-            JALDETIX_ARInvoice_Contract invoice = GetContractInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
-            List<JALDETIX_ARInvoice_Contract_Details> details = GetContractInvoiceDetails(invoice.InvoiceId);
+            ESN_ARInvoice_Contract invoice = GetContractInvoice(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
+            List<ESN_ARInvoice_Contract_Details> details = GetContractInvoiceDetails(invoice.InvoiceId);
             invoice.Details=details;
             return invoice;
         }
@@ -1413,11 +1413,11 @@ namespace SolmeNo
         /// Combines the live sales header, looked up by customer and invoice number, with its
         /// lines. When no header is found, the id guard in GetSalesInvoiceLines returns no lines.
         /// </summary>
-        public static JALDETIX_SalesInvoice GetLiveSalesInvoiceByIDResponse(string customerNumber, string invoiceNumber)
+        public static ESN_SalesInvoice GetLiveSalesInvoiceByIDResponse(string customerNumber, string invoiceNumber)
         {
-            JALDETIX_SalesInvoice salesInvoice = GetSalesInvoice(customerNumber, invoiceNumber);
+            ESN_SalesInvoice salesInvoice = GetSalesInvoice(customerNumber, invoiceNumber);
 
-            List<JALDETIX_SalesInvoiceDetail> salesInvoiceLine = GetSalesInvoiceLines(salesInvoice.InvoiceId);
+            List<ESN_SalesInvoiceDetail> salesInvoiceLine = GetSalesInvoiceLines(salesInvoice.InvoiceId);
             salesInvoice.InvoiceLines = salesInvoiceLine;
             return salesInvoice;
         }

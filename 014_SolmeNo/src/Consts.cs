@@ -115,7 +115,7 @@ namespace SolmeNo
         /// <summary>
         /// Module section replacement
         /// </summary>
-        public enum JALDETIX_MethodName
+        public enum ESN_MethodName
         {
             /// <summary>
             /// Unknown is first and so is 0, the value of default(JALDETIX_MethodName) and of any

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using DG.DB;
-using DG.Pointers;
 using QuaroVik.Models;
 using SyviZo.Filters;
 using SyviZo.Models;

@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Linq;
 using System.Security.Cryptography;
 
-using DG.Common.Utils.License;
 using DG.DB;
 using DG.DB.Utils;
 using DG.Environment;
@@ -27,6 +26,17 @@ namespace SolmeNo
             rInsert = 2,
             rUpdate = 4,
             rDelete = 8
+        }
+
+        // Permission flags handed to ValidateRights: each bit is looked up by EAPermissions.LookupFor.
+        public enum RightsCode : int
+        {
+            ViewRights = 1
+        }
+
+        public enum AccessType : int
+        {
+            ReadWrite = 3
         }
         
 		/// <summary>

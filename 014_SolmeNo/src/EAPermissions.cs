@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using shCOMM;
-using shDBI;
-using DBUtils=shDBUTL.DBUtils;
 
 
 namespace SolmeNo

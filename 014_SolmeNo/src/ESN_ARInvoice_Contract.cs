@@ -44,6 +44,36 @@ namespace SolmeNo
     }
 
     /// <summary>
+    /// Base charge for one piece of equipment on the contract, with its location.
+    /// </summary>
+    public class ESN_ARInvoice_Contract_Base_Detail
+    {
+        public string EquipmentNumber { get; set; }
+        public string SerialNumber { get; set; }
+        public string Item { get; set; }
+        public string Make { get; set; }
+        public string Model { get; set; }
+        public string LocationCustomerName { get; set; }
+        public string LocationAddress { get; set; }
+        public string LocationCity { get; set; }
+        public string LocationState { get; set; }
+        public string LocationZip { get; set; }
+        public string LocationCountry { get; set; }
+        public decimal BaseCharge { get; set; }
+    }
+
+    /// <summary>
+    /// A miscellaneous charge billed with the contract.
+    /// </summary>
+    public class ESN_ARInvoice_Contract_MiscCharge_Detail
+    {
+        public string MiscChargeCode { get; set; }
+        public string Description { get; set; }
+        public decimal Qty { get; set; }
+        public decimal Rate { get; set; }
+    }
+
+    /// <summary>
     /// Overage for one meter group. Total, Covered and Billable are counts; Rate and the charges
     /// are money.
     /// </summary>

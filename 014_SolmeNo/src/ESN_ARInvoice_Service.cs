@@ -24,4 +24,36 @@ namespace SolmeNo
         /// </summary>
         public List<ESN_ARInvoice_Service_Detail> Details { get; set; }
     }
+
+    /// <summary>
+    /// The service call billed on a service invoice, with its charges and location.
+    /// </summary>
+    public class ESN_ARInvoice_Service_Detail
+    {
+        public string CallNumber { get; set; }
+        public string EquipmentNumber { get; set; }
+        public string SerialNumber { get; set; }
+        public string Make { get; set; }
+        public string Model { get; set; }
+        public string CallDescription { get; set; }
+        public decimal LaborCharges { get; set; }
+        public decimal TravelCharges { get; set; }
+        public decimal MaterialCharges { get; set; }
+        public decimal OtherCharges { get; set; }
+        public decimal TotalCharges { get; set; }
+        public DateTime ServiceDate { get; set; }
+        public string ContractNumber { get; set; }
+        public string Remarks { get; set; }
+        public string LocationCustomerName { get; set; }
+        public string LocationAddress { get; set; }
+        public string LocationCity { get; set; }
+        public string LocationState { get; set; }
+        public string LocationZip { get; set; }
+        public string LocationCountry { get; set; }
+        public string PONumber { get; set; }
+        public string ContactName { get; set; }
+        public string ContactPhone { get; set; }
+        public string ContactFax { get; set; }
+        public string Caller { get; set; }
+    }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using DG.BUtils;
 using DG.DB;
 using System.Globalization;
 using DG.DB.Utils;
@@ -54,8 +53,8 @@ namespace SolmeNo {
         /// checks; each starts at IDNull.
         /// </summary>
         public ESN_Item() {
-            ItemID = Utils.Basic.IDNull;
-            NoteID = Utils.Basic.IDNull;
+            ItemID = DG.DB.Utils.Basic.IDNull;
+            NoteID = DG.DB.Utils.Basic.IDNull;
             Model = new ESN_Model();
             ItemCategory = new ESN_ItemCategory();
             EquipmentCode = new ESN_ItemCode();
@@ -74,7 +73,7 @@ namespace SolmeNo {
         /// warehouse's DefaultStandardBinID. Returns IDNull when neither query returns a row.
         /// </summary>
         public int GetDefaultBinForWarehouse(int warehouseID) {
-            int defaultBinID = Utils.Basic.IDNull;
+            int defaultBinID = DG.DB.Utils.Basic.IDNull;
 
             SQLString sql = new SQLString("SELECT BinID FROM ICItemBinDefaults WHERE ItemID=[@ItemID] AND WarehouseID=[@WarehouseID] AND TranType='SOF'");
             sql.addInt("@ItemID", ItemID);
@@ -106,7 +105,7 @@ namespace SolmeNo {
 
             // Taken before any write, because ItemID is assigned during the insert and would no
             // longer show the item as new.
-            Boolean isNewItem = (this.ItemID == Utils.Basic.IDNull);
+            Boolean isNewItem = (this.ItemID == DG.DB.Utils.Basic.IDNull);
 
             Boolean bLocalTrans = false;
             Boolean noteIdUpdated = false;
@@ -118,7 +117,7 @@ namespace SolmeNo {
                 // A note row is touched only when there is remark text or an existing note to
                 // update. Empty remarks become string.Empty so the note column never receives
                 // null.
-                if (!string.IsNullOrEmpty(this.Remarks) || this.NoteID != Utils.Basic.IDNull) {
+                if (!string.IsNullOrEmpty(this.Remarks) || this.NoteID != DG.DB.Utils.Basic.IDNull) {
                     if (string.IsNullOrEmpty(this.Remarks))
                         this.Remarks = string.Empty;
 
@@ -129,7 +128,7 @@ namespace SolmeNo {
 
                     // The insert returns the new NoteID, which is later written into
                     // ICItems.NoteID.
-                    if (this.NoteID == Utils.Basic.IDNull) {
+                    if (this.NoteID == DG.DB.Utils.Basic.IDNull) {
                         stmt.addString("CreatorID", sCreator);
                         stmt.addPreparedString("CreateDate", "GetDate()");
                         NoteID = Connection.ExecuteStatement(stmt, SQLStatement.StatementType.Insert, true);
@@ -155,7 +154,7 @@ namespace SolmeNo {
                     }
                 } 
 
-                int defaultTaxFlagID = Utils.Basic.IDNull;
+                int defaultTaxFlagID = DG.DB.Utils.Basic.IDNull;
                 int taxFlag = 1;
 
                 // TaxFlagID exists only from company revision 32516 on; older databases get
@@ -231,7 +230,7 @@ namespace SolmeNo {
 
                 if (isNewItem) {
                     // New item IDs come from the counter table, not from an identity insert.
-                    ItemID = Utils.Core.GetCounter("ICItems", "ItemID");
+                    ItemID = DG.DB.Utils.Core.GetCounter("ICItems", "ItemID");
                     stmt.addInt("ItemID", ItemID);
                     stmt.addBool("BackOrder", true);
                     stmt.addBool("Tax", true);
@@ -251,10 +250,10 @@ namespace SolmeNo {
                     stmt.addBool("EnableDefaultPrice", false);
                     stmt.addDouble("DefaultPrice", 0d);
                     stmt.addBool("EnableContractUsageLimits", false);
-                    stmt.addZNInt("UsageLimitMeterTypeID", Utils.Basic.IDNull);
-                    stmt.addZNDateTime("WarrantyEffectiveStartDate", Utils.Basic.DateNull);
-                    stmt.addZNDateTime("WarrantyEffectiveEndDate", Utils.Basic.DateNull);
-                    stmt.addZNInt("StockingCodeID", Utils.Basic.IDNull);
+                    stmt.addZNInt("UsageLimitMeterTypeID", DG.DB.Utils.Basic.IDNull);
+                    stmt.addZNDateTime("WarrantyEffectiveStartDate", DG.DB.Utils.Basic.DateNull);
+                    stmt.addZNDateTime("WarrantyEffectiveEndDate", DG.DB.Utils.Basic.DateNull);
+                    stmt.addZNInt("StockingCodeID", DG.DB.Utils.Basic.IDNull);
                     stmt.addString("CreatorID", sCreator);
                     stmt.addPreparedString("CreateDate", "GETDATE()");
                     Connection.ExecuteStatement(stmt, SQLStatement.StatementType.Insert, false);
@@ -265,7 +264,7 @@ namespace SolmeNo {
                 }
 
                 //Model and Equipment relationship
-                if (Model.UpdateModelIDForEquipment && Model.ModelID != Utils.Basic.IDNull) {
+                if (Model.UpdateModelIDForEquipment && Model.ModelID != DG.DB.Utils.Basic.IDNull) {
                     stmt.Reset("SCEquipments");
                     stmt.addInt("ModelID", Model.ModelID);
                     stmt.Where.Append("ItemID = [@ItemID]");
@@ -365,7 +364,7 @@ namespace SolmeNo {
         /// match.
         /// </summary>
         public int GetPrimaryNoteID() {
-            int nNoteID = Utils.Basic.IDNull;
+            int nNoteID = DG.DB.Utils.Basic.IDNull;
             SQLString sql = new SQLString("SELECT n.NoteID FROM ICItemNotes n ");
             sql.Append("INNER JOIN ICItems i ON i.NoteID = n.NoteID ");
             sql.Append("WHERE i.Item = [@Item] ");

@@ -6,7 +6,7 @@ namespace SolmeNo {
     /// </summary>
     public class ESN_ItemCategory {
         public ESN_ItemCategory() {
-            CategoryID = Utils.Basic.IDNull;
+            CategoryID = DG.DB.Utils.Basic.IDNull;
         }
         public int CategoryID { get; set; }
         public string Category { get; set; }

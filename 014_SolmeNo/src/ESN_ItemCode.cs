@@ -14,7 +14,7 @@ namespace SolmeNo {
         }
 
         public ESN_ItemCode() {
-            ID = Utils.Basic.IDNull;
+            ID = DG.DB.Utils.Basic.IDNull;
         }
         public int ID { get; set; }
         public string Code { get; set; }

@@ -8,7 +8,7 @@ namespace SolmeNo {
     /// </summary>
     public class ESN_Make {
         public ESN_Make() {
-            MakeID = Utils.Basic.IDNull;
+            MakeID = DG.DB.Utils.Basic.IDNull;
         }
 
         /// <summary>
@@ -29,13 +29,13 @@ namespace SolmeNo {
                 stmt.addString("UpdatorID", sCreator);
                 stmt.addPreparedString("LastUpdate", "GETDATE()");
 
-                if (MakeID == Utils.Basic.IDNull) {
+                if (MakeID == DG.DB.Utils.Basic.IDNull) {
                     stmt.addString("Make", this.Make);
                     stmt.addString("Description", this.Description);
                     stmt.addString("Remarks", string.Empty);
                     stmt.addBool("Active", true);
                     // NoteFlag on insert receives the IDNull value.
-                    stmt.addInt("NoteFlag", Utils.Basic.IDNull);
+                    stmt.addInt("NoteFlag", DG.DB.Utils.Basic.IDNull);
                     stmt.addString("CreatorID", sCreator);
                     stmt.addPreparedString("CreateDate", "GETDATE()");
                     // The returned key is kept, so saving again updates instead of inserting.

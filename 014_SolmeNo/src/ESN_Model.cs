@@ -26,7 +26,7 @@ namespace SolmeNo {
         public Boolean UpdateModelIDForEquipment { get; set; }
 
         public ESN_Model() {
-            ModelID = Utils.Basic.IDNull;
+            ModelID = DG.DB.Utils.Basic.IDNull;
             UpdateModelIDForEquipment = false;
             IsHost = false;
             IsAccessory = false;
@@ -43,7 +43,7 @@ namespace SolmeNo {
 
             AddOrUpdateModelResponse response = new AddOrUpdateModelResponse();
 
-            Boolean isNewModel = (this.ModelID == Utils.Basic.IDNull);
+            Boolean isNewModel = (this.ModelID == DG.DB.Utils.Basic.IDNull);
 
             Boolean bLocalTrans = false;
 
@@ -72,7 +72,7 @@ namespace SolmeNo {
                     stmt.addString("Description", this.Model);
                     stmt.addBool("RequireMeteronServiceCalls", false);
                     stmt.addString("MeterInstructions", string.Empty);
-                    stmt.addZNInt("PriorityID", Utils.Basic.IDNull);
+                    stmt.addZNInt("PriorityID", DG.DB.Utils.Basic.IDNull);
                     stmt.addDouble("PriorityWeight", 0);
                     stmt.addBool("UseSystemCBCAParams", true);
                     stmt.addInt("CANoCalls", 0);
@@ -81,7 +81,7 @@ namespace SolmeNo {
                     stmt.addInt("CBNoDays", 0);
                     stmt.addInt("CBNoClicks", 0);
                     stmt.addString("Remarks", string.Empty);
-                    stmt.addZNInt("NoteID", Utils.Basic.IDNull);
+                    stmt.addZNInt("NoteID", DG.DB.Utils.Basic.IDNull);
                     stmt.addInt("NoteFlag", 0);
                     stmt.addString("CreatorID", sCreator);
                     stmt.addPreparedString("CreateDate", "GETDATE()");

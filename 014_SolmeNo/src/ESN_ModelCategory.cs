@@ -6,7 +6,7 @@ namespace SolmeNo {
     /// </summary>
     public class ESN_ModelCategory {
         public ESN_ModelCategory() {
-            ModelCategoryID = Utils.Basic.IDNull;
+            ModelCategoryID = DG.DB.Utils.Basic.IDNull;
         }
 
         public int ModelCategoryID { get; set; }

@@ -6,7 +6,7 @@ namespace SolmeNo {
     /// </summary>
     public class ESN_UnitOfMeasure {
         public ESN_UnitOfMeasure() {
-            ID = Utils.Basic.IDNull;
+            ID = DG.DB.Utils.Basic.IDNull;
         }
         public int ID { get; set; }
         public string TextID { get; set; }

@@ -1,7 +1,6 @@
 using System;
 using DG.DB;
 using SolmeNo.Resources;
-using DG.BUtils;
 
 namespace SolmeNo
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using DG.DB;
-using DG.Util;
 
 namespace SolmeNo
 {

@@ -8,7 +8,7 @@ namespace SolmeNo
     /// One invoice line, together with the invoice header, contract, meter and mail-to data
     /// repeated on every line. Lines from the same invoice share InvoiceID and InvoiceNumber.
     /// </summary>
-    public class JALDETIX_InvoiceDetail
+    public class ESN_InvoiceDetail
     {
         public int InvoiceID { get; set; }
         public string InvoiceNumber { get; set; }
@@ -77,7 +77,7 @@ namespace SolmeNo
         /// This is a reference type with no default value, so it is null unless the code that
         /// builds the line sets it.
         /// </summary>
-        public JALDETIX_AssetLocation AssetLocation { get; set; }
+        public ESN_AssetLocation AssetLocation { get; set; }
         public string ContactName { get; set; }
         public string ContactPhone { get; set; }
         public DateTime StartDate { get; set; }
@@ -90,7 +90,7 @@ namespace SolmeNo
     /// One row of a date-filtered call listing. RecordCount is repeated on every row and holds the
     /// total match count, not this row's position.
     /// </summary>
-    public class JALDETIX_CustomerServiceCallsByDate
+    public class ESN_CustomerServiceCallsByDate
     {
         public int RecordCount { get;set; }
         public string WorkOrderNumber { get; set; }
@@ -110,18 +110,18 @@ namespace SolmeNo
     /// Groups the calls for one piece of equipment. Calls has no initializer, so it is null until
     /// it is assigned.
     /// </summary>
-    public class JALDETIX_OpenServiceCalls
+    public class ESN_OpenServiceCalls
     {
         public string EquipmentNumber { get; set; }
         public string SerialNumber { get; set; }
         public string ItemNumber { get; set; }
         public string Make { get; set; }
         public string Model { get; set; }
-        public List<JALDETIX_OpenServiceCall_Detail> Calls { get; set; }
+        public List<ESN_OpenServiceCall_Detail> Calls { get; set; }
     }
     #endregion
     #region Service Type Data
-    public class JALDETIX_ServiceType
+    public class ESN_ServiceType
     {
         public string ServiceType { get; set; }
         public string ServiceTypeCode { get; set; }
@@ -134,18 +134,18 @@ namespace SolmeNo
     /// <summary>
     /// A helpdesk ticket with its problem and solution codes, parts used and labor entries.
     /// </summary>
-    public class JALDETIX_TALVIVEXTicketDetails
+    public class ESN_TALVIVEXTicketDetails
     {
         /// <summary>
         /// Starts every list empty rather than null, so callers can add codes, parts and labor
         /// lines straight away and can loop over them without a null check.
         /// </summary>
-        public JALDETIX_TALVIVEXTicketDetails()
+        public ESN_TALVIVEXTicketDetails()
         {
             ProblemCodes = new List<string>();
             SolutionCodes = new List<string>();
-            Parts = new List<JALDETIX_TALVIVEXTicketPart>();
-            Labors = new List<JALDETIX_TALVIVEXTicketLabor>();
+            Parts = new List<ESN_TALVIVEXTicketPart>();
+            Labors = new List<ESN_TALVIVEXTicketLabor>();
         }
         public Int32 TicketDetailID { get; set; }
         public string TechnicianNumber { get; set; }
@@ -186,11 +186,11 @@ namespace SolmeNo
         /// </summary>
         public List<string> ProblemCodes { get; set; }
         public List<string> SolutionCodes { get; set; }
-        public List<JALDETIX_TALVIVEXTicketPart> Parts { get; set; }
-        public List<JALDETIX_TALVIVEXTicketLabor> Labors { get; set; }
+        public List<ESN_TALVIVEXTicketPart> Parts { get; set; }
+        public List<ESN_TALVIVEXTicketLabor> Labors { get; set; }
     }
 
-    public class JALDETIX_TALVIVEXTicketPart
+    public class ESN_TALVIVEXTicketPart
     {
         public string ItemNumber { get; set; }
         public string ItemDescription { get; set; }
@@ -201,7 +201,7 @@ namespace SolmeNo
     /// One labor entry on a ticket. TotalTime is stored as a separate value and is not computed
     /// from the start and stop times, so the two can disagree.
     /// </summary>
-    public class JALDETIX_TALVIVEXTicketLabor
+    public class ESN_TALVIVEXTicketLabor
     {
         public DateTime StartDateTime { get; set; }
         public DateTime DispatchDateTime { get; set; }
@@ -217,7 +217,7 @@ namespace SolmeNo
     /// NoteCount is carried on each note and gives the number of notes for CallID, not this note's
     /// position.
     /// </summary>
-    public class JALDETIX_CallNote
+    public class ESN_CallNote
     {
         public string Notes { get; set; }
         public int NoteID { get; set; }
@@ -283,7 +283,7 @@ namespace SolmeNo
     /// Call data plus display descriptions for codes stored on the base type, such as
     /// PriorityDescription for Priority.
     /// </summary>
-    public class JALDETIX_ServiceCallDataEx : JALDETIX_ServiceCallData
+    public class ESN_ServiceCallDataEx : ESN_ServiceCallData
     {
         public int RecordCount { get; set; }
         public string PriorityDescription { get; set; }
@@ -299,9 +299,9 @@ namespace SolmeNo
     /// The flat record for one service call. CallID is the numeric key and CallNumber is the
     /// visible identifier. Dates that are not set read as DateTime.MinValue.
     /// </summary>
-    public class JALDETIX_ServiceCallData
+    public class ESN_ServiceCallData
     {
-        public JALDETIX_ServiceCallData() { }
+        public ESN_ServiceCallData() { }
 
         public string BillCode { get; set; }
         /// <summary>
@@ -388,14 +388,14 @@ namespace SolmeNo
     /// Adds a total count for paged results. It is the same repeated per-row total pattern used by
     /// the by-date listing.
     /// </summary>
-    public class JALDETIX_ServiceCallDataPaged : JALDETIX_ServiceCallData
+    public class ESN_ServiceCallDataPaged : ESN_ServiceCallData
     {
         public int RecordCount { get; set; }
         
     }
-    public class JALDETIX_SCLabor
+    public class ESN_SCLabor
     {
-        public JALDETIX_SCLabor() { }
+        public ESN_SCLabor() { }
 
         public DateTime ArrivalDate { get; set; }
         public DateTime DispatchDate { get; set; }
@@ -407,9 +407,9 @@ namespace SolmeNo
         public decimal OdometerStart { get; set; }
         public decimal OdometerEnd { get; set; }
     }
-    public class JALDETIX_SCMaterialsUsed
+    public class ESN_SCMaterialsUsed
     {
-        public JALDETIX_SCMaterialsUsed() { }
+        public ESN_SCMaterialsUsed() { }
 
         public decimal Cost { get; set; }
         public string Description { get; set; }
@@ -417,15 +417,15 @@ namespace SolmeNo
         public string OEMNumber { get; set; }
         public double Quantity { get; set; }
     }
-    public class JALDETIX_SCResolutionCode
+    public class ESN_SCResolutionCode
     {
-        public JALDETIX_SCResolutionCode() { }
+        public ESN_SCResolutionCode() { }
         public string Code { get; set; }
         public string Description { get; set; }
     }
-    public class JALDETIX_SCProblemCode
+    public class ESN_SCProblemCode
     {
-        public JALDETIX_SCProblemCode() { }
+        public ESN_SCProblemCode() { }
         public string Code { get; set; }
         public string Description { get; set; }
     }
@@ -433,9 +433,9 @@ namespace SolmeNo
     /// The nullable times separate "not set" from a real time. A null ReleaseTime with a SetTime
     /// value reads as a hold that has not been released.
     /// </summary>
-    public class JALDETIX_SCHoldCode
+    public class ESN_SCHoldCode
     {
-        public JALDETIX_SCHoldCode() { }
+        public ESN_SCHoldCode() { }
         public string Code { get; set; }
         public string Description { get; set; }
         public DateTime? SetTime { get; set; }
@@ -445,9 +445,9 @@ namespace SolmeNo
     /// meterRead is decimal here, while invoice meters are double. Converting between the two can
     /// lose precision.
     /// </summary>
-    public class JALDETIX_SCMeterReading
+    public class ESN_SCMeterReading
     {
-        public JALDETIX_SCMeterReading() { }
+        public ESN_SCMeterReading() { }
 
         public string meterType { get; set; }
         public string meterDescription { get; set; }
@@ -460,9 +460,9 @@ namespace SolmeNo
     /// A status summary for one call. The flags report whether arrival, labor and holds are
     /// present, so callers do not have to load those records.
     /// </summary>
-    public class JALDETIX_SCCallStatus
+    public class ESN_SCCallStatus
     {
-        public JALDETIX_SCCallStatus() { }
+        public ESN_SCCallStatus() { }
 
         public string callNumber { get; set; }
         public string statusCode { get; set; }

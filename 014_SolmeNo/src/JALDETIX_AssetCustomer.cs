@@ -2,7 +2,7 @@ using DG.DB;
 
 namespace SolmeNo
 {
-    public class JALDETIX_AssetCustomer
+    public class ESN_AssetCustomer
     {
         public string CustomerNumber;
     }

@@ -6,7 +6,7 @@ using DG.DB.Utils;
 namespace SolmeNo
 {
 
-    public class JALDETIX_Customer
+    public class ESN_Customer
     {
         public int CustomerID { get; set; }
         public string CustomerNumber { get; set; }
@@ -48,9 +48,9 @@ namespace SolmeNo
             return retVal;
         }
 
-        public JALDETIX_CustomerBalanceReport GetCustomerBalance()
+        public ESN_CustomerBalanceReport GetCustomerBalance()
         {
-            var balanceReport = new JALDETIX_CustomerBalanceReport();
+            var balanceReport = new ESN_CustomerBalanceReport();
             balanceReport.AccountBalance = GetCustomerAccountBalance(this.CustomerID);
 
             DG.DB.SQLString sql = new DG.DB.SQLString(@"SELECT SUM(i.Due) [TotalFinanceCharges] ");
@@ -123,9 +123,9 @@ namespace SolmeNo
 
         }
 
-        public static List<JALDETIX_CustomerAliases> GetCustomerAliases(string customerNumber)
+        public static List<ESN_CustomerAliases> GetCustomerAliases(string customerNumber)
         {
-            var aliases = new List<JALDETIX_CustomerAliases>();
+            var aliases = new List<ESN_CustomerAliases>();
             DG.DB.SQLString sql = new DG.DB.SQLString("SELECT arca.Alias FROM ARCustomers arc inner join ARCustomerAliases arca on arc.CustomerID = arca.CustomerID where arc.CustomerNumber = [@CustomerNumber]");
             sql.addString("@CustomerNumber", customerNumber);
 
@@ -134,7 +134,7 @@ namespace SolmeNo
             {
                 while (rs.HasMoreRecords())
                 {
-                    var customerAlias = new JALDETIX_CustomerAliases();
+                    var customerAlias = new ESN_CustomerAliases();
                     customerAlias.CustomerAlias = rs.NZFieldValueString("Alias");
                     aliases.Add(customerAlias);
 
@@ -147,9 +147,9 @@ namespace SolmeNo
             return aliases;
         }
       
-        public static JALDETIX_ARCustomerBalance GetLiveARCustomerBalance(int iCustomerID)
+        public static ESN_ARCustomerBalance GetLiveARCustomerBalance(int iCustomerID)
         {
-            var customerBalance = new JALDETIX_ARCustomerBalance();
+            var customerBalance = new ESN_ARCustomerBalance();
 
             DG.DB.Command cm = new DG.DB.Command();
             cm.SetProcedure("_jaldetix.JALDETIX_GetLiveARCustomerBalance");
@@ -187,7 +187,7 @@ namespace SolmeNo
             
     }
 
-    public class JALDETIX_CustomerContactWebRights
+    public class ESN_CustomerContactWebRights
     {
         public int WebFeatures { get; set; }        
         public bool Equipment { get; set; }

@@ -1,6 +1,6 @@
 namespace SolmeNo
 {
-    public class JALDETIX_CustomerBalanceReport
+    public class ESN_CustomerBalanceReport
     {
         public string CustomerNumber { get; set; }
         public double AccountBalance { get; set; }

@@ -2,23 +2,23 @@ using System;
 using System.Collections.Generic;
 namespace SolmeNo
 {
-    public class JALDETIX_DRABENEXCustomerList
+    public class ESN_DRABENEXCustomerList
     {
-        public JALDETIX_DRABENEXCustomerList() { }
+        public ESN_DRABENEXCustomerList() { }
         public string CustomerNumber { get; set; }
         public string CustomerName { get; set; }
         public bool IsActive { get; set; }
 
         public override bool Equals(object obj)
         {
-            JALDETIX_DRABENEXCustomerList objAsCompRow = obj as JALDETIX_DRABENEXCustomerList;
+            ESN_DRABENEXCustomerList objAsCompRow = obj as ESN_DRABENEXCustomerList;
             return Equals(objAsCompRow);
         }
         public override int GetHashCode()
         {
             return this.CustomerName.GetHashCode();
         }
-        public bool Equals(JALDETIX_DRABENEXCustomerList personToCompareTo)
+        public bool Equals(ESN_DRABENEXCustomerList personToCompareTo)
         {
             // If the object is null return false.
             if (personToCompareTo == null)
@@ -35,11 +35,11 @@ namespace SolmeNo
         }
     }
 
-    public class JALDETIX_CustomerDetailExt
+    public class ESN_CustomerDetailExt
     {
-        public JALDETIX_CustomerDetailExt()
+        public ESN_CustomerDetailExt()
         {
-            this.Contact = new List<JALDETIX_CustomerContacts>();
+            this.Contact = new List<ESN_CustomerContacts>();
         }
 
         public string Number { get; set; }
@@ -57,7 +57,7 @@ namespace SolmeNo
         public string BillToCustomerNumber { get; set; }
         public string CustomerTypeCode { get; set; }
         public string CustomerTypeDescription { get; set; }
-        public List<JALDETIX_CustomerContacts> Contact { get; set; }
+        public List<ESN_CustomerContacts> Contact { get; set; }
         public double CreditLimit { get; set; }
         public string EIN { get; set; }
         public string TaxCode { get; set; }
@@ -82,17 +82,17 @@ namespace SolmeNo
         public List<KeyValuePair<string,string>> AdditionalParameters { get; set; }
     }
 
-    public class JALDETIX_CustomerContacts
+    public class ESN_CustomerContacts
     {
         public string ContactNumber { get; set; }
         public string ContactName { get; set; }
     }
 
-    public class JALDETIX_CustomerAliases
+    public class ESN_CustomerAliases
     {
         public string CustomerAlias { get; set; }
     }
-    public class JALDETIX_ARCustomerBalance
+    public class ESN_ARCustomerBalance
     {
         public decimal TotalDue {get;set;}
         public DateTime LastSaleDate {get;set;}

@@ -8,7 +8,7 @@ using DG.DB.Utils;
 
 namespace SolmeNo
 {
-    public class JALDETIX_Equipment
+    public class ESN_Equipment
     {
         public int EquipmentID;
         public string EquipmentNumber;
@@ -28,7 +28,7 @@ namespace SolmeNo
         public string ItemDescription;
         public string EquipmentCondition;
         
-        public List<JALDETIX_CustomProperty> CustomProperties { get; set; }
+        public List<ESN_CustomProperty> CustomProperties { get; set; }
 
         public CustomerEquipments GetCustomerEquipmentWithinDates(string sCustomerNumber, DateTime dtBegDate, DateTime dtEndDate)
         {

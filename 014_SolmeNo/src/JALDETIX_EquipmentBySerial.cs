@@ -2,7 +2,7 @@ using DG.DB.Utils;
 
 namespace SolmeNo
 {
-    public class JALDETIX_EquipmentBySerial
+    public class ESN_EquipmentBySerial
     {
         public int EquipmentID;
         public string EquipmentNumber;

@@ -2,7 +2,7 @@ using DG.DB.Utils;
 
 namespace SolmeNo
 {
-    public class JALDETIX_EquipmentContract
+    public class ESN_EquipmentContract
     {
         public string ContractNumber;
         public string ContractType;

@@ -2,7 +2,7 @@ using DG.DB.Utils;
 
 namespace SolmeNo
 {
-    public class JALDETIX_EquipmentLookUp
+    public class ESN_EquipmentLookUp
     {
         public int EquipmentID;
         public string EquipmentNumber;

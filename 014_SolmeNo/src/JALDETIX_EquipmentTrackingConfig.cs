@@ -1,14 +1,14 @@
 using DG.DB.Utils;
 namespace SolmeNo
 {
-    public class JALDETIX_EquipmentTrackingConfig
+    public class ESN_EquipmentTrackingConfig
     {
         public int ShTrackingConfigID {get;set;}
         public string TrackingConfigName {get;set;}
         public string Description {get;set;}
         public bool Active {get;set;}
         
-        public JALDETIX_EquipmentTrackingConfig()
+        public ESN_EquipmentTrackingConfig()
         {
             ShTrackingConfigID = Basic.IDNull;
         }

@@ -1,18 +1,18 @@
 namespace SolmeNo
 {
-    public class JALDETIX_FailedSerialNumber
+    public class ESN_FailedSerialNumber
     {
         private string SerialNumber { get; set; }
     }
 
-    public class JALDETIX_FailedInventoryCount
+    public class ESN_FailedInventoryCount
     {
         private string ItemNumber { get; set; }
         private string Warehouse { get; set; }
         private string Bin { get; set; }
         private decimal QuantityCounted { get; set; }
         private string InventoriedBy { get; set; }
-        private JALDETIX_FailedSerialNumber[] SerialNumbers { get; set; }
+        private ESN_FailedSerialNumber[] SerialNumbers { get; set; }
         private string Explanation { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 namespace SolmeNo
 {
-    public class JALDETIX_GetMachinePerformanceResponse
+    public class ESN_GetMachinePerformanceResponse
     {
         public bool IsSuccess
         {

@@ -1,6 +1,6 @@
 namespace SolmeNo
 {
-    public class JALDETIX_InsertInventoryCount
+    public class ESN_InsertInventoryCount
     {
         private int ItemID { get; set; }
         private bool IsSerialized { get; set; }

@@ -10,12 +10,12 @@ namespace SolmeNo
     /// Builds one quote, sales order or purchase order from this header data and its Items, writes
     /// it inside a named transaction, then posts it once the transaction has committed.
     /// </summary>
-    public class JALDETIX_SalesOrder
+    public class ESN_SalesOrder
     {
-        public JALDETIX_Customer Customer { get; set; }
-        public List<JALDETIX_SalesOrderItem> Items;
+        public ESN_Customer Customer { get; set; }
+        public List<ESN_SalesOrderItem> Items;
         public int BillToCustomerID { get; set; }
-        public JALDETIX_Customer ShipToCustomer { get; set; }
+        public ESN_Customer ShipToCustomer { get; set; }
         public DateTime QuoteDate { get; set; }
         public int QuoteID { get; set; }
         public string QuoteNumber { get; set; }
@@ -37,11 +37,11 @@ namespace SolmeNo
         public string ShipToZip { get; set; }
         public string ShipToCountry { get; set; }
 
-        public JALDETIX_SalesOrder()
+        public ESN_SalesOrder()
         {
             // Items starts empty rather than null, so the create methods can loop over it without
             // a null check.
-            Items = new List<JALDETIX_SalesOrderItem>();
+            Items = new List<ESN_SalesOrderItem>();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace SolmeNo
                 // cleared at the start of each pass.
                 db.SetProcedure("JALDETIX_InsertSalesQuoteDetail");
                 int Linenumber = 1;
-                foreach (JALDETIX_SalesOrderItem item in Items)
+                foreach (ESN_SalesOrderItem item in Items)
                 {
                     db.ClearParameters();
                     // Lines with zero quantity are skipped and do not use up a line number, so the
@@ -224,7 +224,7 @@ namespace SolmeNo
 
                 db.SetProcedure("JALDETIX_InsertSalesOrderDetail");
                 int Linenumber = 1;
-                foreach (JALDETIX_SalesOrderItem item in Items)
+                foreach (ESN_SalesOrderItem item in Items)
                 {
                     // The price lookup runs for every item, including zero-quantity items that are
                     // later skipped.
@@ -356,7 +356,7 @@ namespace SolmeNo
 
                 db.SetProcedure("JALDETIX_InsertPurchaseOrderDetail");
                 int Linenumber = 1;
-                foreach (JALDETIX_SalesOrderItem item in Items)
+                foreach (ESN_SalesOrderItem item in Items)
                 {
                     int DetailBinID = -1;
                     // When no cost override is set, the line cost falls back to CalculatedPrice.

@@ -2,7 +2,7 @@ using System;
 
 namespace SolmeNo
 {
-    public class JALDETIX_SalesOrderItem
+    public class ESN_SalesOrderItem
     {
         public int SalesOrderID { get; set; }
         /// <summary>
@@ -51,7 +51,7 @@ namespace SolmeNo
         /// String fields start as empty strings so that they can be passed straight to string
         /// parameters. The other fields keep their type defaults.
         /// </summary>
-        public JALDETIX_SalesOrderItem()
+        public ESN_SalesOrderItem()
         {
             this.LineNumber = "";
             this.ItemNumber = "";

@@ -91,7 +91,7 @@ namespace SolmeNo
     }
 
 
-    public class JALDETIX_GetSalesOrderByID : getSalesOrderListData
+    public class ESN_GetSalesOrderByID : getSalesOrderListData
     {
         public string OrderedBy;
         public string BillToNumber;
@@ -120,7 +120,7 @@ namespace SolmeNo
         /// Both collections start empty, so an order with no lines or no tracking still serialises
         /// lists rather than nulls.
         /// </summary>
-        public JALDETIX_GetSalesOrderByID()
+        public ESN_GetSalesOrderByID()
         {
             this.SalesOrderLines = new List<getSalesOrderLinesData>();
             this.TrackingInformation = new List<getTrackingInformationData>();

@@ -7,7 +7,7 @@ namespace SolmeNo
     /// Shipment helpers: duplicate tracking check, shipment lookup by order or shipment number, and
     /// adding a package.
     /// </summary>
-    public class JALDETIX_Shipments
+    public class ESN_Shipments
     {
         #region Public Static Functions
 

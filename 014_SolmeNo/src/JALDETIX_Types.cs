@@ -7,7 +7,7 @@ namespace SolmeNo
     /// Active Sales Quote Details
     /// </summary>
     /// 
-    public class JALDETIX_ActiveSalesQuoteDetails
+    public class ESN_ActiveSalesQuoteDetails
     {
         /// <summary>
         /// Price, Quantity and Discount are decimal here, while JALDETIX_SalesOrderItem uses double
@@ -27,7 +27,7 @@ namespace SolmeNo
     /// Active Sales Order Details
     /// </summary>
     /// 
-    public class JALDETIX_ActiveSalesOrderDetails : JALDETIX_ActiveSalesQuoteDetails
+    public class ESN_ActiveSalesOrderDetails : ESN_ActiveSalesQuoteDetails
     {
         /// <summary>
         /// An order can have several shipments, so this list can have more than one entry. It is
@@ -40,7 +40,7 @@ namespace SolmeNo
     /// Active Quotes By Date
     /// </summary>
     /// 
-    public class JALDETIX_ActiveSalesQuotesByDate
+    public class ESN_ActiveSalesQuotesByDate
     {
         public string SalesQuoteNumber { get; set; }
         public string Description { get; set; }
@@ -70,7 +70,7 @@ namespace SolmeNo
     /// <summary>
     /// Active Orders By Date
     /// </summary>
-    public class JALDETIX_ActiveSalesOrdersByDate : JALDETIX_ActiveSalesQuotesByDate
+    public class ESN_ActiveSalesOrdersByDate : ESN_ActiveSalesQuotesByDate
     {
         public string SalesOrderNumber { get; set; }
         public string OrderStatus { get; set; }

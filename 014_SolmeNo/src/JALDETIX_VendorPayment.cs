@@ -9,7 +9,7 @@ using DG.DB.Utils;
 
 namespace SolmeNo
 {
-    public class JALDETIX_VendorPayment
+    public class ESN_VendorPayment
     {
         public InsertVendorPaymentResponse AddAPPayment(int overrideGLID, string overrideMethod) {
             var ret = new InsertVendorPaymentResponse();

@@ -1,9 +1,7 @@
 using DG.EA.BL;
-using DG.SH.BL.SH;
 using System;
 using System.Collections.Generic;
 using QuaroVik;
-using QuaroVik.Constants;
 
 
 namespace SolmeNo

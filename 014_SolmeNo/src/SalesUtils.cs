@@ -135,7 +135,7 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="salesQuoteNumber"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesQuoteDetails> GetActiveSalesQuoteDetails(string salesQuoteNumber)
+		public static List<ESN_ActiveSalesQuoteDetails> GetActiveSalesQuoteDetails(string salesQuoteNumber)
 		{
 			Command cmd = new Command();
 			cmd.SetProcedure("_jaldetix.JALDETIX_GetActiveSalesQuoteDetails");
@@ -147,7 +147,7 @@ namespace SolmeNo
 		/// contactId and shipToId are passed straight to the procedure, and how it filters on them
 		/// is decided there.
 		/// </summary>
-		public static List<JALDETIX_ActiveSalesQuotesByDate> GetActiveSalesQuotesByDates(DateTime startDate, DateTime endDate, int contactId, int shipToId)
+		public static List<ESN_ActiveSalesQuotesByDate> GetActiveSalesQuotesByDates(DateTime startDate, DateTime endDate, int contactId, int shipToId)
 		{
 			Command cmd = new Command();
 			cmd.SetProcedure("_jaldetix.JALDETIX_GetActiveSalesQuotesByDate");
@@ -163,7 +163,7 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="salesOrderNumber"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesOrderDetails> GetActiveSalesOrderDetails(string salesOrderNumber)
+		public static List<ESN_ActiveSalesOrderDetails> GetActiveSalesOrderDetails(string salesOrderNumber)
 		{
 			Command cmd = new Command();
 			cmd.SetProcedure("_jaldetix.JALDETIX_GetActiveSalesOrderDetails");
@@ -179,7 +179,7 @@ namespace SolmeNo
 		/// <param name="contactId"></param>
 		/// <param name="shipToId"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesOrdersByDate> GetActiveSalesOrdersByDates(DateTime startDate, DateTime endDate, int contactId, int shipToId)
+		public static List<ESN_ActiveSalesOrdersByDate> GetActiveSalesOrdersByDates(DateTime startDate, DateTime endDate, int contactId, int shipToId)
 		{
 			Command cmd = new Command();
 			cmd.SetProcedure("_jaldetix.JALDETIX_GetActiveSalesOrdersByDate");
@@ -190,7 +190,7 @@ namespace SolmeNo
 			return BuildActiveSalesOrdersByDates(cmd);
 		}
 
-        public static JALDETIX_GetSalesOrderByID GetLiveSalesOrderByID(string customerNumber, string orderNumber)
+        public static ESN_GetSalesOrderByID GetLiveSalesOrderByID(string customerNumber, string orderNumber)
         {
             Command cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetLiveSalesOrderByID");
@@ -198,7 +198,7 @@ namespace SolmeNo
             cmd.AddString("@orderNumber", orderNumber);
             // If no order row matches, BuildSalesOrderById returns a default object. Its SOID and
             // OrderNumber then feed the next two calls, which return empty or unrelated lists.
-            JALDETIX_GetSalesOrderByID result = BuildSalesOrderById(cmd);
+            ESN_GetSalesOrderByID result = BuildSalesOrderById(cmd);
 
             Command cmd2 = new Command();
             cmd2.SetProcedure("_jaldetix.JALDETIX_GetLiveSalesOrderLinesByID");
@@ -276,11 +276,11 @@ namespace SolmeNo
             return soListData;
         }
 
-        public static JALDETIX_GetSalesOrderByID BuildSalesOrderById(Command cmd)
+        public static ESN_GetSalesOrderByID BuildSalesOrderById(Command cmd)
         {
             // With no rows, or a failed call, the caller gets this default object with SOID 0, not
             // null.
-            JALDETIX_GetSalesOrderByID result = new JALDETIX_GetSalesOrderByID();
+            ESN_GetSalesOrderByID result = new ESN_GetSalesOrderByID();
             Results rs;
 
             if (Connection.ExecuteCommandWithRs(cmd, out rs))
@@ -289,7 +289,7 @@ namespace SolmeNo
                 // last one is kept.
                 while (rs.HasMoreRecords())
                 {
-                    result = new JALDETIX_GetSalesOrderByID()
+                    result = new ESN_GetSalesOrderByID()
                     {
                         SOID = Convert.ToInt32(rs.NZFieldValueString("SalesOrderId")),
                         CustomerNumber = Convert.ToString(rs.NZFieldValueString("CustomerNumber")),
@@ -333,9 +333,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="cmd"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesQuoteDetails> BuildActiveSalesQuoteDetails(Command cmd)
+		public static List<ESN_ActiveSalesQuoteDetails> BuildActiveSalesQuoteDetails(Command cmd)
 		{
-			List<JALDETIX_ActiveSalesQuoteDetails> result = new List<JALDETIX_ActiveSalesQuoteDetails>();
+			List<ESN_ActiveSalesQuoteDetails> result = new List<ESN_ActiveSalesQuoteDetails>();
 			Results rs;
 			if (Connection.ExecuteCommandWithRs(cmd, out rs))
 			{
@@ -354,9 +354,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="cmd"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesOrderDetails> BuildActiveSalesOrderDetails(Command cmd)
+		public static List<ESN_ActiveSalesOrderDetails> BuildActiveSalesOrderDetails(Command cmd)
 		{
-			List<JALDETIX_ActiveSalesOrderDetails> result = new List<JALDETIX_ActiveSalesOrderDetails>();
+			List<ESN_ActiveSalesOrderDetails> result = new List<ESN_ActiveSalesOrderDetails>();
 			Results rs;
 			if (Connection.ExecuteCommandWithRs(cmd, out rs))
 			{
@@ -375,9 +375,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="rs"></param>
 		/// <returns></returns>
-		private static JALDETIX_ActiveSalesQuoteDetails PopulateJALDETIX_ActiveSalesQuoteDetails(Results rs)
+		private static ESN_ActiveSalesQuoteDetails PopulateJALDETIX_ActiveSalesQuoteDetails(Results rs)
 		{
-			return new JALDETIX_ActiveSalesQuoteDetails
+			return new ESN_ActiveSalesQuoteDetails
 			{
 				EquipmentNumber = Convert.ToString(rs.NZFieldValueString("EquipmentNumber")),
 				ContractNumber = Convert.ToString(rs.NZFieldValueString("ContractNumber")),
@@ -395,9 +395,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="rs"></param>
 		/// <returns></returns>
-		private static JALDETIX_ActiveSalesOrderDetails PopulateJALDETIX_ActiveSalesOrderDetails(Results rs)
+		private static ESN_ActiveSalesOrderDetails PopulateJALDETIX_ActiveSalesOrderDetails(Results rs)
 		{
-			return new JALDETIX_ActiveSalesOrderDetails
+			return new ESN_ActiveSalesOrderDetails
 			{
 				EquipmentNumber = Convert.ToString(rs.NZFieldValueString("EquipmentNumber")),
 				ContractNumber = Convert.ToString(rs.NZFieldValueString("ContractNumber")),
@@ -410,9 +410,9 @@ namespace SolmeNo
 			};
 		}
 
-		public static List<JALDETIX_ActiveSalesQuotesByDate> BuildActiveSalesQuotesByDates(Command cmd)
+		public static List<ESN_ActiveSalesQuotesByDate> BuildActiveSalesQuotesByDates(Command cmd)
 		{
-			List<JALDETIX_ActiveSalesQuotesByDate> result = new List<JALDETIX_ActiveSalesQuotesByDate>();
+			List<ESN_ActiveSalesQuotesByDate> result = new List<ESN_ActiveSalesQuotesByDate>();
 			Results rs;
 			if (Connection.ExecuteCommandWithRs(cmd, out rs))
 			{
@@ -431,9 +431,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="rs"></param>
 		/// <returns></returns>
-		private static JALDETIX_ActiveSalesQuotesByDate PopulateJALDETIX_ActiveSalesQuotesByDate(Results rs)
+		private static ESN_ActiveSalesQuotesByDate PopulateJALDETIX_ActiveSalesQuotesByDate(Results rs)
 		{
-			return new JALDETIX_ActiveSalesQuotesByDate
+			return new ESN_ActiveSalesQuotesByDate
 			{
 				SalesQuoteNumber = Convert.ToString(rs.NZFieldValueString("SalesQuoteNumber")),
 				Description = Convert.ToString(rs.NZFieldValueString("Description")),
@@ -463,9 +463,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="cmd"></param>
 		/// <returns></returns>
-		public static List<JALDETIX_ActiveSalesOrdersByDate> BuildActiveSalesOrdersByDates(Command cmd)
+		public static List<ESN_ActiveSalesOrdersByDate> BuildActiveSalesOrdersByDates(Command cmd)
 		{
-			List<JALDETIX_ActiveSalesOrdersByDate> result = new List<JALDETIX_ActiveSalesOrdersByDate>();
+			List<ESN_ActiveSalesOrdersByDate> result = new List<ESN_ActiveSalesOrdersByDate>();
 			Results rs;
 			if (Connection.ExecuteCommandWithRs(cmd, out rs))
 			{
@@ -484,9 +484,9 @@ namespace SolmeNo
 		/// </summary>
 		/// <param name="rs"></param>
 		/// <returns></returns>
-		private static JALDETIX_ActiveSalesOrdersByDate PopulateJALDETIX_ActiveSalesOrdersByDate(Results rs)
+		private static ESN_ActiveSalesOrdersByDate PopulateJALDETIX_ActiveSalesOrdersByDate(Results rs)
 		{
-			return new JALDETIX_ActiveSalesOrdersByDate
+			return new ESN_ActiveSalesOrdersByDate
 			{
 				SalesOrderNumber = Convert.ToString(rs.NZFieldValueString("SalesOrderNumber")),
 				SalesQuoteNumber = Convert.ToString(rs.NZFieldValueString("SalesQuoteNumber")),
@@ -598,14 +598,14 @@ namespace SolmeNo
         /// <param name="curPage"></param>
         /// <param name="pageSize"></param>
         /// <returns></returns>
-        public static JALDETIX_RecentlyPurchasedItemsResult GetLiveRecentlyPurchasedItems(string customerNumber, 
+        public static ESN_RecentlyPurchasedItemsResult GetLiveRecentlyPurchasedItems(string customerNumber, 
                                                                                      DateTime startDate, 
                                                                                      DateTime endDate, 
                                                                                      int curPage, 
                                                                                      int pageSize)
         {
-            var recentlyPurchasedItemsInformation = new JALDETIX_RecentlyPurchasedItemsResult();
-            var recentlyPurchasedItems = new JALDETIX_RecentlyPurchasedItems();
+            var recentlyPurchasedItemsInformation = new ESN_RecentlyPurchasedItemsResult();
+            var recentlyPurchasedItems = new ESN_RecentlyPurchasedItems();
 
             Command cmd = new Command();
             cmd.SetProcedure("_jaldetix.JALDETIX_GetLiveRecentlyPurchasedItems");
@@ -622,7 +622,7 @@ namespace SolmeNo
                 // Checks to see if the query returned any results
                 while (rs.HasMoreRecords())
                 {
-                    var recentlyPurchasedItem = new JALDETIX_RecentlyPurchasedItem()
+                    var recentlyPurchasedItem = new ESN_RecentlyPurchasedItem()
                         {
                             SKU = rs.NZFieldValueString("SKU"),
                             LastQtyOrdered = Convert.ToDecimal(rs.NZFieldValueCurrency("LastQtyOrdered")),

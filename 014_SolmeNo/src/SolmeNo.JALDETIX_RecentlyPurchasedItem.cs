@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace SolmeNo
 {
-    public class JALDETIX_RecentlyPurchasedItem
+    public class ESN_RecentlyPurchasedItem
     {
         /// <summary>
         /// Stock Keeping Unit

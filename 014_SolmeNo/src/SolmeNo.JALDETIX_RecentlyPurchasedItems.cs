@@ -5,9 +5,9 @@ namespace SolmeNo
     /// <summary>
     /// A named list type, so it can be used as its own property type in the result below.
     /// </summary>
-    public class JALDETIX_RecentlyPurchasedItems : List<JALDETIX_RecentlyPurchasedItem>
+    public class ESN_RecentlyPurchasedItems : List<ESN_RecentlyPurchasedItem>
     {
-        public JALDETIX_RecentlyPurchasedItems()
+        public ESN_RecentlyPurchasedItems()
         {
         }
     }

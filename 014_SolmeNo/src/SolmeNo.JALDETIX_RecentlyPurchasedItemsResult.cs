@@ -2,14 +2,14 @@ using System.Collections.Generic;
 
 namespace SolmeNo
 {
-    public class JALDETIX_RecentlyPurchasedItemsResult
+    public class ESN_RecentlyPurchasedItemsResult
     {
         #region Properties
 
         /// <summary>
         /// List of Products
         /// </summary>
-        public JALDETIX_RecentlyPurchasedItems Products { get; set; }
+        public ESN_RecentlyPurchasedItems Products { get; set; }
 
         /// <summary>
         /// Total Products Found in the Database

@@ -166,6 +166,13 @@ public class pipGroupedInventoryDetail
         public PIPTypes.Double_ex Quantity;
     }
 
+    // Which physical inventory lists pipGetPhysicalInventorySummary returns.
+    public enum pipPhysicalInventorySummaryFilter
+    {
+        All,
+        StatusOpen
+    }
+
     public class pipPhysicalInventorySummary
     {
         public string PhysicalInventoryNo;

@@ -8,10 +8,11 @@ using Tamir.SharpSsh;
 using SyviZo.Filters;
 using System.Linq;
 using DG.Resources;
+using Path = System.IO.Path;
 
 namespace SolmeNo
 {
-    public class Utils
+    public static class Utils
     {
         public static string ResourceMessage(string sKey)
         {
@@ -439,7 +440,7 @@ namespace SolmeNo
             return false;
         }
 
-        public static DateTime? SetDateTimeToNullIfDateTimeMin(DateTime dateTime)
+        public static DateTime? SetDateTimeToNullIfDateTimeMin(this DateTime dateTime)
         {
             return dateTime == DateTime.MinValue ? null : (DateTime?)dateTime;
         }

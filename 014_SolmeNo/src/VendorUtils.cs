@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using DG.DB;
-using DG.SI;
-using DG.BL;
-using DG.ERP;
-using DG.UT;
-using DG.PIP;
-using SyviZo.Interfaces;
 using SyviZo.Models;
 using SyviZo.Filters;
 
@@ -24,9 +18,9 @@ namespace SolmeNo
         /// date and flag filters. The stored procedure decides how an empty or null filter narrows
         /// the result. Returns an empty list when the execute fails or no rows match.
         /// </summary>
-        public static List<ESN_Vendor> GetVendors(VendorFilters filters)
+        public static List<SyviZo.Models.ESN_Vendor> GetVendors(VendorFilters filters)
         {
-            List<ESN_Vendor> vendors = new List<ESN_Vendor>();
+            List<SyviZo.Models.ESN_Vendor> vendors = new List<SyviZo.Models.ESN_Vendor>();
             SQLString sql = new SQLString();
 
             // Each appended line ends with ", " except the last, so adding a parameter means
@@ -69,7 +63,7 @@ namespace SolmeNo
                     // NZ readers are used for every column, so a NULL field becomes the type's
                     // empty value instead of throwing. Related entities are always built here,
                     // even when their ID is zero, unlike branches in GLUtils.
-                    ESN_Vendor vendor = new ESN_Vendor
+                    SyviZo.Models.ESN_Vendor vendor = new SyviZo.Models.ESN_Vendor
                     {                                                
                         VendorId = rs.NZFieldValueID("VendorId"),
                         VendorNumber = rs.NZFieldValueString("VendorNumber"),

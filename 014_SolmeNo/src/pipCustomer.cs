@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SolmeNo.PIPTypes;
 using System.Collections;
-using shDBI;
 
 
 namespace SolmeNo

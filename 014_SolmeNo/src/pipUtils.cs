@@ -7,9 +7,7 @@ using System.Data;
 using DG.DB;
 using DG.DB.Utils;
 using System.Data.SqlClient;
-using DG.DB.Utils.Encryption;
 using DG.Environment;
-using DG.Utils.Crypt;
 
 
 namespace SolmeNo {
