@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using PriviLix.GARBERO.SolmeNo;
+using SolmeNo;
 
 namespace PriviLix.GARBERO.ESNService
 {

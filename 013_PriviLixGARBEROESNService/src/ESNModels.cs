@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using coshESNService;
 using System.Security.Cryptography.X509Certificates;
-using PriviLix.coshUTL;
-using PriviLix.coshEABL;
 using System.ServiceModel;
 
 namespace PriviLix.GARBERO.ESNService

@@ -7,8 +7,6 @@ using System.Security.Principal;
 using QuaroVik;
 using SolmeNo;
 using Ionic.Zip;
-using shCOMM;
-using shDBI;
 
 /// <summary>
 /// One general ledger journal line. Amount is decimal so money values keep exact cents, with no

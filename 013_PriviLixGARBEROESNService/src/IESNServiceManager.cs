@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 using SyviZo.Models;
 
-using PriviLix.GARBERO.ESN.Contract.Service;
-using PriviLix.GARBERO.ESN.Contract.DataContract;
 using System.ServiceModel;
  
 using System.Security.Cryptography;
-using PriviLix.Utilities;
-using PriviLix.Utilities.ESN;
 
 using log4net; 
 using System.Security.Principal;
 
-using ESN.Common.Utilities;
-using PriviLix.ESN;
 using System.ServiceModel.Description;
 
 using Ionic;

@@ -1,5 +1,3 @@
-using shDALn;
-using shDAL;
 using System;
 using System.Collections.Generic;
 using SolmeNo;

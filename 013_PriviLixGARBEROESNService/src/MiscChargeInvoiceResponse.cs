@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PriviLix.GARBERO.SolmeNo;
+using SolmeNo;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PriviLix.DataConnect;
-using PriviLix.GARBERO.QuaroVik;
 
 namespace PriviLix.GARBERO.ESNService
 {

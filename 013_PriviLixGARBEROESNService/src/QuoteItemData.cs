@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using PriviLix.BusinessLogic.CoreManagementSystem.Item;
-using PriviLix.BusinessLogic.CoreManagementSystem.Customer;
-using PriviLix.FOL.UserContext;
-using PriviLix.FOL.ShoppingCartOperations;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -298,25 +298,25 @@ namespace PriviLix.GARBERO.ESNService
 
                 // A cashbookAccountID of 0 and a null accountingMethod are passed through when the
                 // caller did not supply them.
-                SolmeNo.InsertVendorPaymentResponse response = vendorPayment.AddAPPayment(cashbookAccountID, accountingMethod);
+                SolmeNo.InsertVendorPaymentResponse paymentResponse = vendorPayment.AddAPPayment(cashbookAccountID, accountingMethod);
 
                 // The returned payment is stamped with the caller's account and method only when
                 // they were supplied. Otherwise it keeps whatever AddAPPayment set.
                 if (!string.IsNullOrEmpty(cashbookAccount))
                 {
-                    response.Payment.GLID = cashbookAccountID;
+                    paymentResponse.Payment.GLID = cashbookAccountID;
                 }
                 if (!string.IsNullOrEmpty(paymentMethod))
                 {
-                    response.Payment.Method = accountingMethod;
+                    paymentResponse.Payment.Method = accountingMethod;
                 }
 
                 // Each detail line becomes one response row reporting the cash applied to that
                 // invoice.
-                for (int i = 0; i < response.Payment.Details.Count; i++)
+                for (int i = 0; i < paymentResponse.Payment.Details.Count; i++)
                 {
                     insertVendorPaymentsArray InsertVendorPaymentArray = new insertVendorPaymentsArray();
-                    DG.EA.BL.CoShDepositDetail detail = response.Payment.Details[i];
+                    DG.EA.BL.CoShDepositDetail detail = paymentResponse.Payment.Details[i];
                     InsertVendorPaymentArray.VendorInvoiceNumber = detail.InvoiceNumber;
                     // Detail amounts are stored as negatives, so they are negated for the
                     // response. For example, -125.50 becomes 125.50.
@@ -328,10 +328,10 @@ namespace PriviLix.GARBERO.ESNService
                     ret.InsertVendorPaymentsArray.Add(InsertVendorPaymentArray);
                 }
 
-                ret.StatusDescription = response.ResponseMessage;
+                ret.StatusDescription = paymentResponse.ResponseMessage;
                 // The final status follows the payment call, even if earlier rows carry
                 // invoice-level error messages.
-                ret.Status = (response.IsSuccess) ? ResStrings.SUCCESS : ResStrings.FAILURE;
+                ret.Status = (paymentResponse.IsSuccess) ? ResStrings.SUCCESS : ResStrings.FAILURE;
                 DBUtils.CloseConnection();
             }
             catch (Exception ex)
@@ -476,8 +476,8 @@ namespace PriviLix.GARBERO.ESNService
                     // than as a field.
                     if (showGLAccountNumber)
                     {
-                        apinvoicedetail._AdditionalParameters = new List<KeyValuePair<string, string>>();
-                        apinvoicedetail._AdditionalParameters.Add(new KeyValuePair<string, string>("GL Account Number", item.GLAccountNumber));
+                        apinvoicedetail._AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<string, string>>();
+                        apinvoicedetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("GL Account Number", item.GLAccountNumber));
                     }
 
                     ret.APInvoiceDetailArray.Add(apinvoicedetail);

@@ -11,13 +11,8 @@ namespace PriviLix.GARBERO.ESNService
     /// <summary>
     /// serialized Contract class for processing
     /// </summary>
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        /// <summary>
-        /// Static logger shared by every call; only GetServiceCallNoteUpdateList writes to it, and
-        /// only at Debug level on failure.
-        /// </summary>
-        private static readonly log4net.ILog _oLog = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #region "Implemented Interface Methods"
 
         /// <summary>

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.ServiceModel;
 using DG.DB;
-using DG.DBI;
 
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.GARBERO.SolmeNo;
+using SolmeNo;
+using PIPTypes = SolmeNo.PIPTypes;
 
 using log4net;
 using Ionic.Zip;

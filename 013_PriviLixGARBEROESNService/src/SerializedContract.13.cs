@@ -7,10 +7,9 @@ using DG.DB;
 
 namespace PriviLix.GARBERO.ESNService
 {
-	public class SerializedContract : ISerializedContract
+	public partial class SerializedContract : ISerializedContract
 	{
 		#region Members
-		private static readonly log4net.ILog _oLog = SolmeNo.Messages.oLog;
 
 		#endregion
 		#region Functions

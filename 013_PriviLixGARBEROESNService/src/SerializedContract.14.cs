@@ -9,9 +9,8 @@ using System.Configuration;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly ILog _oLog = LogManager.GetLogger(typeof(SerializedContract));
 
 
         public TALVIVEXEditTicket4 TALVIVEXEditTicket4

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Text;
 using DG.DB;
-using DG.Session;
-using PriviLix.GARBERO.ESNService.CompanyWebServiceMETSInfo;
 using SolmeNo;
 using SolmeNo.Resources;
 using log4net;
@@ -13,10 +11,9 @@ using Environment = System.Environment;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
         #region declarations
-        static readonly ILog _oLog = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         #endregion declarations
 
         #region web service implementations
@@ -258,9 +255,9 @@ namespace PriviLix.GARBERO.ESNService
                         talviVexGetEquipment.AdditionalParameters = new List<KeyValuePair<string, string>>();
 
                         if (hasTerritory)
-                            talviVexGetEquipment.AdditionalParameters.Add(new KeyValuePair<string, string>("Territory", oRs.FieldValueString("Territory")));
+                            talviVexGetEquipment.AdditionalParameters.Add(new KeyValuePair<string, string> { Key = "Territory", Value = oRs.FieldValueString("Territory") });
                         if (hasTechnician)
-                            talviVexGetEquipment.AdditionalParameters.Add(new KeyValuePair<string, string>("Technician", oRs.FieldValueString("Technician")));
+                            talviVexGetEquipment.AdditionalParameters.Add(new KeyValuePair<string, string> { Key = "Technician", Value = oRs.FieldValueString("Technician") });
 
                         // The code moves to the next result set only when the equipment set had a
                         // row. If it was empty, the next check sees the same empty set, so the

@@ -6,17 +6,11 @@ using System.ServiceModel.Web;
 using QuaroVik;
 
 // COSH Utils
-using coshutl = CSIUtilities.Common;
-using CSIUtilities.Common;
-using CSIUtilities.Database;
 using DUT = SolmeNo.DBUtils;
 using ES = SolmeNo;
-using SU = SolmeNo.StringUtils;
 using PT = SolmeNo.PIPTypes;
-using pipServiceAgreement = SolmeNo.pipServiceAgreement;
 using pipUtils = SolmeNo.pipUtils;
 using pipEquipmentUtils = SolmeNo.pipEquipmentUtils;
-using CSIUtilities.Common.Security;
 using log4net;
 using log4net.Config;
 
@@ -24,10 +18,6 @@ namespace PriviLix.GARBERO.ESNService
 {
 	public partial class SerializedContract : ISerializedContract
 	{
-		/// <summary>
-		/// Fire log file when debug is true
-		/// </summary>
-		private static readonly log4net.ILog _oLog = LogHelper.GetLogger();
 		
         public TALVIVEXTicketDetails2 TALVIVEXTicketDetails2(string pgmid, string userid, string password, string dataBaseInstance,  string ticketNumber, List<KeyValuePair<string, string>> additionalParameters)
         {

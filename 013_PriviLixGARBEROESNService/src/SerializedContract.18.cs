@@ -32,7 +32,7 @@ namespace PriviLix.GARBERO.ESNService {
             // checked against it.
             string _databaseInstance = string.IsNullOrWhiteSpace(dataBaseInstance) ? ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance;
             DRABENEXInsertMeterReadings response = new DRABENEXInsertMeterReadings();
-            ESNService.meterReadings responseReadings = new ESNService.meterReadings();
+            meterReadings responseReadings = new meterReadings();
             responseReadings.MeterDate = meterDate;
             responseReadings.Status = SolmeNo.Resources.ResStrings.SUCCESS;
             responseReadings.StatusDescription = string.Empty;

@@ -1,5 +1,4 @@
 using DG.DB;
-using PriviLix.GARBERO.ESNService.Properties;
 using SolmeNo;
 using SolmeNo.Resources;
 using log4net;
@@ -16,9 +15,8 @@ namespace PriviLix.GARBERO.ESNService
     /// Status and StatusDescription report the outcome; errors are reported there rather than
     /// thrown to the caller.
     /// </summary>
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        static readonly ILog _oLog = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         public GetContractDetail GetContractDetail(string pgmid, string userid, string password, string dataBaseInstance, string contractNumber, List<KeyValuePair<string, string>> additionalParameters)
         {

@@ -4,7 +4,7 @@ namespace PriviLix.GARBERO.ESNService
     using System.Collections.Generic;
     using System.Configuration;
     using System.Linq;
-    using PriviLix.GARBERO.SyviZo.Filters;
+    using SyviZo.Filters;
     using SolmeNo;
 
     public partial class SerializedContract : ISerializedContract
@@ -95,7 +95,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesOrderDetails");
+                }, "GetActiveSalesOrderDetails", 1, true);
 
                 // A failed check returns early. The finally block below still runs, so the
                 // connection is closed on this path too.
@@ -222,7 +222,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveRecentlyPurchasedItems");
+                }, "GetLiveRecentlyPurchasedItems", 1, true);
 
                 // Only STARTDATE and ENDDATE are read, matched without regard to letter case.
                 // Other keys are ignored. If a key appears twice, the later value wins.
@@ -249,7 +249,7 @@ namespace PriviLix.GARBERO.ESNService
                 // Filters are parsed before the customer is checked. A bad date string is
                 // therefore reported even when the customer number is also invalid.
                 var customerValidation =
-                    SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber");
+                    SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber", true);
 
                 if (!customerValidation.IsValid)
                 {
@@ -335,7 +335,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveSalesOrders");
+                }, "GetLiveSalesOrders", 1, true);
 
                 string orderNumber = null;
                 string poNumber = null;
@@ -345,7 +345,7 @@ namespace PriviLix.GARBERO.ESNService
                 var startDate = DateTime.MinValue;
                 var endDate = DateTime.Now;
                 var customerValidation =
-                   SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber");
+                   SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber", true);
 
                 // The customer is checked before the filters are parsed. An invalid customer
                 // returns before any filter text is converted.
@@ -458,10 +458,10 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveSalesOrderByID");
+                }, "GetLiveSalesOrderByID", 1, true);
 
                 var customerValidation =
-                   SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber");
+                   SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber", true);
 
                 if (!customerValidation.IsValid)
                 {
@@ -476,7 +476,7 @@ namespace PriviLix.GARBERO.ESNService
                 }
 
                 var orderValidation =
-                    SolmeNo.ParameterValidators.ValidateSalesOrder(orderNumber, "OrderNumber");
+                    SolmeNo.ParameterValidators.ValidateSalesOrder(orderNumber, "OrderNumber", true);
 
                 if (!orderValidation.IsValid)
                 {
@@ -612,7 +612,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesQuoteDetails");
+                }, "GetActiveSalesQuoteDetails", 1, true);
 
                 if (!ValidateGetActiveSalesQuoteDetailsQuoteNumberParameter(salesQuoteNumber))
                 {
@@ -720,7 +720,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesOrdersByDate");
+                }, "GetActiveSalesOrdersByDate", 1, true);
 
                 // Must run before the id lookups below, which expect a contact and customer that
                 // exist.
@@ -926,7 +926,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "PRIVILIXEquimentListLookup");
+                }, "PRIVILIXEquimentListLookup", 1, true);
 
                 // The filter values are passed unchanged to the lookup. No parameter is validated
                 // here.

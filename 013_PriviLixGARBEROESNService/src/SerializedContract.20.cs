@@ -10,9 +10,8 @@ using System.Text;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly log4net.ILog _oLog = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         public TALVIVEXEditTicket3 TALVIVEXEditTicket3(string pgmid, string userid, string password,
             string dataBaseInstance, string CallNumber, string ProblemCodes, string ResolutionCodes, string QueueNumber, 

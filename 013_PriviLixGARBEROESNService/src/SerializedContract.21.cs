@@ -8,9 +8,8 @@ using log4net;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        static readonly ILog _oLog = SolmeNo.Utils.SetupLogger();
 
         #region TALVIVEXAddTicket3
 

@@ -9,10 +9,7 @@ using DG.DB;
 using System.Web.UI;
 using System.IO;
 using System.Net.Mail;
-using PriviLix.GARBERO.QuaroVik;
 using SolmeNo;
-using SolmeNo.Enums;
-using SolmeNo.Exceptions;
 using SolmeNo.Resources;
 using Rijndael = System.Security.Cryptography.RijndaelManaged;
 
@@ -20,7 +17,6 @@ namespace PriviLix.GARBERO.ESNService
 {
     public partial class SerializedContract : ISerializedContract
     {
-        private static readonly log4net.ILog _oLog = log4net.LogManager.GetLogger(typeof(SerializedContract));
         #region Code For Implementation of service TALVIVEXUpdateCallNote
 
 
@@ -59,7 +55,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "TALVIVEXUpdateCallNote", (int)AuthLevel.Add, true);
+                DBUtils.ValidateRights(ai, "TALVIVEXUpdateCallNote", (int)DBUtils.CO_RIGHTS_ENUM.rInsert, true);
 
                 #region Get parameters
                 if (noteDetailID <= 0 || string.IsNullOrWhiteSpace(callNumber) || string.IsNullOrWhiteSpace(note) || string.IsNullOrWhiteSpace(noteType)
@@ -156,7 +152,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "TALVIVEXGetCallNoteDetails", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "TALVIVEXGetCallNoteDetails", (int)DBUtils.RightsCode.ViewRights, true);
                 if (string.IsNullOrWhiteSpace(ticketNumber))
                 {
                     talviVexGetCallNoteDetails.Status = ResStrings.FAILURE;
@@ -298,7 +294,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "UpdateItemVendor", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "UpdateItemVendor", (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Parameter Validation
                 if (string.IsNullOrWhiteSpace(itemNumber))
@@ -456,7 +452,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "USFTUpdateServiceCallTech", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "USFTUpdateServiceCallTech", (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Parameter Validation
                 if (string.IsNullOrWhiteSpace(callNumber))
@@ -539,7 +535,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "TALVIVEXAttachmentDetail2", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "TALVIVEXAttachmentDetail2", (int)DBUtils.RightsCode.ViewRights, true);
             }
             catch (Exception ex)
             {
@@ -671,7 +667,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "TALVIVEXIsFeatureEnabled", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "TALVIVEXIsFeatureEnabled", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Create and Execute the SQL Command:
                 Command oCmd = new Command();
@@ -743,7 +739,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 // Throws an InvalidOperationException if the user is unauthorized
-                DBUtils.ValidateRights(ai, "TALVIVEXGetCustomerServiceSummary2", (int)AuthLevel.View, true);
+                DBUtils.ValidateRights(ai, "TALVIVEXGetCustomerServiceSummary2", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 if (string.IsNullOrWhiteSpace(CustomerNumber))

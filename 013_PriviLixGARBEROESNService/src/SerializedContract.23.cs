@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.ESNService.DataMgr.SerializedService;
 using log4net;
 using SolmeNo;
 using SolmeNo.Resources;
@@ -14,9 +12,8 @@ using System.Configuration;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly ILog _oLog = LogManager.GetLogger(Logging.GetCallerClass());
 
         /// <summary>
         /// Returns a collection that holds one dashboard entry. Its status is SUCCESS, or FAILURE

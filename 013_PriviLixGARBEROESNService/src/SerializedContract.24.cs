@@ -3,8 +3,6 @@ namespace PriviLix.GARBERO.ESNService
     #region Namespace used
 
     using DG.DB;
-    using DG.ITM;
-    using DG.UTL;
     using SolmeNo;
     using SolmeNo.Resources;
     using log4net;
@@ -21,9 +19,8 @@ namespace PriviLix.GARBERO.ESNService
     /// <summary>
     /// This represents the Serialized  Service Contract for the ESN Service.
     /// </summary>
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly ILog _oLog = null;
 
         #region Methods
 

@@ -17,7 +17,7 @@ using SolmeNo.Resources;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public partial class SerializedContract : PriviLix.GARBERO.QuaroVik.ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
         /// <summary>
         /// This function will modify a ticket. If a file is added, the file needs to be copied to the network share

@@ -8,22 +8,19 @@ using log4net;
 
 using SolmeNo;
 using SolmeNo.Resources;
+using enumServices = SolmeNo.Consts.ESN_MethodName;
 using Ionic.Zip;
 
         using PriviLix.GARBERO.ESNService;
-        using PriviLix.GARBERO.QuaroVik;
 
-using DG.GenericException;
 using DG.DB;
 
-using PriviLixUtilities;
 
     
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-		private static readonly ILog _oLog = LogManager.GetLogger(typeof(SerializedContract));
 
 		public TALVIVEXAddTicket2 TALVIVEXAddTicket2(string pgmid,string userid, string password, string dataBaseInstance, DateTime CallDate, string BillToNumber, string EquipmentNumber, string EquipDesc, string EquipModel, string EquipSN, string Caller, string ContactNumber, string Description, string EQCustNumber, string CallType, string TechnicianNumber, string AddressStreet, string AddressCity, string AddressState, string AddressZip, string ProblemCodes, string ResolutionCodes, string Priority, string Status, string OnHoldCode, DateTime EstStartDate, bool IsTicket, string CancelCode, string CancelDescription, string CloseDate, DHD_AddFile[] addFileArray, DHD_NoteAttachment[] noteAttachmentArray, DHD_UpdateLaborDetail[] updateLaborDetailArray, DHD_LinkNoteToTicket2[] linkNoteToTicketArray, List<KeyValuePair<string, string>> additionalParameters)
 		{

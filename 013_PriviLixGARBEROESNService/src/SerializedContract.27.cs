@@ -12,9 +12,8 @@ namespace PriviLix.GARBERO.ESNService
     /// Service implementation for sales quotes, with optional sales and purchase orders, and for
     /// service calls.
     /// </summary>
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly log4net.ILog _oLog = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         #region Sales quote API methods
 
@@ -530,15 +529,15 @@ namespace PriviLix.GARBERO.ESNService
                     qIR.StatusDescription = (foundSomethingToLookFor && oEquipment == null ? Environment.NewLine + SolmeNo.Resources.ResErrors.EQUIPMENT_INVALID_ORDER_CREATED_WITHOUT_EQUIPMENT : string.Empty) + (sb.Length > 0 ? sb.ToString() : string.Empty);
                     qIR.Status = SolmeNo.Resources.ResStrings.SUCCESS;
                     qIR.SalesQuoteNumber = oQuoteResp.OrderNumber;
-                    qIR.AdditionalParameters = new List<KeyValuePair<string, string>>();
+                    qIR.AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<string, string>>();
                     // Order numbers are returned only for orders that were actually created.
                     if (createSalesOrderFromQuote && salesOrderNumber != null)
                     {
-                        qIR.AdditionalParameters.Add(new KeyValuePair<string, string>("SalesOrderNumber", salesOrderNumber));
+                        qIR.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("SalesOrderNumber", salesOrderNumber));
                     }
                     if (createPurchaseOrder && purchaseOrderNumber != null)
                     {
-                        qIR.AdditionalParameters.Add(new KeyValuePair<string, string>("PurchaseOrderNumber", purchaseOrderNumber));
+                        qIR.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("PurchaseOrderNumber", purchaseOrderNumber));
                     }
                     qIRp.Add(qIR);
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PriviLix.PB.QuaroVik;
 using System.Configuration;
 using SolmeNo;
 using SolmeNo.Resources;

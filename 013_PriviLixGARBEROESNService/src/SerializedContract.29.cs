@@ -11,24 +11,13 @@ using System.Globalization;
 using System.Configuration;
 using System.Collections;
 
-using DBI_Base;
-using ITG_Base;
-using XMLConfig;
-using FSDBUpdate;
 using Ionic.Zip;
 using System.Data;
-using sh.FileSys;
-using shcomm;
-using shUTL;
-using shDBUTL;
-using DBI;
-using ITG;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly ILog _oLog = LogManager.GetLogger(MethodInfo.GetCurrentMethod().ToString());
 #region AssestIDList
         public AssetIdList AssetIdList(string pgmid, string userid, string password, string dataBaseInstance, string equipmentID, string make, string modelNumber, string serialNumber, string macAddress)
         {
@@ -334,7 +323,7 @@ namespace PriviLix.GARBERO.ESNService
                         try
                         {
                             // This will throw an exception if the user doesn't have access to the sales rep module
-                            DBUtils.CheckRights(Consts.SecuredObject.SRV_SALESAGENT.DescriptiveText(), DBUtils.CO_RIGHTS_ENUM.GET, proposedAuthInfo);
+                            DBUtils.CheckRights(Consts.SecuredObject.Agents.DescriptiveText(), DBUtils.CO_RIGHTS_ENUM.rSelect, proposedAuthInfo);
                         }
                         catch (Exception)
                         {
@@ -347,12 +336,12 @@ namespace PriviLix.GARBERO.ESNService
                         }
 
                         bool isAdminUser = DBUtils.IsAdminGroup(proposedAuthInfo);
-                        authinfo.AdditionalParameters = new List<KeyValuePair<string,string>>() { new KeyValuePair<string,string>("isAdminUserGroup", isAdminUser.ToString()) };
+                        authinfo.AdditionalParameters = new List<KeyValuePair<string,string>>() { new KeyValuePair<string,string> { Key = "isAdminUserGroup", Value = isAdminUser.ToString() } };
                     }
                     else if (salesRepAuthenticate && proposedAuthInfo.User.Trim().ToUpper() != "ADMIN")
                     {
                         bool isAdminUser = DBUtils.IsAdminGroup(proposedAuthInfo);
-                        authinfo.AdditionalParameters = new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("isAdminUserGroup", isAdminUser.ToString()) };
+                        authinfo.AdditionalParameters = new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string> { Key = "isAdminUserGroup", Value = isAdminUser.ToString() } };
                         if (!CustomerUtils.HasSalesRepPosition(userid))
                         {
                             authinfo.IsAuthenticated = false;
@@ -364,7 +353,7 @@ namespace PriviLix.GARBERO.ESNService
                     }
                     else
                     {
-                        authinfo.AdditionalParameters = new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("isAdminUserGroup", "True") };
+                        authinfo.AdditionalParameters = new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string> { Key = "isAdminUserGroup", Value = "True" } };
                     }
 
                 }

@@ -5,8 +5,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Data;
 using DG.DB;
-using DG.COMM;
-using PriviLix.GARBERO.QuaroVik;
 using SolmeNo;
 using SolmeNo.Resources;
 using log4net;

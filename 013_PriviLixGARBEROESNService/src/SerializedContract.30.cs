@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Configuration;
-using PRIVILIXDataCouriers;
 using QuaroVik;
 using SolmeNo;
 using SolmeNo.Resources;

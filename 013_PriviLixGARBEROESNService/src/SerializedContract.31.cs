@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
-using PriviLix.GARBERO.QuaroVik;
 using System.Configuration;
 using System.ServiceModel.Web;
 using log4net;
@@ -12,9 +11,8 @@ using log4net.Config;
 namespace PriviLix.GARBERO.ESNService
 {
     [SuppressMessage("Microsoft.Security", "CA2122:DoNotIndirectlyExposeMethodsWithLinkDemands", Justification = "This is just a service REST interface, no point adding extra authentication.")]
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        private static readonly ILog _oLog = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         #region "PRIVILIX DHD Specific Data Calls"
         

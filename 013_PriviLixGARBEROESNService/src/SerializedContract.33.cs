@@ -5,9 +5,8 @@ using System.Reflection;
 using System.ServiceModel;
 using System.Configuration;
 
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.GARBERO.SolmeNo;
-using PriviLix.GARBERO.SolmeNo.Resources;
+using SolmeNo;
+using SolmeNo.Resources;
 
 using DG.DB;
 

@@ -8,15 +8,11 @@ using System.Management;
 using System.ServiceModel;
 using System.Text;
 
-using coshUTL;
 
 using SolmeNo;
 using DG.DB;
 using QuaroVik;
 using SolmeNo.Resources;
-using coshEABL;
-using coshDBUTL;
-using dsAccounting = coshDBUTL.dsAccounting;
 using Ionic.Zip;
 using log4net;
 

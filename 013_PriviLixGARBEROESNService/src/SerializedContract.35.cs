@@ -7,7 +7,6 @@ using QuaroVik;
 using SolmeNo;
 using SolmeNo.Resources;
 using log4net;
-using EABL = DG.DataAccess.EABL;
 
 namespace PriviLix.GARBERO.ESNService
 {

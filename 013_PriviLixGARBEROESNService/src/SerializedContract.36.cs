@@ -10,12 +10,10 @@ namespace PriviLix.GARBERO.ESNService
     /// stored procedure. It returns a list of status entries instead of throwing, so callers must
     /// check Status on the returned entry.
     /// </summary>
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
 
 
-        // log instance for the entire SerializedContract class.
-        private static readonly log4net.ILog _oLog = ESNService._oLoggerRef;
 
         public TALVIVEXGetFileSettings TALVIVEXGetFileSettings(string pgmid, string userid, string password, string dataBaseInstance, List<KeyValuePair<string, string>> additionalParameters)
         {

@@ -24,11 +24,8 @@ namespace PriviLix.GARBERO.ESNService
 	/// All changes to the serialized structures, including forwardcompatibility, should be 
 	/// served through either a new class or method.
 	/// </summary>
-	public class SerializedContract : ISerializedContract
+	public partial class SerializedContract : ISerializedContract
 	{
-		public const string ESN_BOOTSTRAPPER_EXE = @"ESNBootstrapper.exe";
-
-        private static readonly ILog _oLog = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 		#region TALVIVEXUpdateNotificationRead
 		/// <summary>
 		/// Update a dhd notification. typically set notification read to true.
@@ -67,7 +64,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "TALVIVEXUpdateNotificationRead", (int)RightsType.SEC_VIEW, true);
+				}, "TALVIVEXUpdateNotificationRead", (int)DBUtils.RightsCode.ViewRights, true);
 				oCMD = new Command();
 				oCMD.SetProcedure("DHD_UpdateNotificationRead");
 				oCMD.AddInt("@NoteID", noteID);
@@ -124,7 +121,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "TALVIVEXContactMethods", (int)RightsType.SEC_VIEW, true);
+				}, "TALVIVEXContactMethods", (int)DBUtils.RightsCode.ViewRights, true);
 				//get list of contact methods
 				Command oCMD = new Command();
 				oCMD.SetProcedure("DHD_GetContactMethods");
@@ -202,7 +199,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "TALVIVEXCreditCardEnabled", (int)RightsType.SEC_VIEW, true);
+				}, "TALVIVEXCreditCardEnabled", (int)DBUtils.RightsCode.ViewRights, true);
 				// Retrieve whether API is enabled.
 				Command oCMD = new Command();
 				oCMD.SetProcedure("DHD_IsCreditCardProcessingEnabled");
@@ -264,7 +261,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "TALVIVEXGetNotificationCount", (int)RightsType.SEC_VIEW, true);
+				}, "TALVIVEXGetNotificationCount", (int)DBUtils.RightsCode.ViewRights, true);
 
 				// validate parameter
 				if (string.IsNullOrEmpty(agentNumber))
@@ -340,7 +337,7 @@ namespace PriviLix.GARBERO.ESNService
 				// Check For Valid Version, Rights, and Connection
 				try
 				{
-					DBUtils.ValidateRights(oAuthInfo, "TALVIVEXGetUnassignedTech", (int)RightsType.SEC_VIEW, true);
+					DBUtils.ValidateRights(oAuthInfo, "TALVIVEXGetUnassignedTech", (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch (Exception x)
 				{
@@ -417,7 +414,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "GetRelatedServiceCalls", (int)RightsType.SEC_VIEW, true);
+				}, "GetRelatedServiceCalls", (int)DBUtils.RightsCode.ViewRights, true);
 
 				#region origial call id
 				if (string.IsNullOrWhiteSpace(originalServiceCallNumber))
@@ -517,7 +514,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "GetServiceCall", (int)RightsType.SEC_VIEW, true);
+				}, "GetServiceCall", (int)DBUtils.RightsCode.ViewRights, true);
 
 				#region Call# Validation
 				if (string.IsNullOrWhiteSpace(callNumber))
@@ -675,7 +672,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "GetTechnicianList", (int)RightsType.SEC_VIEW, true);
+				}, "GetTechnicianList", (int)DBUtils.RightsCode.ViewRights, true);
 
 				// Get List Technician
 
@@ -851,7 +848,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = dbInstance,
 					Password = password,
 					Version = "8.5.0"
-				}, "InvoiceList2", (int)RightsType.SEC_VIEW, true);
+				}, "InvoiceList2", (int)DBUtils.RightsCode.ViewRights, true);
 
 				#region for specified additional parameters, set known values
 				if (additionalParameters != null && additionalParameters.Count > 0)

@@ -3,21 +3,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using DG.DB;
-using PriviLix.GARBERO.QuaroVik;
 using SolmeNo;
 using SolmeNo.Resources;
 
 namespace PriviLix.GARBERO.ESNService
 {
-	public class SerializedContract: ISerializedContract
+	public partial class SerializedContract: ISerializedContract
 	{
 		#region Constants
 
-		/// <summary>
-		/// Logging object for the class.
-		/// </summary>
-		private static readonly log4net.ILog _oLog =
-			log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
 
 		#endregion
@@ -44,7 +38,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				try
 				{
-					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.TALVIVEXUserProfile.ToString(), (int)RightTypeValues.Query, true);
+					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.TALVIVEXUserProfile.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch (Exception ex)
 				{
@@ -97,8 +91,8 @@ namespace PriviLix.GARBERO.ESNService
 					o.NextResults();
 					if (o.HasMoreRecords() && !o.FieldValueIsNull("DeskTechVersion"))
 					{
-						record.AdditionalParameters = new List<KeyValuePair<String, String>>();
-						record.AdditionalParameters.Add(new KeyValuePair<String, String>("DeskTechVersion", o.NZFieldValueString("DeskTechVersion")));
+						record.AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<String, String>>();
+						record.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>("DeskTechVersion", o.NZFieldValueString("DeskTechVersion")));
 						o.MoveNext();
 					}
 				}
@@ -141,7 +135,7 @@ namespace PriviLix.GARBERO.ESNService
 				oAuthInfo.User = userid;                oAuthInfo.CompanyID = _comp;                oAuthInfo.Password = password;                oAuthInfo.Version = "8.5.0";
 				//AuthInfo versions are not the same and not known thus the Version is hardcoded.
 
-				SolmeNo.DBUtils.ValidateRights(oAuthInfo, PriviLix.GARBERO.QuaroVik.EndPoint.CustomerBalance.ToString(), (int)RightTypeValues.Query, true);
+				SolmeNo.DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.CustomerBalance.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 
 
 				if (string.IsNullOrWhiteSpace(customerNumber))
@@ -158,7 +152,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				ESN_CustomerBalanceReport _oCustomerBalReport = _oCustomer.GetCustomerBalance();
 				
-					PriviLix.GARBERO.QuaroVik.customerbalance oCB = new customerbalance();
+					customerbalance oCB = new customerbalance();
 					oCB._Number = _oCustomerBalReport.CustomerNumber;
 					oCB._AccountBalance = (decimal)_oCustomerBalReport.AccountBalance;
 					oCB._FinanceChargeBalance = (decimal)_oCustomerBalReport.FinanceCharge;
@@ -193,7 +187,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				try
 				{
-					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.InvoiceDetail2.ToString(), (int)RightTypeValues.Query, true);
+					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.InvoiceDetail2.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch (Exception ex)
 				{
@@ -220,7 +214,7 @@ namespace PriviLix.GARBERO.ESNService
 					record._ShipToNumber = _list[0].ShipToCustomerNumber;
 					record._SalesRepID = _list[0].SalesRepNumber;
 
-					record._AdditionalParameters = new List<KeyValuePair<String, String>>();
+					record._AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<String, String>>();
 					AddIncludedAdditionalParameter(additionalParameters, record, "IncludeAttention", "Attention", _list[0].Attention.ToString());
 
 					string dueDate = _list[0].DueDate != DateTime.MinValue ? _list[0].DueDate.ToString("yyyy-MM-dd") : string.Empty;
@@ -263,7 +257,7 @@ namespace PriviLix.GARBERO.ESNService
 						invoiceArrayRecord._CallID = item.CallNumber;
 						invoiceArrayRecord._ChargeType = item.ChargeType;
 
-						invoiceArrayRecord._AdditionalParameters = new List<KeyValuePair<String, String>>();
+						invoiceArrayRecord._AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<String, String>>();
 
 						if (additionalParameters.Where(a => a.Key.Equals("IncludeMeterGroupDetails")).Count() > 0)
 						{
@@ -272,8 +266,8 @@ namespace PriviLix.GARBERO.ESNService
 								out includeAttributes);
 							if (includeAttributes)
 							{
-								invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MeterGroupID", item.MeterGroupId.ToString()));
-								invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MeterGroupName", item.MeterGroupName.ToString()));
+								invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MeterGroupID", item.MeterGroupId.ToString()));
+								invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MeterGroupName", item.MeterGroupName.ToString()));
 							}
 						}
                         if (additionalParameters.Where(a => a.Key.Equals("IncludeBillToAddress")).Count() > 0)
@@ -283,13 +277,13 @@ namespace PriviLix.GARBERO.ESNService
                                 out includeAttributes);
                             if (includeAttributes)
                             {
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToAttn", item.MailToAttn));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToName", item.MailToName));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToAddress", item.MailToAddress));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToCity", item.MailToCity));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToState", item.MailToState));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToZip", item.MailToZip));
-                                invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MailToCountry", item.MailToCountry));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToAttn", item.MailToAttn));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToName", item.MailToName));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToAddress", item.MailToAddress));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToCity", item.MailToCity));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToState", item.MailToState));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToZip", item.MailToZip));
+                                invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MailToCountry", item.MailToCountry));
                             }
                          }
 
@@ -300,7 +294,7 @@ namespace PriviLix.GARBERO.ESNService
 								out includeAttributes);
 							if (includeAttributes)
 							{
-								invoiceArrayRecord._AdditionalParameters.Add(new KeyValuePair<string, string>("MeterType", item.MeterType));
+								invoiceArrayRecord._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("MeterType", item.MeterType));
 							}
 						}
 						subTotal = subTotal + (Decimal)item.ExtendedPrice;
@@ -349,7 +343,7 @@ namespace PriviLix.GARBERO.ESNService
 					out includeAttributes);
 				if (includeAttributes)
 				{
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key, value));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key, value));
 				}
 			}
 		}
@@ -375,11 +369,11 @@ namespace PriviLix.GARBERO.ESNService
 					out includeAttributes);
 				if (includeAttributes)
 				{
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key + "_CustomerName", location.CustomerName));
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key + "_Address", location.Address));
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key + "_City", location.City));
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key + "_State", location.State));
-					oInvoiceDetail._AdditionalParameters.Add(new KeyValuePair<string, string>(key + "_Zip", location.Zip));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key + "_CustomerName", location.CustomerName));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key + "_Address", location.Address));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key + "_City", location.City));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key + "_State", location.State));
+					oInvoiceDetail._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>(key + "_Zip", location.Zip));
 				}
 			}
 		}
@@ -397,7 +391,7 @@ namespace PriviLix.GARBERO.ESNService
 				oAuthInfo.User = userid;                oAuthInfo.CompanyID = _comp;                oAuthInfo.Password = password;                oAuthInfo.Version = "8.5.0";
 				//AuthInfo versions are not the same and not known thus the Version is hardcoded.
 
-				SolmeNo.DBUtils.ValidateRights(oAuthInfo, PriviLix.GARBERO.QuaroVik.EndPoint.CustomerDetail.ToString(), (int)RightTypeValues.Query, true);
+				SolmeNo.DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.CustomerDetail.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 
 				if (string.IsNullOrWhiteSpace(customerNumber))
 				{
@@ -441,7 +435,7 @@ namespace PriviLix.GARBERO.ESNService
 				{
 					while (oCustomerRS.HasMoreRecords())
 					{
-						PriviLix.GARBERO.QuaroVik.customerdetail oCDRecord = new customerdetail();
+						customerdetail oCDRecord = new customerdetail();
 
 						oCDRecord._Number = oCustomerRS.FieldValueString("CustomerNumber");
 						oCDRecord._Name = oCustomerRS.NZFieldValueString("CustomerName");
@@ -509,7 +503,7 @@ namespace PriviLix.GARBERO.ESNService
 				oAuthInfo.User = userid;                oAuthInfo.CompanyID = _comp;                oAuthInfo.Password = password;                oAuthInfo.Version = "8.5.0";
 				//AuthInfo versions are not the same and not known thus the Version is hardcoded.
 
-				SolmeNo.DBUtils.ValidateRights(oAuthInfo, PriviLix.GARBERO.QuaroVik.EndPoint.CustomerList.ToString(), (int)RightTypeValues.Query, true);
+				SolmeNo.DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.CustomerList.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 
 				SQLString oSQLCustomerList = new SQLString(@"SELECT
 						arc.CustomerNumber, 
@@ -644,7 +638,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				try
 				{
-					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.TALVIVEXGetLocations.ToString(), (int)RightTypeValues.Query, true);
+					DBUtils.ValidateRights(oAuthInfo, QuaroVik.EndPoint.TALVIVEXGetLocations.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch (Exception ex)
 				{

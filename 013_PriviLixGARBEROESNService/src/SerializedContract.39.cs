@@ -7,7 +7,7 @@ using System.Configuration;
 using SolmeNo.Resources;
 
 namespace PriviLix.GARBERO.ESNService {
-    public partial class SerializedContract : PriviLix.GARBERO.ESN.ISerializedContract {
+    public partial class SerializedContract : ISerializedContract {
 
         #region Desk Helpdesk Methods
 
@@ -354,33 +354,33 @@ namespace PriviLix.GARBERO.ESNService {
                         ticketDetails.CancelDescription = oResults.NZFieldValueString("CancelDescription");
                         if (!oResults.FieldValueIsNull("CloseDate")) ticketDetails.CloseDate = oResults.FieldValueDateTime("CloseDate").ToString("yyyy-MM-dd HH:mm:ss");
                         KeyValuePair<String, String> tKVP = new KeyValuePair<String, String>();
-                        ticketDetails.AdditionalParameters = new List<KeyValuePair<String, String>>();
+                        ticketDetails.AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<String, String>>();
                         // BillCode is added only when the column exists. The other four keys are
                         // always present, with "" when their column is missing, so callers may see
                         // four or five entries.
                         if (foundBillCode) {
                             tKVP.Key = "BillCode";
                             tKVP.Value = oResults.NZFieldValueString("BillCode");
-                            ticketDetails.AdditionalParameters.Add(tKVP);
+                            ticketDetails.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>(tKVP.Key, tKVP.Value));
                         }
                         // A fresh pair is created before each Add, so every entry in the list
                         // holds its own key and value.
                         tKVP = new KeyValuePair<String, String>();
                         tKVP.Key = "QueueNumber";
                         tKVP.Value = (foundQueue ? oResults.NZFieldValueString("QueueNumber") : "");
-                        ticketDetails.AdditionalParameters.Add(tKVP);
+                        ticketDetails.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>(tKVP.Key, tKVP.Value));
                         tKVP = new KeyValuePair<String, String>();
                         tKVP.Key = "EquipDescription";
                         tKVP.Value = (foundEquipDescr ? oResults.NZFieldValueString("EquipDescription") : "");
-                        ticketDetails.AdditionalParameters.Add(tKVP);
+                        ticketDetails.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>(tKVP.Key, tKVP.Value));
                         tKVP = new KeyValuePair<String, String>();
                         tKVP.Key = "ItemNumber";
                         tKVP.Value = (foundItemNbr ? oResults.NZFieldValueString("ItemNumber") : "");
-                        ticketDetails.AdditionalParameters.Add(tKVP);
+                        ticketDetails.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>(tKVP.Key, tKVP.Value));
                         tKVP = new KeyValuePair<String, String>();
                         tKVP.Key = "ItemDescription";
                         tKVP.Value = (foundItemDescr ? oResults.NZFieldValueString("ItemDescription") : "");
-                        ticketDetails.AdditionalParameters.Add(tKVP);
+                        ticketDetails.AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<String, String>(tKVP.Key, tKVP.Value));
                     }
                     // The second result set holds the labor lines. It is read even when the first
                     // set had no ticket row.

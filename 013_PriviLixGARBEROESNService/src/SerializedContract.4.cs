@@ -697,7 +697,7 @@ namespace PriviLix.GARBERO.ESNService
             // Distinct keeps one entry per parent key, so each work order group below is built
             // once even when several calls share it. The order of the groups follows the first
             // time each key appears in the query result.
-            IEnumerable<string> pkNumbers = _callDetails.Select(p => p.ParentKeyNumber).Distinct();
+            IEnumerable<string> pkNumbers = _callDetails.Select(p => p.WorkOrderNumber).Distinct();
 
             var customerServiceCallsByDateResponse = new CustomerServiceCallsByDateResponse
             {
@@ -728,7 +728,7 @@ namespace PriviLix.GARBERO.ESNService
                     // This rescans every row for each parent key, so the work is rows times
                     // distinct keys. For example, 50 rows across 10 work orders make 500
                     // comparisons.
-                    foreach (var customerServiceCallByDate in _callDetails.Where(p => p.ParentKeyNumber == wkNumber))
+                    foreach (var customerServiceCallByDate in _callDetails.Where(p => p.WorkOrderNumber == wkNumber))
                     {
                         var srvCallSrvcInvRow = new CustomerServiceCallByDate
                         {

@@ -1,7 +1,5 @@
 using DG.DB;
-using PriviLix.GARBERO.Contract;
 using SolmeNo;
-using SolmeNo.Enums;
 using SolmeNo.Resources;
 using System;
 using System.Collections.Generic;
@@ -27,7 +25,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // An exception thrown by the rights check is caught below and reported as a
                 // FAILURE entry carrying the exception message; no query runs in that case.
-                DBUtils.ValidateRights(new SolmeNo.AuthInfo() { CompanyID = compid, Password = password, User = userid, Version = "8.5.0" }, "TALVIVEXTicketList", (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new SolmeNo.AuthInfo() { CompanyID = compid, Password = password, User = userid, Version = "8.5.0" }, "TALVIVEXTicketList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // The technician number is the only required input. Without it the method returns
                 // a FAILURE entry before any database work.
@@ -157,7 +155,7 @@ namespace PriviLix.GARBERO.ESNService
 
             try
             {
-                DBUtils.ValidateRights(new SolmeNo.AuthInfo() { CompanyID = compid, Password = password, User = userid, Version = "8.5.0" }, "TALVIVEXTicketQueueList", (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new SolmeNo.AuthInfo() { CompanyID = compid, Password = password, User = userid, Version = "8.5.0" }, "TALVIVEXTicketQueueList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 Command command = new Command();
                 command.SetProcedure("DHD_GetGroups");
@@ -225,7 +223,7 @@ namespace PriviLix.GARBERO.ESNService
             EmployeeList employeeLists = new EmployeeList();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.EmployeeList.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.EmployeeList.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 // The LEFT JOIN keeps agents that have no warehouse. An agent linked to several
                 // warehouses appears once per warehouse.
                 SQLString stringVar = new SQLString("SELECT a.PrefFullName, a.AgentNumber, w.Warehouse\n                    FROM ShAgents a\n                    LEFT JOIN ICWarehouses w ON a.AgentID = w.AgentID\n                    WHERE a.Active = 1 ");
@@ -286,7 +284,7 @@ namespace PriviLix.GARBERO.ESNService
                 // this entry is only returned when the lookup itself runs.
                 getCategory arrayItem = new getCategory();
                 oResult.Add(arrayItem);
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetCategory.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetCategory.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 
                 // A blank category code is rejected with an ArgumentException, which the catch
                 // logs and rethrows to the caller.
@@ -332,7 +330,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 getEquipmentCode arrayItem = new getEquipmentCode();
                 equipmentCodes.Add(arrayItem);
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetEquipmentCode.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetEquipmentCode.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 
                 // A blank equipment code throws, and the exception is logged and rethrown by the
                 // catch.
@@ -374,7 +372,7 @@ namespace PriviLix.GARBERO.ESNService
             GetExpenseCodeList getExpenseCodeLists = new GetExpenseCodeList();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetExpenseCodeList.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetExpenseCodeList.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 
                 SQLString stringVar = new SQLString("SELECT ExpenseCode, Description, Active FROM ICExpenseCodes ");
                 if (!string.IsNullOrWhiteSpace(expenseCode))
@@ -426,7 +424,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 getInventoryCode arrayitem = new getInventoryCode();
                 inventoryCodes.Add(arrayitem);
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetInventoryCode.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetInventoryCode.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 
                 if (string.IsNullOrWhiteSpace(inventoryCode))
                 {
@@ -477,7 +475,7 @@ namespace PriviLix.GARBERO.ESNService
 
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, "GetMachinePerformance", (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, "GetMachinePerformance", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(fileFilter))
                 {
@@ -607,7 +605,7 @@ namespace PriviLix.GARBERO.ESNService
             GetModelList list = new GetModelList();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetModelList.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetModelList.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 SQLString stringVar = new SQLString(" SELECT Model, Active FROM ICModels ");
 
                 Results results;
@@ -643,7 +641,7 @@ namespace PriviLix.GARBERO.ESNService
 
         /// <summary>
         /// Here pgmid, not a database-instance argument, selects the company; a blank value falls
-        /// back to the configured default. The rights check asks for ReadOnly rather than Read.
+        /// back to the configured default. The rights check asks for flags 3 (quotes and orders), not 1.
         /// </summary>
         public OrderStatus GetOrderStatus(string pgmid, string userid, string password, string invoiceNumber)
         {
@@ -651,7 +649,7 @@ namespace PriviLix.GARBERO.ESNService
             OrderStatus orderStatuses = new OrderStatus();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetOrderStatus.ToString(), (int)GARBEROEnums.GARBERORights.ReadOnly, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetOrderStatus.ToString(), 3, true);
                 
                 // A blank invoice number returns one entry with CONFIRMATION_FAILURE and the
                 // invoice-required message, before any query runs.
@@ -735,7 +733,7 @@ namespace PriviLix.GARBERO.ESNService
             GetCategoryList getCategoryLists = new GetCategoryList();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetCategoryList.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetCategoryList.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 SQLString stringVar = new SQLString("SELECT Category, Description, Active FROM ICCategories");
 
                 Results results;
@@ -780,7 +778,7 @@ namespace PriviLix.GARBERO.ESNService
             CustomerEquip customerEquips = new CustomerEquip();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, GARBEROEnums.GARBEROService.GetCustomerEquip.ToString(), (int)GARBEROEnums.GARBERORights.Read, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = compid, Password = password, Version = "8.5.0" }, Consts.ESN_MethodName.GetCustomerEquip.ToString(), (int)DBUtils.RightsCode.ViewRights, true);
                 
                 // An unknown customer number gives a single CONFIRMATION_FAILURE entry rather than
                 // an empty list, so callers can tell "no such customer" from "customer with no

@@ -7,9 +7,8 @@ using System.Globalization;
 using System.Linq;
 using System.Configuration;
 
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.GARBERO.SolmeNo;
-using PriviLix.GARBERO.SolmeNo.Resources;
+using SolmeNo;
+using SolmeNo.Resources;
 
 using DG.DB;
 using log4net;
@@ -17,11 +16,8 @@ using log4net;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
-        //  Best practice is to leave this "readonly" so the same instance is 
-        //  used for the life of the service.
-        private static readonly ILog _oLog = LogManager.GetLogger(typeof(SerializedContract));
 
         public CustomerEquipWithinDates GetCustomerEquipWithinDates(string pgmid, string userid, string password,
                                                                     string custid, string begDate, string endDate)
@@ -168,13 +164,13 @@ namespace PriviLix.GARBERO.ESNService
             catch (System.InvalidOperationException ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             catch (Exception ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             return returnValue;
@@ -221,10 +217,18 @@ namespace PriviLix.GARBERO.ESNService
                 result._ESNVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 result._PipelineVersion = System.Reflection.AssemblyName.GetAssemblyName(AppDomain.CurrentDomain.BaseDirectory
                                                                                          + "PriviLix.InetPipeline.exe").Version.ToString();
-                var fWmiOs = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem")
+                string fWmiOs = null;
+                try
+                {
+                    fWmiOs = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem")
                                   .Get().OfType<System.Management.ManagementObject>()
                                   .Select(mo => mo.GetPropertyValue("Caption").ToString().TrimEnd() + " " +
                                                 mo.GetPropertyValue("OSArchitecture").ToString()).FirstOrDefault();
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no WMI: the OS name is then "Unknown", as when WMI finds none.
+                }
 
                 result._OSName = (fWmiOs != null) ? fWmiOs.ToString() : "Unknown";
 
@@ -260,7 +264,7 @@ namespace PriviLix.GARBERO.ESNService
                                 result._ERPVersion = rSet.FieldValueString("Version");
                                 result._ERPDatabaseVersion = rSet.FieldValueString("DBRevision");
                                 result._SQLVersion = (rSet.FieldValueString("ProductVersion").Trim() + " " + rSet.FieldValueString("Edition")).Trim();
-                                result._AdditionalParameters.Add(new KeyValuePair<string, string>("SchemaVersion", rSet.FieldValueString("SchemaVersion")));
+                                result._AdditionalParameters.Add(new KeyValuePair<string, string> { Key = "SchemaVersion", Value = rSet.FieldValueString("SchemaVersion") });
 
                                 rSet.MoveNext();
                             }
@@ -273,7 +277,7 @@ namespace PriviLix.GARBERO.ESNService
                 catch (Exception ex)
                 {
                     _oLog.Debug(ex.Message);
-                    PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                    SolmeNo.DBUtils.CloseConnection();
                 }
             }
             finally
@@ -317,13 +321,13 @@ namespace PriviLix.GARBERO.ESNService
             catch (System.InvalidOperationException ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             catch (Exception ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             return returnValue;
@@ -394,7 +398,7 @@ namespace PriviLix.GARBERO.ESNService
             catch (Exception ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             return returnValue;
@@ -435,7 +439,7 @@ namespace PriviLix.GARBERO.ESNService
             catch (Exception ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             return returnValue;
@@ -473,13 +477,13 @@ namespace PriviLix.GARBERO.ESNService
             catch (System.InvalidOperationException ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             catch (Exception ex)
             {
                 _oLog.Debug(ex.Message);
-                PriviLix.GARBERO.SolmeNo.DBUtils.CloseConnection();
+                SolmeNo.DBUtils.CloseConnection();
                 throw;
             }
             return returnValue;

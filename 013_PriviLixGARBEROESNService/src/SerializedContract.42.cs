@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.Data;
 using System.Linq;
 using System.Configuration;
-using PriviLix.GARBERO.QuaroVik;
 using SolmeNo;
 using SolmeNo.Resources;
 using log4net;
@@ -13,7 +12,7 @@ using DG.DB;
 
 namespace PriviLix.GARBERO.ESNService
 {
-    public class SerializedContract : ISerializedContract
+    public partial class SerializedContract : ISerializedContract
     {
         public GetModelCategoryList GetModelCategoryList(string pgmid, string userid, string password, string dataBaseInstance, string modelCategory)//OFS-2409
         {
@@ -80,7 +79,7 @@ namespace PriviLix.GARBERO.ESNService
             GetSalesCode _salesCode = new GetSalesCode();
             try
             {
-                PriviLix.GARBERO.QuaroVik.getSalesCode getSalesCode = new getSalesCode();
+                getSalesCode getSalesCode = new getSalesCode();
                 // The empty record is added before the rights check and the query. That way the
                 // response always holds exactly one entry, with only SalesCode and the fields set
                 // when the query reports success.
@@ -170,7 +169,7 @@ namespace PriviLix.GARBERO.ESNService
             GetServiceCode _serviceCode = new GetServiceCode();
             try
             {
-                PriviLix.GARBERO.QuaroVik.getServiceCode getServiceCode = new getServiceCode();
+                getServiceCode getServiceCode = new getServiceCode();
                 // The empty record is added up front so the response always holds exactly one
                 // entry. Its fields stay at their defaults unless the query succeeds.
                 _serviceCode.Add(getServiceCode);
@@ -274,7 +273,7 @@ namespace PriviLix.GARBERO.ESNService
 
                 // This calls the static overload below. That overload swallows database errors, so
                 // a failed lookup still returns a record here rather than throwing.
-                PriviLix.GARBERO.QuaroVik.getUnit getUnitRecord = GetUnit(unit);
+                getUnit getUnitRecord = GetUnit(unit);
                 getUnit.Add(getUnitRecord);
             }
             catch (Exception ex)
@@ -292,7 +291,7 @@ namespace PriviLix.GARBERO.ESNService
         /// </summary>
         public static getUnit GetUnit(string unit)
         {
-            PriviLix.GARBERO.QuaroVik.getUnit getUnit = new PriviLix.GARBERO.QuaroVik.getUnit();
+            getUnit getUnit = new getUnit();
             try
             {
                 // Units are matched on TextID, the same column GetUnitList returns as the unit, so
@@ -914,10 +913,5 @@ namespace PriviLix.GARBERO.ESNService
             insertOrders.Add(_order);
             return insertOrders;
         }
-
-        /// <summary>
-        /// One logger is shared by all instances and by the static GetUnit overload.
-        /// </summary>
-        private static readonly log4net.ILog _oLog = log4net.LogManager.GetLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
     }//SerializedContract class.
 }//namespace PriviLix.GARBERO.ESNService

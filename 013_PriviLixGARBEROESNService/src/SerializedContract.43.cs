@@ -5,7 +5,6 @@ using SolmeNo;
 using SolmeNo.Resources;
 using QuaroVik;
 using System.Xml.Serialization;
-using shDBI;
 using DG.DB;
 using log4net;
 

@@ -8,11 +8,12 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
-using PriviLix.GARBERO.SolmeNo;
-using PriviLix.GARBERO.SolmeNo.Resources;
+using SolmeNo;
+using SolmeNo.Resources;
 
 using DG.DB;
 using log4net;
+using EquipmentLookup;
 
 #endregion Using Statements
 
@@ -310,7 +311,7 @@ namespace PriviLix.GARBERO.ESNService
                         {
                             if (!string.IsNullOrWhiteSpace(equipmentCode))
                             {
-                                if ((equipmentCode1 = ItemUtils.GetItemCode(equipmentCode, ESN_ItemCode.CodeType.EQUIPMENT)) == null)
+                                if ((equipmentCode1 = ItemUtils.GetItemCode(equipmentCode, ESN_ItemCode.CodeType.Equipment)) == null)
                                 {
                                     updateItem._Status = ResStrings.FAILURE;
                                     updateItem._StatusDescription = ResErrors.INVALID_EQUIPMENT_CODE;
@@ -337,7 +338,7 @@ namespace PriviLix.GARBERO.ESNService
                         {
                             if (!string.IsNullOrWhiteSpace(salesCode))
                             {
-                                if ((salesCode1 = ItemUtils.GetItemCode(salesCode, ESN_ItemCode.CodeType.SALES)) == null)
+                                if ((salesCode1 = ItemUtils.GetItemCode(salesCode, ESN_ItemCode.CodeType.Sales)) == null)
                                 {
                                     updateItem._Status = ResStrings.FAILURE;
                                     updateItem._StatusDescription = ResErrors.INVALID_SALES_CODE;
@@ -353,7 +354,7 @@ namespace PriviLix.GARBERO.ESNService
                             {
                                 if (!string.IsNullOrWhiteSpace(serviceCode))
                                 {
-                                    if ((serviceCode1 = ItemUtils.GetItemCode(serviceCode, ESN_ItemCode.CodeType.SERVICE)) == null)
+                                    if ((serviceCode1 = ItemUtils.GetItemCode(serviceCode, ESN_ItemCode.CodeType.Service)) == null)
                                     {
                                         updateItem._Status = ResStrings.FAILURE;
                                         updateItem._StatusDescription = ResErrors.INVALID_SERVICE_CODE;

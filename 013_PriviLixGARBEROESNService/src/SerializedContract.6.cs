@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
-using PriviLix.GARBERO.QuaroVik;
 using DG.DB;
 using SolmeNo;
 using SolmeNo.Resources;

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PriviLix.GARBERO.ESNService.ContractClasses;
 using System.Reflection;
 using System.Configuration;
 using System.ServiceModel;
-using PriviLix.GARBERO.ESNUtility;
-using PriviLix.GARBERO.ESNService.Classes;
-using ESNServiceLayer;
-using ESNLog;
 using System.Diagnostics;
 using System.Globalization;
 using System.Data;
+using EquipmentLookup;
 
 namespace PriviLix.GARBERO.ESNService
 {
@@ -188,13 +184,13 @@ namespace PriviLix.GARBERO.ESNService
         /// inherited from the base call data are not duplicated into the name/value list. Null
         /// property values become empty strings through Convert.ToString.
         /// </summary>
-        private List<KeyValuePair<string,string>> PopulateAdditionalParameter(SolmeNo.ESN_ServiceCallDataEx callData) 
+        private List<System.Collections.Generic.KeyValuePair<string,string>> PopulateAdditionalParameter(SolmeNo.ESN_ServiceCallDataEx callData) 
         {
-            List<KeyValuePair<string, string>> lstAdditionalParams = new List<KeyValuePair<string, string>>();
+            List<System.Collections.Generic.KeyValuePair<string, string>> lstAdditionalParams = new List<System.Collections.Generic.KeyValuePair<string, string>>();
             PropertyInfo[] cdMembers = callData.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance  | BindingFlags.DeclaredOnly);
             foreach (PropertyInfo pInfo in cdMembers)
             { 
-                lstAdditionalParams.Add(new KeyValuePair<string, string>(pInfo.Name, Convert.ToString(callData.GetType().GetProperty(pInfo.Name)?.GetValue(callData, null))));
+                lstAdditionalParams.Add(new System.Collections.Generic.KeyValuePair<string, string>(pInfo.Name, Convert.ToString(callData.GetType().GetProperty(pInfo.Name)?.GetValue(callData, null))));
             }
             return lstAdditionalParams;
         }

@@ -4,21 +4,15 @@ using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
-using EB.UTL;
 using log4net;
-using EB.DBUTL;
-using PriviLix.GARBERO.ESNService.Properties;
 using SolmeNo;
-using SolmeNo.Billing;
-using SolmeNo.Export;
-using SolmeNo.Properties;
 using SolmeNo.Resources;
 using SyviZo;
 using SyviZo.Filters;
 using SyviZo.Models;
 using QuaroVik;
 using QuaroVik.Models;
-using QuaroVik.Filters;
+using EquipmentLookup;
 
 namespace PriviLix.GARBERO.ESNService
 {
@@ -28,19 +22,8 @@ namespace PriviLix.GARBERO.ESNService
 	/// collections are instance fields, so an instance must serve only one call: a reused instance
 	/// would return earlier calls' statuses along with the new ones.
 	/// </summary>
-	public class SerializedContract : ISerializedContract
+	public partial class SerializedContract : ISerializedContract
 	{
-		private Payment _payment = new Payment();
-		private InvoicesPaymentsStatuses _invoicesPayments = new InvoicesPaymentsStatuses();
-		private readonly List<InvoicesPaymentStatus> _invoicesPaymentStatusList = new List<InvoicesPaymentStatus>();
-		private UnappliedPaymentStatuses _unappliedPayments = new UnappliedPaymentStatuses();
-		private List<UnappliedPaymentStatus> _unappliedPaymentStatusList = new List<UnappliedPaymentStatus>();
-		private EquipmentUpdateStatus _equipmentUpdateStatus = new EquipmentUpdateStatus();
-		private string _EquipmentUpdateStatusDescription;
-		private readonly Vendors _vendors = new Vendors();
-		private string _vendorsStatusDescription;
-		private static readonly ILog _oLog = LogManager.GetLogger(typeof(SerializedContract));
-
 		/// <summary>
 		/// Records one payment against the listed invoices. Validation failures come back as
 		/// FAILURE statuses, one per distinct description, and nothing is posted. Otherwise the
@@ -60,7 +43,7 @@ namespace PriviLix.GARBERO.ESNService
 				SolmeNo.AuthInfo authInfo = new SolmeNo.AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
 				// The rights check runs before any input is read. A denial that throws ends up in
 				// the catch below as a FAILURE status carrying the exception message.
-				DBUtils.ValidateRights(authInfo, "InsertInvoicePayment");
+				DBUtils.ValidateRights(authInfo, "InsertInvoicePayment", 1, true);
 
 				// The payment is built before validation because ValidatePayment reads the
 				// _payment field. A null invoiceNumbers array throws here and becomes a FAILURE
@@ -216,7 +199,7 @@ namespace PriviLix.GARBERO.ESNService
 				SolmeNo.AuthInfo authInfo = new SolmeNo.AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
 				// The same rights key as the invoice payment is checked, so a user allowed to post
 				// invoice payments can also post unapplied ones.
-				DBUtils.ValidateRights(authInfo, "InsertInvoicePayment");
+				DBUtils.ValidateRights(authInfo, "InsertInvoicePayment", 1, true);
 				IEnumerable<PaymentStatus> paymentStatusList = ARUtils.ValidatePayment(payment);
 				foreach (PaymentStatus paymentStatus in paymentStatusList)
 				{
@@ -297,7 +280,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				SolmeNo.AuthInfo authInfo = new SolmeNo.AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "UpdateEquipment");
+				DBUtils.ValidateRights(authInfo, "UpdateEquipment", 1, true);
 
 				// Both checks always run, so the description reports every problem at once rather
 				// than only the first.
@@ -451,7 +434,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				SolmeNo.AuthInfo authInfo = new SolmeNo.AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "GetVendors");
+				DBUtils.ValidateRights(authInfo, "GetVendors", 1, true);
 
 				// A null filters object throws inside validation and is reported as a FAILURE.
 				if (!ValidateGetVendorsParameters(filters))
@@ -560,7 +543,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "SaveVendor");
+				DBUtils.ValidateRights(authInfo, "SaveVendor", 1, true);
 
 				// A null vendorNumber throws on Trim. The same applies to every text parameter
 				// trimmed below, so callers must pass empty strings rather than nulls.
@@ -572,7 +555,7 @@ namespace PriviLix.GARBERO.ESNService
 					return rtn;
 				}
 
-				ESN_Vendor oVendor = APUtils.GetVendor(vendorNumber);
+				SolmeNo.ESN_Vendor oVendor = APUtils.GetVendor(vendorNumber);
 
 				// Only existing vendors are accepted, even though the save call is AddOrUpdate.
 				if (oVendor == null)
@@ -767,7 +750,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "GetGLJournalEntries");
+				DBUtils.ValidateRights(authInfo, "GetGLJournalEntries", 1, true);
 
 				// An empty or null module skips the check and is passed on unchanged to the query.
 				if ((!string.IsNullOrEmpty(module)) && (!APUtils.ValidateCoModuleSysCode(module)))
@@ -798,9 +781,9 @@ namespace PriviLix.GARBERO.ESNService
 					e.DeptName = entry.DeptName;
 					e.DeptNumber = entry.DeptNumber;
 
-					e._AdditionalParameters = new List<KeyValuePair<string, string>> { };
-					if (entry.ReferenceNumber != null) { e._AdditionalParameters.Add(new KeyValuePair<string, string>("ReferenceNumber", entry.ReferenceNumber)); }
-					if (entry.BranchNumber != null) { e._AdditionalParameters.Add(new KeyValuePair<string, string>("BranchNumber", entry.BranchNumber)); }
+					e._AdditionalParameters = new List<System.Collections.Generic.KeyValuePair<string, string>> { };
+					if (entry.ReferenceNumber != null) { e._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("ReferenceNumber", entry.ReferenceNumber)); }
+					if (entry.BranchNumber != null) { e._AdditionalParameters.Add(new System.Collections.Generic.KeyValuePair<string, string>("BranchNumber", entry.BranchNumber)); }
 
 					g.GLJournalEntryArray.Add(e);
 				}

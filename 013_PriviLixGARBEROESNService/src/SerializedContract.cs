@@ -9,7 +9,6 @@ using SyviZo.Models;
 using SyviZo.Filters;
 using System.Management;
 using TPL = System.Threading.Tasks;
-using sParser = SolmeNo.SearchFilterParser;
 using log4net;
 
 namespace PriviLix.GARBERO.ESNService

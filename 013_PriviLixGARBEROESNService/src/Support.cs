@@ -11,13 +11,7 @@ using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters.Soap;
 
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.GARBERO.ESNData;
 
-using PriviLix.FEIP.Framework.AppLog;
-using PriviLix.FEIP.Framework.LoginInfo;
-using PriviLix.FEIP.Framework.DataProvider;
-using PriviLix.FEIP.Framework.DBUtilities;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.ServiceModel;
-using PriviLix.GARBERO.QuaroVik;
-using PriviLix.GARBERO.SolmeNo;
+using SolmeNo;
 using log4net;
 
 namespace PriviLix.GARBERO.ESNService

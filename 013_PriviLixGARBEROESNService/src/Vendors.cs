@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PriviLix.GARBERO.QuaroVik.Models;
+using QuaroVik.Models;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PriviLix.GARBERO.SolmeNo;
+using SolmeNo;
 
 namespace PriviLix.GARBERO.ESNService
 {
@@ -8,14 +8,14 @@ namespace PriviLix.GARBERO.ESNService
 	/// The shared reply fields come from StandardResponse; this class adds only the vendor list.
 	/// </summary>
 	[Serializable]
-	public class VendorsResponse : PriviLix.GARBERO.QuaroVik.Models.StandardResponse
+	public class VendorsResponse : QuaroVik.Models.StandardResponse
 	{
 		/// <summary>
 		/// Null until assigned.
 		/// </summary>
-		private List<PriviLix.GARBERO.SyviZo.Models.ESN_Vendor> _vendors;
+		private List<SyviZo.Models.ESN_Vendor> _vendors;
 
-		public List<PriviLix.GARBERO.SyviZo.Models.ESN_Vendor> Vendors
+		public List<SyviZo.Models.ESN_Vendor> Vendors
 		{
 			get { return _vendors; }
 			set { _vendors = value; }

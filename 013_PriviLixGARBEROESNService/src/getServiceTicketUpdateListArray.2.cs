@@ -1,6 +1,6 @@
 using System;
-using PriviLix.GARBERO.QuaroVik.Models;
-using PriviLix.GARBERO.SolmeNo;
+using QuaroVik.Models;
+using SolmeNo;
 
 namespace PriviLix.GARBERO.ESNService
 {

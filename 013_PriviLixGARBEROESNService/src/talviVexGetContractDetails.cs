@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using PriviLix.BusinessLogic.CoreManagementSystem.ContractInfo;
-using PriviLix.BusinessLogic.CoreManagementSystem.Customer;
-using PriviLix.FOL.UserContext;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using PriviLix.BusinessLogic.CoreManagementSystem.CommandMgr;
 
 namespace PriviLix.GARBERO.ESNService
 {
