@@ -1,6 +1,7 @@
 // Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
 // Used by SolmeNo Payment.cs (AR receipts) and JALDETIX_VendorPayment.cs (AP payments), whose
-// payment details ESNService reads back.
+// payment details ESNService reads back, and by the tax engines of 002 quateMex (client registry,
+// customer, warehouse, branch and balance-sheet-group lookups).
 // The receipt, payment and deposit-detail objects hold what the callers set. GL periods,
 // balance-sheet groups and posting are the ERP's own ledger work: they are refused with a
 // NotSupportedException, which the callers report as a failed payment.
@@ -15,12 +16,16 @@ namespace DG.EA.BL
         public enum GL_PERIOD_MODULE_ENUM { GL, PM_VALUE_AP }
 
         public static int GL_GetPeriod(GL_PERIOD_MODULE_ENUM module) { throw Lookup.NotHere("The GL period"); }
+
+        public static CoClientRegistry ClientRegistry { get; } = new CoClientRegistry();
     }
 
     public class CoConnection
     {
         public static CoConnection Instance { get; } = new CoConnection();
         public CoGL GL { get; } = new CoGL();
+        public CoAR AR { get; } = new CoAR();
+        public CoIC IC { get; } = new CoIC();
     }
 
     public class CoGL
@@ -42,16 +47,20 @@ namespace DG.EA.BL
     public class CoGLBranches
     {
         public int DefaultBranchID { get { throw Lookup.NotHere("The default GL branch"); } }
+        public CoGLBranch GetBranch(int branchID) { throw Lookup.NotHere("The GL branch"); }
     }
 
     public class CoGLBalanceSheetGroups
     {
         public int GetBalanceSheetGroupID(int branchID, int divisionID, ref string messages) { throw Lookup.NotHere("The balance sheet group"); }
+        public int GetBalanceSheetGroupIDOrThrow(int branchID, int divisionID, string caller) { throw Lookup.NotHere("The balance sheet group"); }
+        public CoGLBalanceSheetGroup GetBalanceSheetGroup(int balanceSheetGroupID) { throw Lookup.NotHere("The balance sheet group"); }
     }
 
     public class CoAR
     {
         public int PostReceipt(CoARReceipt receipt) { throw Lookup.NotHere("Posting an AR receipt"); }
+        public CoARCustomers Customers { get; } = new CoARCustomers();
     }
 
     public class CoAP

@@ -1,5 +1,6 @@
 // Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
-// Used by SolmeNo (ARUtils.ValidatePayment, Payment.cs, JALDETIX_VendorPayment.cs, pipCustomerUtils).
+// Used by SolmeNo (ARUtils.ValidatePayment, Payment.cs, JALDETIX_VendorPayment.cs, pipCustomerUtils)
+// and by the tax engines of 002 quateMex (the A/R invoice's lines and ship-to, the customer's tax number).
 // Only the members those callers use. Number lookups and invoice loading read the ERP database
 // through DG.DB; saving a customer is the ERP's own work and is refused.
 using System;
@@ -35,12 +36,22 @@ namespace DG.EA.BL
         }
     }
 
-    public class CoARInvoice
+    public class CoARInvoice : CoARInvoiceBase
     {
         public int InvoiceID { get; set; }
-        public int BillToID { get; set; }
         public currency Due { get; set; }
         public CoARAPReceivablePayable ReceivablePayable { get; } = new CoARAPReceivablePayable();
+        public CoARInvoiceDetails Details { get; } = new CoARInvoiceDetails();
+        public double DiscountRate { get; set; }
+        public int FreightTaxFlag { get; set; }
+        public int FreightTaxFlagID { get; set; }
+        public int Period { get; set; }
+        public string ShipToName;
+        public string ShipToAddress;
+        public string ShipToCity;
+        public string ShipToState;
+        public string ShipToCountry;
+        public string ShipToZip;
 
         public static int GetIdForNumber(string invoiceNumber)
         {
@@ -120,6 +131,9 @@ namespace DG.EA.BL
         public int TaxCodeID { get; set; }
         public bool Taxable { get; set; }
         public string WebSite { get; set; }
+        public string CustomerNumber { get; set; }
+        public string TaxNumber { get; set; }
+        public int TaxExemptCodeID { get; set; }
         public string Zip { get; set; }
     }
 }

@@ -9,7 +9,6 @@ using Avalara.AvaTax.Adapter.AddressService;
 using DG.EA.BL;
 using DG.DB;
 using DG.Exceptions;
-using DG.Common.Diagnostics;
 using DG.Common.Utils.JSON;
 using DG.DB.Utils;
 using DG.Environment;
@@ -523,7 +522,7 @@ namespace cyriVan
                 avaLine.ItemCode = taxables.Lines[i].LineItemCode;
                 // The quantity is always sent as positive while the amount keeps its sign, so on a
                 // credit the negative amount alone carries the direction.
-                avaLine.Qty = Math.Abs(taxables.Lines[i].LineQuantity);
+                avaLine.Qty = System.Math.Abs(taxables.Lines[i].LineQuantity);
 
                 avaLine.Amount = currency.ToDecimal(taxables.Lines[i].LineAmount);
                 // Each line's discount flag is sent explicitly, and the header discount is always
@@ -863,7 +862,7 @@ namespace cyriVan
             // Authority names are cut to 15 characters to fit the local TaxAuthority column. A
             // 22-character jurisdiction-and-tax-name string keeps only its first 15 characters, so
             // two long names with the same prefix resolve to the same authority.
-            sRequestAuth = sRequestAuth.Substring(0, Math.Min(15, sRequestAuth.Length));
+            sRequestAuth = sRequestAuth.Substring(0, System.Math.Min(15, sRequestAuth.Length));
 
             SQLString sql = new SQLString("SELECT TaxAuthorityID FROM SHTaxAuthorities WHERE TaxAuthority=[@AuthName]");
             sql.addString("@AuthName", sRequestAuth);
@@ -1140,7 +1139,7 @@ namespace cyriVan
                             // the same "AVA"-prefixed value the map was loaded from.
                             update.Where.Append("MappedBaseFlag = 'AVA[@TransFlag_TaxFlag]'");
                             update.Where.addPreparedString("@TransFlag_TaxFlag", Basic.PrepareStringSQL(lineTaxFlag.TaxFlag));
-                            Connection.ExecuteStatement(update, SQLStatement.StatementType.Update);
+                            Connection.ExecuteStatement(update, SQLStatement.StatementType.UPDATE);
 
                             // The in-memory entry is updated too, so later lines in this session
                             // take the already-mapped branch without writing to the database
@@ -1186,7 +1185,7 @@ namespace cyriVan
                             update.addInt("MappedSubFlagID", e.MappedSubFlagID);
                             update.Where.Append("MappedBaseFlag = 'AVA[@TransFlag_TaxFlag]'");
                             update.Where.addPreparedString("@TransFlag_TaxFlag", Basic.PrepareStringSQL(lineTaxFlag.TaxFlag));
-                            Connection.ExecuteStatement(update, SQLStatement.StatementType.Update);                                                        
+                            Connection.ExecuteStatement(update, SQLStatement.StatementType.UPDATE);                                                        
 
                             line.TaxFlag = flg.BitValue;
                             line.TaxFlagID = flg.TaxFlagID;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using DG;
 using DG.DB;
-using DG.UTL.StringConversion;
 // Board ERP DG Object Libraries
 
 namespace cyriVan

@@ -4,15 +4,7 @@ using System.Collections.Generic;
 
 using DG;
 using DG.DB;
-using DG.UTL.StringConversion;
 // Board ERP DG Object Libraries
-
-using shDB;
-using shDBI;
-// Board ERP DG Database Libraries
-
-using coshDBUTL;
-// Back office Shared Libraries
 
 namespace cyriVan
 {

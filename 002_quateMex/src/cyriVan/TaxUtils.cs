@@ -7,6 +7,7 @@ using DG.Exceptions;
 using DG.Resources;
 using DG.Utils;
 using DG.Utils.Conversion;
+using General = DG.Utils.Conversion.General;
 using Utils = DG.DB.Utils;
 
 namespace cyriVan

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.DB;
-using DG.CO;
 using DG.Utils;
 using DG.EA.BL;
 using DG.Exceptions;

@@ -1,12 +1,11 @@
 using System;
 using DG.DB;
-using DG.Common.Diagnostics;
+using static DG.Common.Diagnostics;
 using DG.Utils.LBI;
 using System.Collections.Generic;
 using Avalara.AvaTax.Adapter;
 using Avalara.AvaTax.Adapter.AddressService;
 using Avalara.AvaTax.Adapter.TaxService;
-using Avalara.AvaTax.Adapter.AvaTaxService10;
 
 namespace quateMex {
 

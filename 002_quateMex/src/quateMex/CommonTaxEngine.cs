@@ -7,12 +7,11 @@ using System.Diagnostics;
 using System.Data.Common;
 
 using DG.Common;
-using TaxUtils;
+using static quateMex.TaxUtils;
 using DG.DB;
 using DG.DB.Utils;
 using DG.Utils.LBI;
 using DG.EA.BL;
-using DG.Common.Diagnostics;
 
 namespace quateMex
 {
@@ -103,10 +102,10 @@ namespace quateMex
             // request carries it.
             i.TaxDetails.GenerateTempTransRefNumber();
 
-            _taxables = TaxUtils.TaxUtils.InvoiceHeaderTaxableDataGet(i);
+            _taxables = TaxUtils.InvoiceHeaderTaxableDataGet(i);
 
             // this adds in the lines
-            TaxUtils.TaxUtils.InvoiceBasisesGet(i, _taxables.TransModule, this);
+            TaxUtils.InvoiceBasisesGet(i, _taxables.TransModule, this);
 
             // Lines are renumbered 1..n before the request is built, so the numbers sent match the
             // keys later used to merge the response back.
@@ -145,7 +144,7 @@ namespace quateMex
 
                 // Uses the engine's own tax code and the configured liability account for every
                 // detail row.
-                i.TaxDetails = TaxUtils.TaxUtils.MapTaxResultOntoTaxDetails(result, this.TaxCodeID, _Properties.TaxLiabilityGLAccount);
+                i.TaxDetails = TaxUtils.MapTaxResultOntoTaxDetails(result, this.TaxCodeID, _Properties.TaxLiabilityGLAccount);
 
                 i.TaxDetails.TempTotalAmount = result.TotalAmount;
 
@@ -184,7 +183,7 @@ namespace quateMex
         {
             var invoice = i as CoDGInvoiceBase;
 
-            DORRORELTaxables theResult = TaxUtils.TaxUtils.InvoiceHeaderDataGet(invoice, false);
+            DORRORELTaxables theResult = TaxUtils.InvoiceHeaderDataGet(invoice, false);
 
             // We must commit the tax into the proper GL Period. This rule is based on the 
             // GL Period of the invoice. If the invoice is presently in the tax's tyrannical
@@ -216,7 +215,7 @@ namespace quateMex
 
             // Unlike the commit overload above, this one takes the trans number from the header
             // data instead of a caller-supplied temporary number.
-            DORRORELTaxables theResult = TaxUtils.TaxUtils.InvoiceHeaderDataGet(invoice, true);
+            DORRORELTaxables theResult = TaxUtils.InvoiceHeaderDataGet(invoice, true);
 
             // We must commit the tax into the proper GL Period. This rule is based on the 
             // GL Period of the invoice. If the invoice is presently in the tax's tyrannical

@@ -3,7 +3,6 @@ using System.Linq;
 using DG.Utils;
 using System;
 using DG.DB;
-using DG.CO;
 using DG.EA.BL;
 
 namespace quateMex

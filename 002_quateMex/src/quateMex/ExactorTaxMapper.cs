@@ -3,12 +3,11 @@ using System.Collections.Generic;
 #region Exactor Usings
 
 using cyriVan.Exactor.Tax;
-using TaxUtils;
+using static quateMex.TaxUtils;
 using System;
 using System.Linq;
 using EAExtensionMethods;
 using quateMex;
-using DG.CO;
 using DG.DB;
 using DG.Utils.LBI;
 

@@ -7,6 +7,7 @@ using DG.EA.BL;
 using DG.Exceptions;
 using DG.Resources;
 using DG.Utils.Conversion;
+using General = DG.Utils.Conversion.General;
 using DG.Utils.LBI;
 
 namespace quateMex
