@@ -14,6 +14,7 @@ namespace DG.DB
     /// This struct type allows the application to use a native data type to represent
     /// dollar values
     /// </summary>
+    [Serializable]
     public struct currency
     {
         /// <summary>
