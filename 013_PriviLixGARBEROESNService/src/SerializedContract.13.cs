@@ -146,6 +146,7 @@ namespace PriviLix.GARBERO.ESNService
 				finally
 				{
 					respInfo.SQLOutput = sqlIM.ToString();
+					mux.ReleaseMutex();
 				}
 				return retVal;
 			}

@@ -215,8 +215,8 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 result._ESNVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                result._PipelineVersion = System.Reflection.AssemblyName.GetAssemblyName(AppDomain.CurrentDomain.BaseDirectory
-                                                                                         + "PriviLix.InetPipeline.exe").Version.ToString();
+                result._PipelineVersion = System.Reflection.AssemblyName.GetAssemblyName(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                                                                                         "PriviLix.InetPipeline.exe")).Version.ToString();
                 string fWmiOs = null;
                 try
                 {

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using System.Xml.Linq;
+using DG.Common.Utils.Encryption;
+using PriviLix.GARBERO.ESNService;
+using Xunit;
+
+namespace Backend.Tests.ESNService
+{
+    public class HostingTests
+    {
+        [Fact]
+        public void TheHostServesTheShippedConfigAndADatabaseCallComesBackWithTheDatabaseError()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            foreach (var file in Directory.GetFiles(bin, "*.dll").Concat(new[] { "PriviLix.InetPipeline.exe", "PriviLix.InetPipeline.exe.config" }))
+                File.Copy(Path.Combine(bin, file), Path.Combine(dir, Path.GetFileName(file)));
+            // The shipped config with its port moved to a free one and the database settings, as
+            // ESNConfigurator writes them, pointing at this machine where nothing listens on port 1.
+            var config = XDocument.Load(Path.Combine(bin, "ESNService.dll.config"));
+            config.Descendants("services").Elements("add").Single().SetAttributeValue("port", port);
+            var settings = config.Root.Element("appSettings").Elements("add").ToDictionary(e => (string)e.Attribute("key"));
+            settings["DatabaseServer"].SetAttributeValue("value", "127.0.0.1,1;Connect Timeout=2");
+            settings["DatabasePassword"].SetAttributeValue("value", new RijndaelHelper("enmParameterType.passwordenc").Encrypt("secret"));
+            config.Save(Path.Combine(dir, "ESNService.dll.config"));
+
+            var host = Process.Start(new ProcessStartInfo("mono-service", $"-l:{dir}/lock -d:{dir} --no-daemon PriviLix.InetPipeline.exe") { UseShellExecute = false, WorkingDirectory = dir });
+            var factory = new ChannelFactory<ISerializedContract>(new BasicHttpBinding(), new EndpointAddress($"http://127.0.0.1:{port}/ESNService"));
+            try
+            {
+                GetServiceTypesList answer = null;
+                for (var tries = 0; answer == null; tries++)
+                    try { answer = factory.CreateChannel().GetServiceTypesList("pgm", "admin", "pw", "", DateTime.Now, new List<string> { "Call" }, null); }
+                    catch (CommunicationException) when (tries < 120) { Thread.Sleep(500); }
+
+                // The rights check opened CoSystem with the settings copied into the host's config,
+                // and the open failed.
+                Assert.Equal("Failure", answer.Single()._Status);
+                Assert.StartsWith("PriviLix.InetPipeline:  ", answer.Single()._StatusDescription);
+                Assert.DoesNotContain("not properly configured", answer.Single()._StatusDescription);
+
+                // Mono takes over a minute to export this WSDL, near the 100 s that WebClient waits.
+                var request = WebRequest.Create($"http://127.0.0.1:{port}/?wsdl");
+                request.Timeout = 600000;
+                XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/";
+                using (var response = request.GetResponse())
+                    Assert.Equal(261, XDocument.Load(response.GetResponseStream())
+                        .Descendants(wsdl + "portType").Single().Elements(wsdl + "operation").Count());
+            }
+            finally
+            {
+                factory.Abort();
+                host.Kill();
+                host.WaitForExit();
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
