@@ -27,5 +27,14 @@ namespace Backend.Tests.DG.Resources
             Assert.Equal("Value 7 is over 5", Strings.MessageStringGet("", "Value <@01amount> is over <@02>", "7", "5"));
             Assert.Equal("[a b]", Strings.StringGet("", "<@01> <@02>", Ops.None, "a", "b"));
         }
+
+        [Fact]
+        public void KeysTheCodeAsksForHaveTextWithTheArgumentsInPlace()
+        {
+            Assert.Equal("1200 Cash is a 'Bank' PROTECTED account and cannot be used in this context.", Strings.MessageStringGet("CoGLAcctProtection",
+                "StraccountnumbernameIsAnoraStrselectedaccountprotectiontypePROTECTEDAccountandCannotBeUsedInThisContext", "1200 Cash", "a", "Bank"));
+            Assert.Equal("x\r\n\r\nNote: y", Strings.MessageStringGet("CoGLAcctProtection", "StrerrormessageNoteStrexpectedaccounttypes", "x", "y"));
+            Assert.Equal("does not begin with", Strings.StringGet("CoListDialogFilterSet", "DoesNotBeginWith"));
+        }
     }
 }
