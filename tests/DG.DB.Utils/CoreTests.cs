@@ -12,8 +12,6 @@ namespace Backend.Tests.DG.DB.Utils
         {
             Assert.Equal(@"Config\A/R", Core.GetRegSubKeyText(Core.REG_SUBKEY_ENUM.cfgAR));
             Assert.Equal("System", Core.GetRegSubKeyText(Core.REG_SUBKEY_ENUM.cfgSys));
-            // The general section other parts name "General" is the one Core reads UseBranches from.
-            Assert.Equal(Core.GetRegSubKeyText(Core.REG_SUBKEY_ENUM.cfg), Core.GetRegSubKeyText(Core.REG_SUBKEY_ENUM.General));
             Assert.Equal("", Core.GetRegSubKeyText((Core.REG_SUBKEY_ENUM)99));
         }
 

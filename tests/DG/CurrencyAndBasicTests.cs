@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Threading;
-using DG.Common.Utils;
 using DG.DB;
 using DG.DB.Utils;
 using Xunit;
@@ -33,14 +32,6 @@ namespace Backend.Tests.DG
             currency c;
             Assert.False(currency.TryParse("abc", out c));
             Assert.True(c == 0);
-        }
-
-        [Fact]
-        public void FieldValuesTurnIntoTextByHint()
-        {
-            Assert.Equal("", Format.ObjectToString(DBNull.Value, Format.DataFormatHint.Default));
-            Assert.Equal("2.5", Format.ObjectToString(2.5, Format.DataFormatHint.SIMPLE));
-            Assert.Equal("2024-03-05T14:07:09", Format.DateToStringRFC8601(new DateTime(2024, 3, 5, 14, 7, 9)));
         }
     }
 

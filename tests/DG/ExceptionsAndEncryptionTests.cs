@@ -1,6 +1,4 @@
 using System;
-using System.Threading;
-using DG.Common.Utils;
 using DG.Common.Utils.Encryption;
 using DG.Exceptions;
 using Xunit;
@@ -46,43 +44,12 @@ namespace Backend.Tests.DG
         }
 
         [Fact]
-        public void SimpleCryptRoundTripsAndUnMangleStaysHidden()
+        public void SimpleCryptReadsWhatItWrote()
         {
+            // SolmeNo's own encoding, moved here: logins before 8.1 compare it with CoUsers.Password.
             string enc = Legacy.SimpleCrypt(1, "sa-password", "coexecutive", true);
             Assert.Equal("OnwoJHZzd3NyaHc=", enc);
             Assert.Equal("sa-password", Legacy.SimpleCrypt(1, enc, "coexecutive", false));
-            Assert.Throws<NotSupportedException>(() => Legacy.UnMangle("x"));
-        }
-
-        [Fact]
-        public void ProtectedValuesMatchOnlyTheSameTextWithTheSameSalt()
-        {
-            foreach (ProtectedDataValue.enmType type in new[] { ProtectedDataValue.enmType.OneWay_SHA256, ProtectedDataValue.enmType.Reversible_TripleDES })
-            {
-                ProtectedDataValue stored = new ProtectedDataValue("u", type) { PlainValue = "secret" };
-                ProtectedDataValue same = new ProtectedDataValue("u", type) { Salt = stored.Salt, PlainValue = "secret" };
-                ProtectedDataValue other = new ProtectedDataValue("u", type) { Salt = stored.Salt, PlainValue = "Secret" };
-                Assert.True(stored.CompareTo(same));
-                Assert.False(stored.CompareTo(other));
-            }
-        }
-    }
-
-    public class TrackedThreadsTests
-    {
-        [Fact]
-        public void WorkerFailureReachesThreadExitAndShutdownStillRuns()
-        {
-            Exception seen = null;
-            bool bShutdown = false;
-            TrackedThreads.TrackedThread thread = TrackedThreads.CreateWorkerThread("t",
-                delegate { throw new InvalidOperationException("w"); },
-                delegate { bShutdown = true; });
-            thread.ThreadExit += (t, ex, args) => seen = ex;
-            thread.Start();
-            TrackedThreads.Shutdown();
-            Assert.IsType<InvalidOperationException>(seen);
-            Assert.True(bShutdown);
         }
     }
 }

@@ -28,8 +28,10 @@ namespace Backend.Tests.ESNService
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             foreach (var file in Directory.GetFiles(bin, "*.dll").Concat(new[] { "PriviLix.InetPipeline.exe", "PriviLix.InetPipeline.exe.config" }))
                 File.Copy(Path.Combine(bin, file), Path.Combine(dir, Path.GetFileName(file)));
-            // The shipped config with its port moved to a free one and the database settings, as
-            // ESNConfigurator writes them, pointing at this machine where nothing listens on port 1.
+            // The shipped config with its port moved to a free one and the database settings pointing
+            // at this machine, where nothing listens on port 1. The password is encrypted with
+            // SolmeNo.DBUtils's key, which the service decrypts with; ESNConfigurator encrypts with its
+            // own placeholder key, so the service cannot read what the configurator writes.
             var config = XDocument.Load(Path.Combine(bin, "ESNService.dll.config"));
             config.Descendants("services").Elements("add").Single().SetAttributeValue("port", port);
             var settings = config.Root.Element("appSettings").Elements("add").ToDictionary(e => (string)e.Attribute("key"));

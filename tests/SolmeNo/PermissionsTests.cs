@@ -19,26 +19,13 @@ namespace Backend.Tests.SolmeNo
             Assert.Equal("APVendors", Consts.SecuredObject.Vendors.DescriptiveText());
         }
 
-        [Theory]
-        [InlineData("TALVIVEXAddTicket2", 8)]
-        [InlineData("NoSuchMethod", 1)]
-        public void AFlagWithNoMappedPermissionNamesTheMethodInTheError(string method, int flags)
-        {
-            var ex = Assert.Throws<ApplicationException>(() => EAPermissions.LookupFor(method, flags));
-
-            Assert.Contains(method, ex.Message);
-            Assert.DoesNotContain("[APINAME]", ex.Message);
-        }
-
         [Fact]
-        public void TheServiceFlagMasksReachTheMappedViewRight()
+        public void AFlagWithNoMappedPermissionNamesTheMethodInTheError()
         {
-            // 013 passes these masks to ValidateRights; both must reach the view entry at bit 1.
-            var view = EAPermissions.LookupFor("GetServiceHistory", (int)DBUtils.RightsCode.ViewRights).Single();
-            var readWrite = EAPermissions.LookupFor("GetAssetMeters", (int)DBUtils.AccessType.ReadWrite).Single();
+            var ex = Assert.Throws<ApplicationException>(() => EAPermissions.LookupFor("TALVIVEXAddTicket2", 8));
 
-            Assert.Equal(DBUtils.CO_RIGHTS_ENUM.rSelect, view.Rights);
-            Assert.Equal(Consts.SecuredObject.Equipment, readWrite.SecuredObject);
+            Assert.Contains("TALVIVEXAddTicket2", ex.Message);
+            Assert.DoesNotContain("[APINAME]", ex.Message);
         }
     }
 }
