@@ -141,6 +141,7 @@ namespace CCPInterface
         public bool EnterCard()
         {
             ProPayFrame f = new ProPayFrame(_oCC);
+            f.sURL = _sURL;
             f.InitForEnterCard(_sAuthToken, _sBillerID);
             f.ShowDialog();
             if (f.DialogResult == DialogResult.OK)

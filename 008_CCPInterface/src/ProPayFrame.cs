@@ -5,13 +5,14 @@ using DG.Controls;
 namespace CCPInterface
 {
     /// <summary>
-    /// Takes a card number and expiry and stores the card with ProtectPay (the service at its
-    /// default address) under a new payer, as "PayerAccountID;PaymentMethodID" in
+    /// Takes a card number and expiry and stores the card with ProtectPay (the service at the
+    /// company's ProtectPay URL) under a new payer, as "PayerAccountID;PaymentMethodID" in
     /// PaymentAccountID. Closes with OK once the card is stored.
     /// </summary>
     internal class ProPayFrame : Form
     {
         internal CCObject oCC;
+        internal string sURL;
         private ProPayAPI.ID _id;
         private DGTextbox txtCardNumber;
         private DGTextbox txtExpDate;
@@ -73,6 +74,7 @@ namespace CCPInterface
             {
                 DateTime dtExp = new DateTime(2000 + Convert.ToInt32(txtExpDate.Text.Substring(2, 2)), Convert.ToInt32(txtExpDate.Text.Substring(0, 2)), 1);
                 ProPayAPI.SPS spsClient = new ProPayAPI.SPS();
+                spsClient.Url = sURL;
                 ProPayAPI.PayerData payer = new ProPayAPI.PayerData();
                 payer.Name = oCC.CustomerName + "-" + oCC.NameOnAccount;
                 ProPayAPI.CreateAccountInformationResult resPayer = spsClient.CreatePayerWithData(_id, payer);
