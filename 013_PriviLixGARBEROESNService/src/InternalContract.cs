@@ -1,12 +1,8 @@
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using coshUTL = PriviLix.Utilities;
-using coshDBUTL = PriviLix.Utilities.Database;
 using System.Xml.Serialization;
 using log4net;
 using System.Reflection;
-using PriviLix.GARBERO.ESNUtilities;
-using PriviLix.Engines.Database;
 
 namespace PriviLix.GARBERO.ESNService
 {

@@ -694,7 +694,7 @@ namespace PriviLix.GARBERO.ESNService
             // offsets itself. Validation has already rejected values of zero or less, so at this
             // point both are at least 1.
             _callDetails = ServiceUtils.GetCustomerServiceCallsByDate(customerID, startdate, enddate, pageSize, pageCurrent, includeOpen, includeClosed);
-            // Distinct keeps one entry per parent key, so each work order group below is built
+            // Distinct keeps one entry per work order number, so each work order group below is built
             // once even when several calls share it. The order of the groups follows the first
             // time each key appears in the query result.
             IEnumerable<string> pkNumbers = _callDetails.Select(p => p.WorkOrderNumber).Distinct();
@@ -725,7 +725,7 @@ namespace PriviLix.GARBERO.ESNService
                                 CustomerServiceCallsByDate = new List<CustomerServiceCallByDate>()
                             };
 
-                    // This rescans every row for each parent key, so the work is rows times
+                    // This rescans every row for each work order number, so the work is rows times
                     // distinct keys. For example, 50 rows across 10 work orders make 500
                     // comparisons.
                     foreach (var customerServiceCallByDate in _callDetails.Where(p => p.WorkOrderNumber == wkNumber))

@@ -75,5 +75,20 @@ namespace Backend.Tests.DG
                 Thread.CurrentThread.CurrentCulture = saved;
             }
         }
+
+        [Fact]
+        public void ADateInTheThreadCultureIsWrittenInUSOrder()
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                Assert.StartsWith("12/31/2023 ", Basic.GetUSDate("31.12.2023"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
     }
 }

@@ -356,9 +356,6 @@ namespace DG.DB.Utils
             int iMonth = Convert.ToDateTime(genericDate, enUSformat).Month;
             int iDay = Convert.ToDateTime(genericDate, enUSformat).Day;
             enUSformat = General.enUSCulture.DateTimeFormat;
-            // enUSCulture.DateTimeFormat is assigned here, and this line changes its pattern. If
-            // that object is shared and writable, the change is visible to every user of
-            // General.enUSCulture; if it is read-only, the assignment throws.
             enUSformat.LongDatePattern = "MM/DD/YYYY";
             DateTime convertedDate = DateTime.Parse(iMonth + "/" + iDay + "/" + iYear, enUSformat);
             // ToString with a provider but no format uses the general pattern, which includes the

@@ -10,11 +10,11 @@ namespace DG.Utils.Conversion
         public const string Dashes = "--";
 
         /// <summary>
-        /// The en-US culture, the one DG.Resources.Global keeps.
+        /// A writable copy of the en-US culture that DG.Resources.Global keeps; each caller gets its own.
         /// </summary>
         public static CultureInfo enUSCulture
         {
-            get { return DG.Resources.Global.enUSCulture; }
+            get { return (CultureInfo)DG.Resources.Global.enUSCulture.Clone(); }
         }
 
         /// <summary>

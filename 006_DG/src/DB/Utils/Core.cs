@@ -29,6 +29,19 @@ namespace DG.DB.Utils
 		private static int _iCurrentActivityLogLevel = -1;
 
 		/// <summary>
+		/// The DG framework's activity entries (tax engines, DG.DB transactions) come to this log;
+		/// verbose ones only at the verbose level.
+		/// </summary>
+		static Core()
+		{
+			DG.Common.Diagnostics.EventLog.ActivityLogRelay += (bVerbose, enEventClass, sDescription, sAdditionalData) =>
+			{
+				if (!bVerbose || _iCurrentActivityLogLevel > (int)enmActivityLogLevel.LOGGING_BASIC)
+					ActivityLogEntry(enEventClass, sDescription, sAdditionalData);
+			};
+		}
+
+		/// <summary>
 		/// Closes everything and blanks the session globals. The server reference date is reset to
 		/// local time because no server connection is left to ask.
 		/// </summary>
@@ -2532,10 +2545,10 @@ END");
 			cfgeInfo,
 			cfgeAgent,
 			// Names newer callers use for the keys above: the company's general settings, and
-			// the module whose settings they read (AR*, AP*, CB*, C/M defaults, S/H tax engine).
-			General = cfg, ProgramSettings = cfg, ConfigCompany = cfg, CompanyID = cfg, Ins2_DefaultTaxFlags = cfg,
+			// the module whose settings they read (AR*, AP*, CB*, S/H tax engine).
+			ProgramSettings = cfg, ConfigCompany = cfg, CompanyID = cfg, Ins2_DefaultTaxFlags = cfg,
 			USR_TAX = cfg, USR_TAX_CONSUMPTION = cfg, USR_TAX_RECONCILE = cfg,
-			Connection = cfgAR, AP_KEY_ENUM = cfgAP, CSHDSB_KEY_ENUM = cfgAP, Banking = cfgCB, REG_CM_DEFAULTS = cfgCM, coshDB = cfgSH
+			Connection = cfgAR, AP_KEY_ENUM = cfgAP, CSHDSB_KEY_ENUM = cfgAP, Banking = cfgCB, coshDB = cfgSH
 		}
 		public const REG_SUBKEY_ENUM SITE_PARAMS_SUBKEY = REG_SUBKEY_ENUM.cfg;
 
