@@ -1,8 +1,9 @@
 // Stand-in for the Avalara AvaTax SOAP adapter (Avalara.AvaTax.Adapter), which is not served.
-// Used by 002 quateMex (cyriVan.AvaTaxEngine, quateMex.AvalaraTaxEngine) and its tests. It calls
-// no server: GetTax taxes each line at the Rate a test has set (exempt lines at none), keeps
-// invoices in this process so PostTax and CancelTax can find them by document code, and answers
-// an unknown document with an error. Only the members the engines use.
+// Used by 002 quateMex (cyriVan.AvaTaxEngine, quateMex.AvalaraTaxEngine), its tests and the
+// example. It calls no server: GetTax taxes each line at the Rate its caller has set (exempt lines
+// at none), keeps invoices in this process so PostTax and CancelTax can find them by document
+// code, and answers an unknown document with an error. Ping refuses a missing account or licence.
+// Only the members the engines use.
 using System;
 using System.Collections.Generic;
 using Avalara.AvaTax.Adapter.AddressService;
@@ -188,16 +189,25 @@ namespace Avalara.AvaTax.Adapter.TaxService
         private static readonly Dictionary<string, GetTaxResult> _documents = new Dictionary<string, GetTaxResult>();
 
         /// <summary>
-        /// Tax rate applied to each taxable line; only a test's own call sets it.
+        /// Tax rate applied to each taxable line; a test or the example sets it.
         /// </summary>
         public static decimal Rate { get; set; }
 
         public ConfigurationSettings Configuration { get; } = new ConfigurationSettings();
         public ProfileSettings Profile { get; } = new ProfileSettings();
 
+        /// <summary>
+        /// Refused, as the service refuses it, when the account or the licence is missing.
+        /// </summary>
         public PingResult Ping(string message)
         {
-            return new PingResult { Version = typeof(TaxSvc).Assembly.GetName().Version.ToString() };
+            PingResult result = new PingResult { Version = typeof(TaxSvc).Assembly.GetName().Version.ToString() };
+            if (string.IsNullOrEmpty(Configuration.Security.Account) || string.IsNullOrEmpty(Configuration.Security.License))
+            {
+                result.ResultCode = SeverityLevel.Error;
+                result.Messages.Add(new Message { Name = "AuthenticationError", Summary = "An account and a licence key are required." });
+            }
+            return result;
         }
 
         public GetTaxResult GetTax(GetTaxRequest request)

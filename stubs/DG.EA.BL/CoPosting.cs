@@ -1,10 +1,12 @@
-// Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
+// Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by SolmeNo Payment.cs (AR receipts) and JALDETIX_VendorPayment.cs (AP payments), whose
 // payment details ESNService reads back, and by the tax engines of 002 quateMex (client registry,
 // customer, warehouse, branch and balance-sheet-group lookups).
-// The receipt, payment and deposit-detail objects hold what the callers set. GL periods,
-// balance-sheet groups and posting are the ERP's own ledger work: they are refused with a
-// NotSupportedException, which the callers report as a failed payment.
+// The receipt, payment and deposit-detail objects hold what the callers set. The GL branches are
+// those the ERP loaded (whoever hosts the engines adds them); a balance-sheet group follows from
+// a branch and division. GL periods, the default branch, the main division and posting are the
+// ERP's own ledger work: they are refused with a NotSupportedException, which the callers report
+// as a failed payment.
 using System;
 using System.Collections.Generic;
 using DG.DB;
@@ -44,17 +46,41 @@ namespace DG.EA.BL
         public int MainDivisionID { get { throw Lookup.NotHere("The main GL division"); } }
     }
 
-    public class CoGLBranches
+    /// <summary>
+    /// The GL branches the ERP loaded; an unknown branch gives null.
+    /// </summary>
+    public class CoGLBranches : List<CoGLBranch>
     {
         public int DefaultBranchID { get { throw Lookup.NotHere("The default GL branch"); } }
-        public CoGLBranch GetBranch(int branchID) { throw Lookup.NotHere("The GL branch"); }
+        public CoGLBranch GetBranch(int branchID) { return Find(b => b.BranchID == branchID); }
     }
 
+    /// <summary>
+    /// One group for each branch and division, numbered "branch-division"; its ID is its place
+    /// in the order asked for, from 1.
+    /// </summary>
     public class CoGLBalanceSheetGroups
     {
-        public int GetBalanceSheetGroupID(int branchID, int divisionID, ref string messages) { throw Lookup.NotHere("The balance sheet group"); }
-        public int GetBalanceSheetGroupIDOrThrow(int branchID, int divisionID, string caller) { throw Lookup.NotHere("The balance sheet group"); }
-        public CoGLBalanceSheetGroup GetBalanceSheetGroup(int balanceSheetGroupID) { throw Lookup.NotHere("The balance sheet group"); }
+        private readonly List<CoGLBalanceSheetGroup> _groups = new List<CoGLBalanceSheetGroup>();
+
+        public int GetBalanceSheetGroupID(int branchID, int divisionID, ref string messages) { return GetBalanceSheetGroupIDOrThrow(branchID, divisionID, null); }
+
+        public int GetBalanceSheetGroupIDOrThrow(int branchID, int divisionID, string caller)
+        {
+            string sNumber = branchID + "-" + divisionID;
+            lock (_groups)
+            {
+                int i = _groups.FindIndex(g => g.BalanceSheetGroupNumber == sNumber);
+                if (i < 0)
+                    _groups.Add(new CoGLBalanceSheetGroup { BalanceSheetGroupNumber = sNumber });
+                return (i < 0 ? _groups.Count - 1 : i) + 1;
+            }
+        }
+
+        public CoGLBalanceSheetGroup GetBalanceSheetGroup(int balanceSheetGroupID)
+        {
+            lock (_groups) return _groups[balanceSheetGroupID - 1];
+        }
     }
 
     public class CoAR

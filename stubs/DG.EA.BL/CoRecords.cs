@@ -1,4 +1,4 @@
-// Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
+// Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by SolmeNo (ARUtils.ValidatePayment, Payment.cs, JALDETIX_VendorPayment.cs, pipCustomerUtils)
 // and by the tax engines of 002 quateMex (the A/R invoice's lines and ship-to, the customer's tax number).
 // Only the members those callers use. Number lookups and invoice loading read the ERP database
@@ -32,7 +32,7 @@ namespace DG.EA.BL
 
         internal static NotSupportedException NotHere(string what)
         {
-            return new NotSupportedException(what + " needs the e-automate business layer; this stand-in does not do it.");
+            return new NotSupportedException(what + " needs the ERP's business layer (DG.EA.BL); this stand-in does not do it.");
         }
     }
 
@@ -131,6 +131,7 @@ namespace DG.EA.BL
         public int TaxCodeID { get; set; }
         public bool Taxable { get; set; }
         public string WebSite { get; set; }
+        public int CustomerID { get; set; }
         public string CustomerNumber { get; set; }
         public string TaxNumber { get; set; }
         public int TaxExemptCodeID { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
+// Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by the tax engines of 002 quateMex. A document's tax details collect the basis of its
 // lines (unit amount times quantity, per branch and division) and carry the engines' results; the
 // ERP's item, flag and invoice-limit tax exceptions are not applied. The client registry holds
@@ -21,14 +21,31 @@ namespace DG.EA.BL
         public string TempTransReferenceNumber { get; set; }
         public currency TempTotalAmount { get; set; }
 
+        private List<CoShTaxDetail> _cleared;
+
         public currency TotalTax
         {
-            get { return Cache.Aggregate((currency)0, (total, d) => total + d.Amount); }
+            get { return Items.Aggregate((currency)0, (total, d) => total + d.Amount); }
         }
 
+        /// <summary>
+        /// The details as they stood before the last Clear(), which empties the collection but
+        /// not this; the current details while it was never cleared.
+        /// </summary>
         public List<CoShTaxDetail> Cache
         {
+            get { return _cleared ?? Items; }
+        }
+
+        private List<CoShTaxDetail> Items
+        {
             get { return Enumerable.Range(0, Count).Select(i => this[i]).ToList(); }
+        }
+
+        public new void Clear()
+        {
+            _cleared = Items;
+            base.Clear();
         }
 
         public CoShTaxDetail this[string sKey] { get { return get_ItemByKey(sKey); } }

@@ -1,10 +1,10 @@
-// Stand-in for the e-automate business layer (DG.EA.BL), the ERP's own library, which is not served.
+// Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by the tax engines of 002 quateMex (cyriVan and quateMex TaxUtils, AddressUtil and the
 // engines): the taxable documents (A/R invoice, sales order, quote and fulfilment, service call,
 // contract billing, A/P voucher) and their lines hold what the ERP loaded into them. Addresses
-// that AddressUtil reads as fields by name are fields. Customer, warehouse, GL branch and
-// balance-sheet-group records, service-call locations and GL period dates are the ERP's own
-// lookups: they are refused with a NotSupportedException.
+// that AddressUtil reads as fields by name are fields. The customers are those the ERP loaded
+// (whoever hosts the engines adds them). Warehouse records, service-call locations and GL period
+// dates are the ERP's own lookups: they are refused with a NotSupportedException.
 using System;
 using System.Collections.Generic;
 using DG.DB;
@@ -321,9 +321,16 @@ namespace DG.EA.BL
         public int GetHashCode(CoARInvoiceDetail d) { return d.TaxCodeID; }
     }
 
+    /// <summary>
+    /// The customers the ERP loaded; an unknown customer gives null.
+    /// </summary>
     public class CoARCustomers
     {
-        public CoARCustomer this[int customerID] { get { throw Lookup.NotHere("The customer record"); } }
+        private readonly List<CoARCustomer> _loaded = new List<CoARCustomer>();
+
+        public void Add(CoARCustomer customer) { _loaded.Add(customer); }
+
+        public CoARCustomer this[int customerID] { get { return _loaded.Find(c => c.CustomerID == customerID); } }
     }
 
     public class CoIC
@@ -348,6 +355,7 @@ namespace DG.EA.BL
 
     public class CoGLBranch
     {
+        public int BranchID { get; set; }
         public string BranchNumber { get; set; }
         public string BranchName { get; set; }
         public string Address { get; set; }

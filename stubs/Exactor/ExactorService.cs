@@ -1,6 +1,6 @@
-// Stand-in for the Exactor sales-tax web service, used by the tests in tests/quateMex through the
-// engine's own WCF client (the endpoint comes from the test's config). It is no tax service: an
-// invoice request gets, per line, the gross amount times the Rate the test has set, rounded to
+// Stand-in for the Exactor sales-tax web service, used by the tests in tests/quateMex and the
+// example through the engine's own WCF client (the endpoint comes from the caller's config). It is
+// no tax service: an invoice request gets, per line, the gross amount times the Rate set, rounded to
 // cents; commit and delete answer with the invoice they name. Unknown transactions and lines
 // without a destination address are answered with an error element.
 using System;
@@ -24,7 +24,7 @@ namespace ExactorStandIn
         private int _iNextID;
 
         /// <summary>
-        /// Tax rate applied to each line's gross amount; only a test's own call sets it.
+        /// Tax rate applied to each line's gross amount; a test or the example sets it.
         /// </summary>
         public decimal Rate { get; set; }
 

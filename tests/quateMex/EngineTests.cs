@@ -8,17 +8,26 @@ using Xunit;
 namespace Backend.Tests.quateMex
 {
     /// <summary>
-    /// The Avalara and built-in engines, created by class name as the ERP's TaxEngine does, on
-    /// the paths that need no company database. Avalara answers through the adapter stand-in.
+    /// The Avalara and built-in engines, created by class name as the ERP does, on the paths that
+    /// need no company database. Avalara answers through the adapter stand-in.
     /// </summary>
     public class EngineTests
     {
-        [Fact]
-        public void AvalaraTestsTheConnectionAndReportsAFailedCancel()
+        private static ITaxEngine Load(string sClassName)
         {
-            ITaxEngine engine = TaxEngine.Load("AvaTaxEngine");
-            Assert.Equal(new[] { "TestConnection", "OpenAdminConsole" }, engine.Verbs);
-            Assert.StartsWith("Successfully contacted Avalara servers.", engine.OnVerb("TestConnection", engine.Properties));
+            return (ITaxEngine)AssemblyLoader.GetAssemblyObject("quateMex", sClassName);
+        }
+
+        /// <summary>
+        /// The connection test uses the settings it is given, not the saved ones.
+        /// </summary>
+        [Fact]
+        public void AvalaraTestsTheGivenSettingsAndReportsAFailedCancel()
+        {
+            ITaxEngine engine = Load("AvaTaxEngine");
+            ITaxEngineProperties unsaved = engine.Properties;
+            unsaved.SetValue("Account", "");
+            Assert.Equal("An account and a licence key are required.", engine.OnVerb("TestConnection", unsaved));
 
             ApplicationException ex = Assert.Throws<ApplicationException>(() => engine.CancelTax("TMP1", "CO1"));
             Assert.Contains("Document TMP1 was not found.", ex.Message);
@@ -27,7 +36,7 @@ namespace Backend.Tests.quateMex
         [Fact]
         public void BuiltInEngineLeavesDocumentsWithoutDetailsAndVoidsAlone()
         {
-            ITaxEngine engine = TaxEngine.Load("DORRORELTaxEngine");
+            ITaxEngine engine = Load("DORRORELTaxEngine");
             Assert.Equal((currency)0, (currency)engine.CalcTax(new CoARInvoice()));
 
             CoARInvoice invoice = new CoARInvoice { IsVoid = true };
@@ -36,6 +45,28 @@ namespace Backend.Tests.quateMex
 
             invoice.IsVoid = false;
             Assert.Throws<InformationalException>(() => engine.CalcTax(invoice));
+        }
+
+        /// <summary>
+        /// The A/R invoice's tax details, as loaded, are split by the lines' tax states and keep
+        /// their rate.
+        /// </summary>
+        [Fact]
+        public void BuiltInEngineTaxesARLinesAtTheLoadedRate()
+        {
+            ITaxEngine engine = Load("DORRORELTaxEngine");
+            ITaxEngineProperties props = engine.Properties;
+            props.SetValue("Enabled", true);
+            engine.PropertiesSave(props);
+            CoDBUtilities.ClientRegistry.TaxFlagsCache.Add(new CoSHTaxFlag { TaxFlagID = 11, TaxFlag = "GOODS", BitValue = 1 });
+
+            CoARInvoice invoice = new CoARInvoice { TaxCodeID = 3, Taxable = true };
+            invoice.Details.Add(new CoARInvoiceDetail { LineNumber = "1", Amount = 100, BranchID = 1, DivisionID = 1, TaxFlag = 1, TaxFlagID = 11 });
+            invoice.Details.Add(new CoARInvoiceDetail { LineNumber = "2", Amount = 40, BranchID = 1, DivisionID = 1, TaxFlag = 1, TaxFlagID = 11 });
+            CoShTaxDetail loaded = new CoShTaxDetail { DetailType = 1, TaxCodeID = 3, TaxAuthorityID = 1, TaxFlagID = 11, TaxFlags = 1, Taxable = true, Rate = 0.05 };
+            invoice.TaxDetails.Add(loaded, loaded.GetKey);
+
+            Assert.Equal((currency)7, (currency)engine.CalcTax(invoice));
         }
     }
 }

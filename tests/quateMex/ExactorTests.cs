@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Sockets;
 using cyriVan.Exactor.Tax;
 using DG.DB;
-using DG.EA.BL;
 using DG.Utils.LBI;
 using ExactorStandIn;
 using quateMex;
@@ -82,7 +81,7 @@ namespace Backend.Tests.quateMex
 
         private static void InvoiceThenCancel()
         {
-            ITaxEngine engine = TaxEngine.Load("CommonTaxEngine");
+            ITaxEngine engine = (ITaxEngine)AssemblyLoader.GetAssemblyObject("quateMex", "CommonTaxEngine");
             ExactorTaxMapper mapper = new ExactorTaxMapper();
             object request = mapper.MapOntoInvoiceRequest(Taxables(10.20m, 3m));
             InvoiceRequestType invoice = (InvoiceRequestType)((taxRequest)request).Items[0];
@@ -110,7 +109,7 @@ namespace Backend.Tests.quateMex
 
         private static void ReportErrors()
         {
-            ITaxEngine engine = TaxEngine.Load("CommonTaxEngine");
+            ITaxEngine engine = (ITaxEngine)AssemblyLoader.GetAssemblyObject("quateMex", "CommonTaxEngine");
             ExactorTaxMapper mapper = new ExactorTaxMapper();
             Assert.Throws<ApplicationException>(() => engine.CancelTax("NO-SUCH-TRANSACTION", ""));
 
