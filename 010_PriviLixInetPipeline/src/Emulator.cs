@@ -200,8 +200,8 @@ namespace PriviLix.InetPipeline
             {
                 // Reads the managed thread id from a trace line that carries the marker "Thread-N
                 // |". For example, "... Thread-7 | Invoking ..." gives 7. A line with no '|' gives
-                // 0, and a line with '|' but no "Thread-N |" marker makes int.Parse or Substring
-                // throw.
+                // 0, a thread name that is no number (Mono's "Thread Pool Worker") gives -1, and a
+                // line with '|' but no " |" makes Substring throw.
                 Func<string, int> GetThreadIndex = value =>
                 {
                     if (!value.Contains('|'))
@@ -209,7 +209,7 @@ namespace PriviLix.InetPipeline
                         return 0;
                     }
 
-                    return int.Parse(value.Substring(value.IndexOf("Thread-") + "Thread-".Length).Substring(0, value.Substring(value.IndexOf("Thread-") + "Thread-".Length).IndexOf(" |")));
+                    return int.TryParse(value.Substring(value.IndexOf("Thread-") + "Thread-".Length).Substring(0, value.Substring(value.IndexOf("Thread-") + "Thread-".Length).IndexOf(" |")), out var index) ? index : -1;
                 };
 
                 // Both listeners receive every trace line; the filters split them. UpdateText, and

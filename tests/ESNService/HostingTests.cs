@@ -57,10 +57,16 @@ namespace Backend.Tests.ESNService
                 // Mono takes over a minute to export this WSDL, near the 100 s that WebClient waits.
                 var request = WebRequest.Create($"http://127.0.0.1:{port}/?wsdl");
                 request.Timeout = 600000;
-                XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/";
+                XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/", xs = "http://www.w3.org/2001/XMLSchema";
+                XDocument served;
                 using (var response = request.GetResponse())
-                    Assert.Equal(261, XDocument.Load(response.GetResponseStream())
-                        .Descendants(wsdl + "portType").Single().Elements(wsdl + "operation").Count());
+                    served = XDocument.Load(response.GetResponseStream());
+                var operations = served.Root.Element(wsdl + "portType").Elements(wsdl + "operation").Select(o => (string)o.Attribute("name")).ToList();
+                Assert.Equal(261, operations.Count);
+                // The WSDL holds its schemas, so a client needs no ?xsd= address.
+                var types = served.Root.Element(wsdl + "types");
+                Assert.Empty(types.Descendants(xs + "import"));
+                Assert.Empty(operations.Except(types.Elements(xs + "schema").Elements(xs + "element").Select(e => (string)e.Attribute("name"))));
             }
             finally
             {

@@ -7,12 +7,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Description;
 using System.Threading;
-using System.Xml;
-using System.Xml.Linq;
 using PriviLix.InetPipeline.Encoder;
-using PriviLix.InetPipeline.ServiceModel;
 using Xunit;
 
 namespace Backend.Tests.PriviLix.InetPipeline
@@ -84,9 +80,9 @@ namespace Backend.Tests.PriviLix.InetPipeline
                     catch (CommunicationException) when (tries < 60) { Thread.Sleep(500); }
                 Assert.Equal("hi hello", answer);
                 Assert.Equal("hi hello", Call(new CustomBinding(new PriviLixMessageEncodingBindingElement(), new HttpTransportBindingElement()), priviLixPort));
+                // The SOAP binding's WSDL is checked through ESNService's host (HostingTests).
                 using (var web = new WebClient())
-                    foreach (var port in new[] { soapPort, priviLixPort })
-                        Assert.Contains("IEchoService", web.DownloadString($"http://127.0.0.1:{port}/?wsdl"));
+                    Assert.Contains("IEchoService", web.DownloadString($"http://127.0.0.1:{priviLixPort}/?wsdl"));
             }
             finally
             {
@@ -94,23 +90,6 @@ namespace Backend.Tests.PriviLix.InetPipeline
                 host.WaitForExit();
                 Directory.Delete(dir, true);
             }
-        }
-
-        [Fact]
-        public void FlatWsdlPutsTheSchemasInsideTheWsdl()
-        {
-            var endpoint = new ServiceEndpoint(ContractDescription.GetContract(typeof(IEchoService)), new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1/echo"));
-            var exporter = new WsdlExporter();
-            exporter.ExportEndpoint(endpoint);
-            new FlatWsdlBehavior().ExportEndpoint(exporter, null);
-
-            var text = new StringWriter();
-            using (var writer = XmlWriter.Create(text))
-                exporter.GetGeneratedMetadata().WriteTo(writer);
-            XNamespace xs = "http://www.w3.org/2001/XMLSchema";
-            var types = XDocument.Parse(text.ToString()).Descendants(XName.Get("types", "http://schemas.xmlsoap.org/wsdl/")).Single();
-            Assert.Empty(types.Descendants(xs + "import"));
-            Assert.Contains(types.Descendants(xs + "element"), e => (string)e.Attribute("name") == "Echo");
         }
     }
 }

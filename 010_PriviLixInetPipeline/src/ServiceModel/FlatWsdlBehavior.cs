@@ -9,8 +9,11 @@ namespace PriviLix.InetPipeline.ServiceModel
     /// <summary>
     /// Writes the service's schemas into its WSDL instead of importing them from ?xsd= addresses,
     /// so a client gets the whole description in one document. Only the WSDL export is changed.
+    /// Mono's exporter calls the extensions of contract behaviors, not of endpoint behaviors, so the
+    /// endpoint hands this to its contract when the host opens; where both are called, the second
+    /// export finds the schemas already in place and gives the same document.
     /// </summary>
-    public class FlatWsdlBehavior : IEndpointBehavior, IWsdlExportExtension
+    public class FlatWsdlBehavior : IEndpointBehavior, IContractBehavior, IWsdlExportExtension
     {
         public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
         {
@@ -22,9 +25,26 @@ namespace PriviLix.InetPipeline.ServiceModel
 
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
+            endpoint.Contract.Behaviors.Add(this);
         }
 
         public void Validate(ServiceEndpoint endpoint)
+        {
+        }
+
+        void IContractBehavior.AddBindingParameters(ContractDescription contract, ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        void IContractBehavior.ApplyClientBehavior(ContractDescription contract, ServiceEndpoint endpoint, ClientRuntime clientRuntime)
+        {
+        }
+
+        void IContractBehavior.ApplyDispatchBehavior(ContractDescription contract, ServiceEndpoint endpoint, DispatchRuntime dispatchRuntime)
+        {
+        }
+
+        void IContractBehavior.Validate(ContractDescription contract, ServiceEndpoint endpoint)
         {
         }
 
