@@ -4,12 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using System.Xml.Linq;
 using DG.Common.Utils.Encryption;
 using PriviLix.GARBERO.ESNService;
+using Backend.Tests.PriviLix.InetPipeline;
 using Xunit;
 
 namespace Backend.Tests.ESNService
@@ -19,25 +19,16 @@ namespace Backend.Tests.ESNService
         [Fact]
         public void TheHostServesTheShippedConfigAndADatabaseCallComesBackWithTheDatabaseError()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            foreach (var file in Directory.GetFiles(bin, "*.dll").Concat(new[] { "PriviLix.InetPipeline.exe", "PriviLix.InetPipeline.exe.config" }))
-                File.Copy(Path.Combine(bin, file), Path.Combine(dir, Path.GetFileName(file)));
-            // The shipped config with its port moved to a free one and the database settings pointing
-            // at this machine, where nothing listens on port 1. The password is encrypted with
-            // SolmeNo.DBUtils's key, which the service decrypts with; ESNConfigurator encrypts with its
-            // own placeholder key, so the service cannot read what the configurator writes.
-            var config = XDocument.Load(Path.Combine(bin, "ESNService.dll.config"));
-            config.Descendants("services").Elements("add").Single().SetAttributeValue("port", port);
-            var settings = config.Root.Element("appSettings").Elements("add").ToDictionary(e => (string)e.Attribute("key"));
-            settings["DatabaseServer"].SetAttributeValue("value", "127.0.0.1,1;Connect Timeout=2");
-            settings["DatabasePassword"].SetAttributeValue("value", new RijndaelHelper("enmParameterType.passwordenc").Encrypt("secret"));
-            config.Save(Path.Combine(dir, "ESNService.dll.config"));
+            // The shipped config with the database settings pointing at this machine, where nothing
+            // listens on port 1. The password is encrypted with SolmeNo.DBUtils's key, which the
+            // service decrypts with; ESNConfigurator encrypts with its own placeholder key, so the
+            // service cannot read what the configurator writes.
+            var dir = FormsTests.CopyHost(out var port, config =>
+            {
+                var settings = config.Root.Element("appSettings").Elements("add").ToDictionary(e => (string)e.Attribute("key"));
+                settings["DatabaseServer"].SetAttributeValue("value", "127.0.0.1,1;Connect Timeout=2");
+                settings["DatabasePassword"].SetAttributeValue("value", new RijndaelHelper("enmParameterType.passwordenc").Encrypt("secret"));
+            });
 
             var host = Process.Start(new ProcessStartInfo("mono-service", $"-l:{dir}/lock -d:{dir} --no-daemon PriviLix.InetPipeline.exe") { UseShellExecute = false, WorkingDirectory = dir });
             var factory = new ChannelFactory<ISerializedContract>(new BasicHttpBinding(), new EndpointAddress($"http://127.0.0.1:{port}/ESNService"));

@@ -30,11 +30,13 @@ namespace Backend.Tests.PriviLix.InetPipeline
             finally { AppDomain.Unload(domain); }
         }
 
-        private static string CopyHost()
+        // A copy of the host's build folder with ESNService moved to a free port; edit changes its
+        // config first.
+        internal static string CopyHost(out int port, Action<XDocument> edit = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
@@ -42,6 +44,7 @@ namespace Backend.Tests.PriviLix.InetPipeline
                 File.Copy(Path.Combine(bin, file), Path.Combine(dir, Path.GetFileName(file)));
             var config = XDocument.Load(Path.Combine(bin, "ESNService.dll.config"));
             config.Descendants("services").Elements("add").Single().SetAttributeValue("port", port);
+            edit?.Invoke(config);
             config.Save(Path.Combine(dir, "ESNService.dll.config"));
             return dir;
         }
@@ -60,7 +63,7 @@ namespace Backend.Tests.PriviLix.InetPipeline
         [Fact]
         public void TheEmulatorInvokesAnOperationAndShowsTheResponseAndTheServiceLog()
         {
-            var dir = CopyHost();
+            var dir = CopyHost(out _);
             string[] panes;
             try
             {
@@ -96,7 +99,7 @@ namespace Backend.Tests.PriviLix.InetPipeline
         [Fact]
         public void TheSetupFormSavesTheExternalIPWhereTheHostReadsItOnItsNextStart()
         {
-            var dir = CopyHost();
+            var dir = CopyHost(out _);
             try
             {
                 RunInHostFolder<object>(dir, () =>
