@@ -72,6 +72,7 @@ namespace DG.Utils
 
         public int Add(T oObject, string sKey)
         {
+            bool bKeyAdded = false;
             try
             {
                 CoCollection<T>.keyvalue oKeyValue = new keyvalue();
@@ -85,9 +86,10 @@ namespace DG.Utils
                         oKeyValue.lIndex = _lCount;
                         oKeyValue.sKey = sKey;
                         // The key is registered before the node is linked, so a duplicate key
-                        // throws without changing the list; the catch below then removes the key
-                        // that was already present.
+                        // throws without changing the list; the catch below removes the key only
+                        // when this call added it.
                         _colKeyedAccess.Add(sKey, oKeyValue);
+                        bKeyAdded = true;
                     }
                     else
                     {
@@ -122,7 +124,7 @@ namespace DG.Utils
             }
             catch
             {
-                if (sKey.Length > 0 && _colKeyedAccess != null)
+                if (bKeyAdded)
                 {
                     _colKeyedAccess.Remove(sKey);
                 }
@@ -159,16 +161,17 @@ namespace DG.Utils
                     CoCollection<T>.keyvalue oKeyValue = new keyvalue();
                     oKeyValue.lIndex = Location;
                     oKeyValue.sKey = sKey;
-                    // Every existing key at or after the insertion point moves up one index, so
-                    // that keys keep pointing at the same items.
+                    // The new key is registered first, so a duplicate key throws before any key
+                    // moves. Every other key at or after the insertion point then moves up one
+                    // index, so that keys keep pointing at the same items.
+                    _colKeyedAccess.Add(sKey, oKeyValue);
                     foreach (KeyValuePair<string, keyvalue> oChgKeyValPair in _colKeyedAccess)
                     {
-                        if (oChgKeyValPair.Value.lIndex >= Location)
+                        if (oChgKeyValPair.Value != oKeyValue && oChgKeyValPair.Value.lIndex >= Location)
                         {
                             oChgKeyValPair.Value.lIndex++;
                         }
                     }
-                    _colKeyedAccess.Add(sKey, oKeyValue);
                 }
                 else
                 {

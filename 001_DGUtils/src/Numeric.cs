@@ -183,9 +183,9 @@ namespace DG.Utils
                 sValue = "0";
             }
 
-            if (bValidateChars && sValidChars.Length == 0 && !CheckValidChars(sValue, sValidChars))
+            if (bValidateChars && sValidChars.Length > 0 && !CheckValidChars(sValidChars, sValue, ref strOffendingChar))
             {
-                throw new ApplicationException("The character '" + curVal + "' is not a valid character.");
+                throw new ApplicationException("The character '" + strOffendingChar + "' is not a valid character.");
             }
 
             // A count of zero or less leaves the value unchanged.

@@ -557,6 +557,13 @@ namespace PriviLix.InetPipeline
                 }
             }
 
+            // Empty text for a target that is not a value type (a list, an array, a class) means
+            // null too.
+            if (!desiredType.IsValueType && valueType.Equals(typeof(string)) && Convert.ToString(value) == string.Empty)
+            {
+                return null;
+            }
+
             // Past this point the Nullable wrapper no longer matters, so conversion targets the
             // underlying type.
             if (desiredType.IsGenericType && desiredType.GetGenericTypeDefinition() == typeof(Nullable<>))

@@ -39,7 +39,6 @@ namespace SolmeNo
             // so it depends on the invoice step having already run.
             ValidatePaymentAmount(payment.PaymentAmount);
             ValidateEFTFee(payment.EFTFee, payment.PaymentType);
-            ValidateCheckNumber(payment.CheckNumber, payment.PaymentType);
             // The customer number is checked only when no invoice numbers are given. With invoices
             // present, the bill-to and amount checks take its place.
             ValidateCustomerNumber(payment.CustomerNumber, payment.InvoiceNumbers);

@@ -65,6 +65,17 @@ namespace Backend.Tests.DG.Utils
             CoCollection<Item> col = Keyed("a");
             Assert.Throws<ArgumentException>(() => col.Add(new Item(5), "a"));
             Assert.Equal(1, col.Count);
+            Assert.Equal(0, col.get_ItemByKey("a").V);
+        }
+
+        [Fact]
+        public void InsertWithADuplicateKeyLeavesEveryKeyOnItsItem()
+        {
+            CoCollection<Item> col = Keyed("a", "b", "c");
+            Assert.Throws<ArgumentException>(() => col.Insert(new Item(9), 0, "b"));
+            Assert.Equal(3, col.Count);
+            Assert.Equal(0, col.get_ItemByKey("a").V);
+            Assert.Equal(2, col.get_ItemByKey("c").V);
         }
 
         [Fact]

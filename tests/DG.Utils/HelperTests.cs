@@ -110,6 +110,14 @@ namespace Backend.Tests.DG.Utils
         }
 
         [Fact]
+        public void AddNumericStringRefusesACharacterOutsideTheValidSetByName()
+        {
+            Assert.Equal("13", Numeric.AddNumericString("12", 1, 0, true, "0 1 2 3 4 5 6 7 8 9"));
+            var error = Assert.Throws<ApplicationException>(() => Numeric.AddNumericString("A12", 1, 0, true, "0 1 2 3 4 5 6 7 8 9"));
+            Assert.Contains("'A'", error.Message);
+        }
+
+        [Fact]
         public void RoundingOfCurrencyPrecisionAndIncrements()
         {
             Assert.Equal(1.01, (double)Numeric.RoundCurrency(1.005), 6);

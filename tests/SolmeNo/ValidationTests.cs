@@ -55,6 +55,16 @@ namespace Backend.Tests.SolmeNo
         }
 
         [Fact]
+        public void AMissingCheckNumberIsReportedOnce()
+        {
+            var payment = CashPayment();
+            payment.CheckNumber = "";
+            var statuses = ARUtils.ValidatePayment(payment).Select(s => s._StatusDescription);
+
+            Assert.Equal(new[] { ResErrors.CHECK_NUMBER_IS_REQUIRED, ResErrors.CUSTOMER_NUMBER_IS_REQUIRED }, statuses);
+        }
+
+        [Fact]
         public void PaymentTypeDateAmountCheckNumberAndEftFeeAreEachChecked()
         {
             var payment = CashPayment();
