@@ -543,25 +543,19 @@ namespace PriviLix.InetPipeline
                 return value;
             }
 
-            if (desiredType.IsGenericType && desiredType.GetGenericTypeDefinition() == typeof(Nullable<>))
+            if (!desiredType.IsValueType || (desiredType.IsGenericType && desiredType.GetGenericTypeDefinition() == typeof(Nullable<>)))
             {
                 if (value == null)
                 {
                     return null;
                 }
 
-                // For a Nullable target, empty text means null rather than a parse failure.
+                // For a Nullable target, or one that is not a value type (a list, an array, a
+                // class), empty text means null rather than a parse failure.
                 if (valueType.Equals(typeof(string)) && Convert.ToString(value) == string.Empty)
                 {
                     return null;
                 }
-            }
-
-            // Empty text for a target that is not a value type (a list, an array, a class) means
-            // null too.
-            if (!desiredType.IsValueType && valueType.Equals(typeof(string)) && Convert.ToString(value) == string.Empty)
-            {
-                return null;
             }
 
             // Past this point the Nullable wrapper no longer matters, so conversion targets the
