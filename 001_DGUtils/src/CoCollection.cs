@@ -153,29 +153,33 @@ namespace DG.Utils
             }
 
             CoCollectionNode<T> oNode;
+            CoCollection<T>.keyvalue oKeyValue = null;
 
             if (sKey.Length > 0)
             {
                 if (_bKeyedAccessEnabled)
                 {
-                    CoCollection<T>.keyvalue oKeyValue = new keyvalue();
+                    oKeyValue = new keyvalue();
                     oKeyValue.lIndex = Location;
                     oKeyValue.sKey = sKey;
-                    // The new key is registered first, so a duplicate key throws before any key
-                    // moves. Every other key at or after the insertion point then moves up one
-                    // index, so that keys keep pointing at the same items.
+                    // The new key is registered first, so a duplicate key throws before any key moves.
                     _colKeyedAccess.Add(sKey, oKeyValue);
-                    foreach (KeyValuePair<string, keyvalue> oChgKeyValPair in _colKeyedAccess)
-                    {
-                        if (oChgKeyValPair.Value != oKeyValue && oChgKeyValPair.Value.lIndex >= Location)
-                        {
-                            oChgKeyValPair.Value.lIndex++;
-                        }
-                    }
                 }
                 else
                 {
                     throw new Exception("CoCollection, Keyed access has not been enabled.  You can't supply a key without enabling it.");
+                }
+            }
+            if (_bKeyedAccessEnabled)
+            {
+                // Every other key at or after the insertion point moves up one index, whether or not
+                // the new item has a key, so that keys keep pointing at the same items.
+                foreach (KeyValuePair<string, keyvalue> oChgKeyValPair in _colKeyedAccess)
+                {
+                    if (oChgKeyValPair.Value != oKeyValue && oChgKeyValPair.Value.lIndex >= Location)
+                    {
+                        oChgKeyValPair.Value.lIndex++;
+                    }
                 }
             }
             oNode = new CoCollectionNode<T>();

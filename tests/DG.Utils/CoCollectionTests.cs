@@ -47,6 +47,10 @@ namespace Backend.Tests.DG.Utils
             Assert.Equal(2, col.get_IndexByKey("c"));
             col.ChangeKey("c", "cc");
             Assert.Equal(2, col.get_ItemByKey("cc").V);
+            col.Insert(new Item(7), 1);
+            Assert.Equal(7, col[1].V);
+            Assert.Equal(1, col.get_ItemByKey("b").V);
+            Assert.Equal(2, col.get_ItemByKey("cc").V);
         }
 
         [Fact]
