@@ -192,6 +192,7 @@ namespace DG.Utils {
 		/// </summary>
 		public int Add(T oObject, int lParentID, string sKey)
 		{
+			bool bKeyAdded = false;
 			try
 			{
 				keyvalue structKeyValue;
@@ -209,6 +210,7 @@ namespace DG.Utils {
 						structKeyValue.sKey = sKey;
 
 						_colKeyedAccess.Add(sKey, structKeyValue);
+						bKeyAdded = true;
 					}
 					else
 					{
@@ -275,7 +277,7 @@ namespace DG.Utils {
 			catch
 			{
 				// Removes the key registered above so a failed add leaves no dangling key.
-				if (sKey.Length > 0)
+				if (bKeyAdded)
 				{
 					_colKeyedAccess.Remove(sKey);
 				}
@@ -348,6 +350,9 @@ namespace DG.Utils {
 				}
 			}
 
+			_oRoot.oChildren.Clear();
+			if (_colKeyedAccess != null)
+				_colKeyedAccess.Clear();
 			_oTail = null;
 			_oHead = null;
 			_oLastNode = null;
@@ -519,20 +524,21 @@ namespace DG.Utils {
 			CoCollectionTreeNode<T> oNode = null;
 
 			oNode = get_Node(lIndex);
+			CoCollectionTreeNode<T> oOrigParent = oNode.oParent;
 
 			while (oNode.oChildren.Count > 0)
 			{
-				oNode.oChildren[0].oParent = oNode.oParent;
+				oNode.oChildren[0].oParent = oOrigParent;
 
-				if ((oNode.oParent.oData == null))
+				if ((oOrigParent.oData == null))
 				{
 					oNode.oChildren[0].oData.ParentID = -1;
 				}
 				else
 				{
-					oNode.oChildren[0].oData.ParentID = oNode.oParent.Index + 1;
+					oNode.oChildren[0].oData.ParentID = oOrigParent.Index + 1;
 				}
-				oNode.oParent.oChildren.Add(oNode.oChildren[0], true);
+				oOrigParent.oChildren.Add(oNode.oChildren[0], true);
 				oNode.oChildren.Remove(0);
 
 				// After the first child moves, a non-root node is itself moved to the root with
