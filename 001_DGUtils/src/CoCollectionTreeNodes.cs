@@ -54,7 +54,7 @@ namespace DG.Utils
 				{
 					if (Detail.Index < _col[i].Index)
 					{
-						_col.Add(Detail);
+						_col.Insert(Detail, i);
 						blnAdded = true;
 						break;
 					}
