@@ -105,7 +105,7 @@ namespace DG.Utils
 
     public int ValueIsInMe(int lVal)
     {
-      int result = 0;
+      int result = -1;
 
       for (int iIndex = 0; iIndex < _col.Count; iIndex++)
       {
