@@ -577,7 +577,7 @@ namespace DG.Utils
           else if (-1 != (LocPos = sWorkSpan.IndexOf(":")))
           {
             string sHour = sWorkSpan.Substring(0, LocPos);
-            string sMinute = sWorkSpan.Substring(LocPos + 1, 2);
+            string sMinute = sWorkSpan.Substring(LocPos + 1, System.Math.Min(2, sWorkSpan.Length - LocPos - 1));
             if (!int.TryParse(sHour, out hours))
               hours = 0;
             if (!int.TryParse(sMinute, out minutes))
