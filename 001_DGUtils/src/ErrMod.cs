@@ -333,7 +333,7 @@ namespace DG.Utils
 
 		/// <summary>
 		/// The additional info, when given, comes first. After it comes the client info XML,
-		/// wrapped between two rule lines.
+		/// wrapped between two rule lines, and then the exception text when there is one.
 		/// </summary>
 		private static string FormatError(System.Exception e, string strAdditionalInfo)
 		{
@@ -344,6 +344,11 @@ namespace DG.Utils
 			if (!string.IsNullOrEmpty(strAdditionalInfo))
 			{
 				strOutMessage = "\r\n" + strAdditionalInfo    + strOutMessage;
+			}
+
+			if (e != null)
+			{
+				strOutMessage += e.ToString() + "\r\n";
 			}
 
 			return strOutMessage;
