@@ -65,6 +65,8 @@ namespace DG.Utils
             public static double Rate(double TotalPaymentPeriods, double PeriodPaymentAmount, double InitialPrincipal, DueDate enmDueDate)
             {
                 // Return estimate of Interest Rate
+                if (enmDueDate == DueDate.BegOfPeriod)
+                    return ApproxRate(TotalPaymentPeriods - 1, -PeriodPaymentAmount, InitialPrincipal + PeriodPaymentAmount, 5);
                 return ApproxRate(TotalPaymentPeriods, -PeriodPaymentAmount, InitialPrincipal, 5);
             }
 
