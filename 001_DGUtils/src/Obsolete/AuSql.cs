@@ -28,9 +28,9 @@ namespace DG.Utils.Obsolete
             if (v == null || Convert.IsDBNull(v))
                 return "Null";
 
-            // Passed through as its ToString text, so the number is written in the current
+            // Passed through as its ToString text, so the number is written in the invariant
             // culture's format.
-            return Convert.ToString(v);
+            return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         [Obsolete("Don't use this in new code.")]
