@@ -98,14 +98,14 @@ namespace DG.Utils.Obsolete.Conversion
                 return null;
             }
 
-            // The unboxing cast throws for any value that is not a boxed int.
-            if ((int)vValue == -1)
+            // Any numeric value is compared as a double; other values are returned as passed.
+            if (Convert.ToDouble(vValue) == -1)
             {
                 return null;
             }
             else
             {
-                return (int)vValue;
+                return vValue;
             }
         }
 
