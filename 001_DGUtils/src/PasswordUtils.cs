@@ -133,7 +133,7 @@ namespace DG.Utils
 				iResultCount = (szPwd -1) * 2;
 				while (iResultCounter <= iResultCount) 
 				{
-					if (! CharacterOK(result[iResultCounter], ref iReqMask, out HaveMetAll))
+					if (! CharacterOK(result[iResultCounter] | (result[iResultCounter + 1] << 8), ref iReqMask, out HaveMetAll))
 					{
 						// A rejected character gives false even if three classes were already met
 						// earlier.
