@@ -21,7 +21,7 @@ namespace DG.Utils
 			while (startchar > 0)
 			{
 				ret++;
-				startchar = strIn.IndexOf(strDelimiter, startchar + 1) + 1;
+				startchar = strIn.IndexOf(strDelimiter, System.Math.Min(startchar + 1, strIn.Length)) + 1;
 			}			
 			return ret;
 		}
