@@ -54,7 +54,7 @@ namespace DG.Utils.operatingsystem.WinBL
 			// converting to UTC.
 			long lowbits = dt.ToFileTime();
 
-			ft.dwLowDateTime = (int)(lowbits & 0x7FFFFFFF);
+			ft.dwLowDateTime = unchecked((int)(lowbits & 0xFFFFFFFFL));
 			ft.dwHighDateTime = (int)(lowbits >> 32);
 
 			return (int)lowbits;
@@ -68,15 +68,15 @@ namespace DG.Utils.operatingsystem.WinBL
 		public int dwHighDateTime;
 
 		/// <summary>
-		/// Compares the high parts first and uses the low parts only on a tie, with signed int
-		/// comparison.
+		/// Compares the high parts first and uses the low parts only on a tie, comparing the low
+		/// parts as unsigned values.
 		/// </summary>
 		public int CompareFileTime(ref FILETIME ft)
 		{
 			int retval = this.dwHighDateTime.CompareTo(ft.dwHighDateTime);
 			
 				if (retval == 0)
-					retval = this.dwLowDateTime.CompareTo(ft.dwLowDateTime);
+					retval = unchecked((uint)this.dwLowDateTime).CompareTo(unchecked((uint)ft.dwLowDateTime));
 				
 				return retval;
 		}
@@ -116,7 +116,7 @@ namespace DG.Utils.operatingsystem.WinBL
 		{
 			System.TimeZone t = System.TimeZone.CurrentTimeZone;
 
-			this.Bias = DateTime.UtcNow.Subtract(DateTime.Now).Minutes;
+			this.Bias = (int)System.Math.Round(DateTime.UtcNow.Subtract(DateTime.Now).TotalMinutes);
 
 
             this.StandardName = StringTointArray(t.StandardName);
@@ -129,16 +129,16 @@ namespace DG.Utils.operatingsystem.WinBL
 
 			if (t.IsDaylightSavingTime(DateTime.Now))
 			{
-				this.DaylightBias = DateTime.UtcNow.Subtract(DateTime.Now).Minutes;
-				this.StandardBias = this.DaylightBias - t.GetDaylightChanges(DateTime.Now.Year).Delta.Minutes;
+				this.DaylightBias = (int)System.Math.Round(DateTime.UtcNow.Subtract(DateTime.Now).TotalMinutes);
+				this.StandardBias = this.DaylightBias + (int)System.Math.Round(t.GetDaylightChanges(DateTime.Now.Year).Delta.TotalMinutes);
 				// Returns 2 while daylight time is in effect and 1 otherwise, the same values
 				// Win32 uses for daylight and standard.
 				return 2;
 			}
 			else 
 			{
-				this.StandardBias = DateTime.UtcNow.Subtract(DateTime.Now).Minutes;
-				this.DaylightBias = this.StandardBias + t.GetDaylightChanges(DateTime.Now.Year).Delta.Minutes;
+				this.StandardBias = (int)System.Math.Round(DateTime.UtcNow.Subtract(DateTime.Now).TotalMinutes);
+				this.DaylightBias = this.StandardBias - (int)System.Math.Round(t.GetDaylightChanges(DateTime.Now.Year).Delta.TotalMinutes);
 				return 1;
 			}
 			
