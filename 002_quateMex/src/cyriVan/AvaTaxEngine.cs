@@ -1177,6 +1177,7 @@ namespace cyriVan
                                     HandleFlagNonTaxableAdjustment(line);
                                     return;
                                 }
+                                throw;
                             }
 
                             // save the tax flag map entry
