@@ -91,7 +91,6 @@ namespace DG.EA.BL
     public class CoSOOrder : CoDGInvoiceBase
     {
         public List<CoSalesItemDetail> Details { get; } = new List<CoSalesItemDetail>();
-        public List<CoSalesItemDetail> BaseDetails { get { return Details; } }
         public double DiscountRate { get; set; }
         public currency Discount { get; set; }
         public currency Freight { get; set; }

@@ -961,7 +961,7 @@ SELECT @ls_TaxNumber
 							handler.AddBasisLine(line);
 						}
 
-						for (i=0; i<oOrder.BaseDetails.Count; ++i)
+						for (i=0; i<oOrder.Details.Count; ++i)
 						{
 							// Non-billed details are included only when the registry setting asks
 							// for them, and then with a zero amount so the item still appears on

@@ -449,7 +449,7 @@ namespace quateMex
                 handler.HandleFlagNonTaxableAdjustment(line);
                 handler.AddBasisLine(line);
             }
-            for (int iLoop = 0; iLoop < salesOrder.BaseDetails.Count; iLoop++)
+            for (int iLoop = 0; iLoop < salesOrder.Details.Count; iLoop++)
             {
                 // Non-billable lines are sent only when the client registry says to include them,
                 // and then with a zero unit amount so they appear on tax details without adding
