@@ -107,12 +107,15 @@ namespace DG.Utils.Net {
             int slept = 0;
             string sRet = "";
             bArr = new byte[iSize];
+            Decoder dec = enc.GetDecoder();
             // Each read asks for at most the bytes still wanted, so the result never goes past
             // iSize bytes.
             while ( iSize > 0 && ( _this.Available > 0 || slept < iMSMaxWait ) ) {
                 if ( _this.Available > 0 ) {
                     n = Read( bArr, 0, iSize );
-                    string s = enc.GetString( bArr, 0, n );
+                    char[] cArr = new char[enc.GetMaxCharCount( n )];
+                    int c = dec.GetChars( bArr, 0, n, cArr, 0 );
+                    string s = new string( cArr, 0, c );
                     sRet += s;
                     iSize -= n;
                 } else {
@@ -128,12 +131,15 @@ namespace DG.Utils.Net {
             int slept = 0;
             string sRet = "";
             bArr = new byte[bufsize];
+            Decoder dec = enc.GetDecoder();
             // With an empty marker this only stops after no data has arrived for iMSMaxWait.
             // Waiting is counted only while idle, so total time can be longer.
             while ( _this.Available > 0 || slept < iMSMaxWait ) {
                 if ( _this.Available > 0 ) {
                     n = Read( bArr, 0, bArr.Length );
-                    string s = enc.GetString( bArr, 0, n );
+                    char[] cArr = new char[enc.GetMaxCharCount( n )];
+                    int c = dec.GetChars( bArr, 0, n, cArr, 0 );
+                    string s = new string( cArr, 0, c );
                     sRet += s;
                     // Searches the whole text gathered so far, so a marker split across two reads
                     // is still found.
