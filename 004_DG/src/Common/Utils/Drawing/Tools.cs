@@ -85,8 +85,9 @@ namespace DG.Common.Utils.Drawing
 				}
 				else
 				{
-					// Raised style keeps the full size here, so its outline reaches one pixel past
-					// the right and bottom edges.
+					// Raised style shrinks by one as well, so its outline stays inside the
+					// rectangle.
+					rc.Width--; rc.Height--;
 					g.DrawRectangle(pnBorderLight, rc);
 
 					GetRectCorners(rc, out pt1, out pt2, out pt3, out pt4); // TL, TR, BR, BL
@@ -392,21 +393,24 @@ namespace DG.Common.Utils.Drawing
 		{
 			// The source is copied so drawing onto the clone never reads from the image being
 			// cleared.
-			Bitmap bmp = new Bitmap(img);
-			ImageAttributes iattr = new ImageAttributes();
-			iattr.SetColorMatrix(cm);
+			using (Bitmap bmp = new Bitmap(img))
+			using (ImageAttributes iattr = new ImageAttributes())
+			{
+				iattr.SetColorMatrix(cm);
 
-			Rectangle r = new Rectangle(0, 0, img.Width, img.Height);
-			Image img2 = (Image)img.Clone();
+				Rectangle r = new Rectangle(0, 0, img.Width, img.Height);
+				Image img2 = (Image)img.Clone();
 
-			Graphics g = Graphics.FromImage(img2);
-			// Clearing first means the result holds only the recoloured pixels, not the clone's
-			// original content.
-			g.Clear(System.Drawing.Color.Transparent);
-			g.DrawImage(bmp, r, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, iattr);
-			g.Dispose();
+				using (Graphics g = Graphics.FromImage(img2))
+				{
+					// Clearing first means the result holds only the recoloured pixels, not the clone's
+					// original content.
+					g.Clear(System.Drawing.Color.Transparent);
+					g.DrawImage(bmp, r, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, iattr);
+				}
 
-			return img2;
+				return img2;
+			}
 		}
 
 		/// <summary>
@@ -426,10 +430,12 @@ namespace DG.Common.Utils.Drawing
 					new float[] { 0, 0, 0, 0, 1 } }
 			);
 
-			gray = ApplyColorMatrix(gray, cm);
+			Image shadow;
+			try { shadow = ApplyColorMatrix(gray, cm); }
+			finally { gray.Dispose(); }
 
-
-			g.DrawImageUnscaled(gray, iShift, iShift);
+			using (shadow)
+				g.DrawImageUnscaled(shadow, iShift, iShift);
 			g.DrawImageUnscaled(img, 0, 0);
 		}
 
@@ -501,7 +507,7 @@ namespace DG.Common.Utils.Drawing
 				for (int x = 0; x < bmp.Width; x++)
 				{
 					// Each matching pixel removes a 1x1 cell, so cost grows with the pixel count.
-					if (bmp.GetPixel(x, y) == transparentColor)
+					if (bmp.GetPixel(x, y).ToArgb() == transparentColor.ToArgb())
 						rg.Exclude(new Rectangle(x, y, 1, 1));
 				}
 			}
