@@ -155,10 +155,15 @@ namespace DG.DB.Utils
             {
                 if (sInput != null)
                 {
-                    // Quotes are doubled before the length is cut. A cut can therefore split a
-                    // doubled quote and leave one unpaired quote at the end, for example "ab'"
-                    // with length 3 gives "ab'".
-                    return EnsureLength(sInput.Replace("'", "''"), iLength);
+                    // Quotes are doubled before the length is cut. A cut that splits a doubled
+                    // quote leaves an odd run of quotes at the end, and its unpaired quote is
+                    // dropped, for example "ab'" with length 3 gives "ab".
+                    string sQuoted = EnsureLength(sInput.Replace("'", "''"), iLength);
+                    if ((sQuoted.Length - sQuoted.TrimEnd('\'').Length) % 2 == 1)
+                    {
+                        sQuoted = sQuoted.Substring(0, sQuoted.Length - 1);
+                    }
+                    return sQuoted;
                 }
                 else
                 {
@@ -254,10 +259,9 @@ namespace DG.DB.Utils
                     }
                     else
                     {
-                        // These use the current culture, so in a culture with a comma decimal
-                        // separator the text would be "1,5", not "1.5". GetSQLDecimalString
-                        // formats with en-US instead.
-                        return ((decimal)oValue).ToString();
+                        // These format with en-US, so the decimal separator is always a point,
+                        // whatever the current culture.
+                        return ((decimal)oValue).ToString(General.enUSCulture);
                     }
                 case "System.Double":
                     if (bZN == true && (double)oValue == 0)
@@ -266,7 +270,7 @@ namespace DG.DB.Utils
                     }
                     else
                     {
-                        return ((double)oValue).ToString();
+                        return ((double)oValue).ToString(General.enUSCulture);
                     }
                 case "System.Single":
                     if (bZN == true && (float)oValue == 0)
@@ -275,7 +279,7 @@ namespace DG.DB.Utils
                     }
                     else
                     {
-                        return ((float)oValue).ToString();
+                        return ((float)oValue).ToString(General.enUSCulture);
                     }
                 default:
                     {
@@ -358,9 +362,9 @@ namespace DG.DB.Utils
             enUSformat = General.enUSCulture.DateTimeFormat;
             enUSformat.LongDatePattern = "MM/DD/YYYY";
             DateTime convertedDate = DateTime.Parse(iMonth + "/" + iDay + "/" + iYear, enUSformat);
-            // ToString with a provider but no format uses the general pattern, which includes the
-            // time. It does not use the LongDatePattern set above.
-            return convertedDate.ToString(enUSformat);
+            // The short date format gives only the date, without a time part. It does not use the
+            // LongDatePattern set above.
+            return convertedDate.ToString("d", enUSformat);
         }
     }
 }
