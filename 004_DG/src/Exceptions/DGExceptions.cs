@@ -279,6 +279,7 @@ namespace DG.Exceptions
         /// <summary>
         /// This type has no (string, Exception) constructor, so ReissuedException cannot wrap it.
         /// </summary>
+        public MaxClientConnectionsException(string sMessage) : base(sMessage) { }
         public MaxClientConnectionsException(string sMessage, string sSessionList) : base(sMessage) { _sSessionList = sSessionList; }
 
         public string SessionList { get { return _sSessionList; } }
