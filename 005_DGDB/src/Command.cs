@@ -19,16 +19,19 @@ namespace DG.DB
 		internal SqlCommand _InternalCmd;
 
 		/// <summary>
-		/// Out-of-range dates such as DateTime.MinValue, which lies before the SQL datetime lower
-		/// bound of 1753-01-01, are sent as that lower bound instead of failing.
+		/// Out-of-range dates are sent as the nearest SQL datetime bound instead of failing: for
+		/// example DateTime.MinValue, before 1753-01-01, as that lower bound, and DateTime.MaxValue
+		/// as the upper bound.
 		/// </summary>
 		private SqlDateTime DBDate(DateTime input)
 		{
 
             if (input >= SqlDateTime.MinValue.Value && input <= SqlDateTime.MaxValue.Value)
 			    return new SqlDateTime(input);
-            else
+            else if (input < SqlDateTime.MinValue.Value)
                 return SqlDateTime.MinValue;
+            else
+                return SqlDateTime.MaxValue;
 		}
 
         private System.Data.ParameterDirection ConvertDirection(Command.ParameterDirection direction)
@@ -285,6 +288,8 @@ namespace DG.DB
                             sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + DG.DB.Utils.Basic.SQLQuotedDateString(((SqlDateTime)_InternalCmd.Parameters[i].Value).Value) + ", ");
                         else if (_InternalCmd.Parameters[i].Value is DateTime)
                             sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + DG.DB.Utils.Basic.SQLQuotedDateString((DateTime)_InternalCmd.Parameters[i].Value) + ", ");
+                        else if (_InternalCmd.Parameters[i].Value == System.DBNull.Value)
+                            sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=NULL, ");
                         else
                             sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + DG.DB.Utils.Basic.SQLQuotedDateString(Convert.ToDateTime(_InternalCmd.Parameters[i].Value)) + ", ");
                         break;
@@ -297,7 +302,7 @@ namespace DG.DB
                         sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + DG.DB.Utils.Basic.SQLQuotedString(_InternalCmd.Parameters[i].Value.ToString()) + ", ");
                         break;
                     case DbType.Boolean:
-                        sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + (Convert.ToBoolean(_InternalCmd.Parameters[i].Value) ? "1" : "0") + ", ");
+                        sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + (_InternalCmd.Parameters[i].Value == System.DBNull.Value ? "NULL" : (Convert.ToBoolean(_InternalCmd.Parameters[i].Value) ? "1" : "0")) + ", ");
                         break;
                     default:
                         sqlcmd.Append(_InternalCmd.Parameters[i].ParameterName + "=" + _InternalCmd.Parameters[i].SqlValue.ToString() + ", ");
