@@ -96,7 +96,7 @@ namespace DG.DB
             // A missing key gives an empty string, not null. Callers that parse this value fall
             // back to their defaults, for example 0 for the timeout and false for the flags.
             if (System.Web.HttpContext.Current.Items.Contains(sName))
-                return System.Web.HttpContext.Current.Items[sName].ToString();
+                return (string)System.Web.HttpContext.Current.Items[sName];
             else
                 return "";
         }
@@ -992,11 +992,19 @@ namespace DG.DB
         /// </summary>
         public static bool OpenConnection()
         {
-            // Nothing is opened directly here. Reading _DBCon opens a new connection only when
-            // both flags are set, and an existing connection is only asked whether it is open.
-            if (_bPrepConnections && _bOpenNewConnections)
+            // Opening new connections is switched on, so reading _DBCon opens a new connection.
+            // An existing connection that is not open is prepared and opened here.
+            if (_bPrepConnections)
             {
-                return _DBCon.IsOpen();
+                _bOpenNewConnections = true;
+                ConnectionClass con = _DBCon;
+                if (!con.IsOpen())
+                {
+                    con.PrepConnection(_sServer, _sDatabase, _sUser, _sPassword, _sAppName, _iCommandTimeout);
+                    con.OpenConnection();
+                }
+                _bOpenNewConnections = con.IsOpen();
+                return _bOpenNewConnections;
             }
             else
             {
