@@ -262,7 +262,7 @@ namespace DG.DB
 
                                 c = (char)sr.Read();
                                 if (c == '\n' || c == '\t' ||
-                                    c == ' ' || c == '\r' || c == 0)
+                                    c == ' ' || c == '\r' || c == 0 || c == 65535)
                                 {
                                     // Execute the SQL we have now.
                                     Execute(sbSQL.ToString());
@@ -497,7 +497,7 @@ namespace DG.DB
             appName = (appName ?? _sAppName).ToUpper();
 
             // Construct an ADO.NET connection string.
-            if (_sUser == "UseWA")
+            if (user == "UseWA")
                 return
                     "Persist Security Info=False;" +
                         "Application Name=" + appName + ";" +
@@ -923,7 +923,15 @@ namespace DG.DB
             // So. Only do it and only track the FIRST transaction!
             if (_stTrans.Count == 1)
             {
-                _sqlTrans = _sqlCon.BeginTransaction();
+                try
+                {
+                    _sqlTrans = _sqlCon.BeginTransaction();
+                }
+                catch
+                {
+                    _stTrans.RemoveAt(0);
+                    throw;
+                }
 
                 Common.Diagnostics.EventLog.ActivityLogEntry(true, EventLogEntryType.Information,
                     "DB Transaction begin", String.Format("Transaction: {0}", sTransName));
@@ -963,13 +971,13 @@ namespace DG.DB
                         // Only seems to work to recover on the FIRST entry into the transaction, so only do it and only
                         // recover it on the FIRST transaction! - the _sqlTrans object will only be created when the stack
                         // count is 1 (see BeginTrans), so we don't need the _sqlTrans.Connection != null check below...
-                        if ((_stTrans.Count == 1) && (_sqlTrans.Connection != null))
+                        if (_stTrans.Count == 1)
                         {
                             Common.Diagnostics.EventLog.ActivityLogEntry(true, EventLogEntryType.Information,
                                 "DB Transaction rollback",
                                 string.Format("Transaction: {0}, Active: {1}", sTransName, bTrans.ToString()));
 
-                            _sqlTrans.Rollback();
+                            if (_sqlTrans.Connection != null) _sqlTrans.Rollback();
                             try
                             {
                                 _sqlTrans.Dispose();
@@ -1147,12 +1155,12 @@ namespace DG.DB
                     cmd.Connection = _sqlCon;
                     cmd.Transaction = _sqlTrans;
                     if (0 < _iCommandTimeout) cmd.CommandTimeout = _iCommandTimeout;
-                    cmd.ExecuteNonQuery();
+                    if ((type != SQLStatement.StatementType.INSERT) | (bInsertReturnsIdent == false)) cmd.ExecuteNonQuery();
 
                     if ((type == SQLStatement.StatementType.INSERT) & (bInsertReturnsIdent == true))
                     {
-                        // Get the current identity that was inserted.
-                        cmd.CommandText = "SELECT @@IDENTITY AS 'IDENTITY'";
+                        // Insert and get the current identity that was inserted, in the same batch.
+                        cmd.CommandText = sql + "\r\nSELECT SCOPE_IDENTITY() AS 'IDENTITY'";
 
                         DataSet dsRes = new DataSet();
                         SqlDataAdapter dao = new SqlDataAdapter(cmd);
