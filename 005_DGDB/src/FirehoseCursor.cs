@@ -81,7 +81,12 @@ namespace DG.DB
         /// </summary>
         public int Open(SQLString sq)
         {
+            // False only means no rows; a failed query leaves no result set.
             Connection.ExecuteSQLStringWithRs(sq, out _rsCurrent);
+            if (_rsCurrent == null)
+            {
+                throw new ApplicationException("The query could not be executed.");
+            }
             if (_rsCurrent.HasMoreRecords()) 
             {
                 _iNumRows = _rsCurrent.RecordCount();
