@@ -323,7 +323,7 @@ namespace DG.DB.Parsing
 
 		public int GetRowCount()
 		{
-			return whereCriteria.subNodes.Count;
+			return whereCriteria.subNodes == null ? 0 : whereCriteria.subNodes.Count;
 		}
 
 		public override string ToString()
