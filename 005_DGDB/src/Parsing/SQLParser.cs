@@ -766,14 +766,15 @@ namespace DG.DB.Parsing
                         // not a logic value
                         //  For arithmetic, comparison, or function, just combine into one 
                         //  hierarchical structure, and go from there.
+                        var leftCopy = left.Clone();
                         left.subNodes.Clear();
                         // The operator, a copy of the left operand and the right operand are
                         // stored in that order, so a walker reads subNodes[0] as the operator and
                         // [1] and [2] as operands.
                         left.subNodes.Add(new SelectField(op.value));
-                        // The clone is taken after Clear, so the copy carries the left operand's
-                        // value but none of its child nodes.
-                        left.subNodes.Add(left.Clone());
+                        // The clone is taken before Clear, so the copy carries the left operand's
+                        // value and its child nodes.
+                        left.subNodes.Add(leftCopy);
                         left.subNodes.Add(right);
                         left.value = left.value + " " + op.value + " " + right.value;
                         left.nodeType = NodeType.LEAF;
@@ -1041,13 +1042,12 @@ namespace DG.DB.Parsing
                         }
 
                         // Both branches push the operator the same way; this one first pops every
-                        // stacked operator of higher precedence so they bind before the new one.
-                        if (_opStack.Count > 0 && NewerIsLesserPrecedence(tk.value, _opStack.Peek().value))
+                        // stacked operator of higher or equal precedence so they bind before the new one.
+                        if (_opStack.Count > 0 && !NewerIsLesserPrecedence(_opStack.Peek().value, tk.value))
                         {
-                            // The test is strictly lower, so operators of equal level are never
-                            // popped and chains like "a - b - c" group from the right as "a - (b -
-                            // c)".
-                            while (_opStack.Count > 0 && NewerIsLesserPrecedence(tk.value, _opStack.Peek().value))
+                            // Operators of equal level are popped too, so chains like "a - b - c"
+                            // group from the left as "(a - b) - c".
+                            while (_opStack.Count > 0 && !NewerIsLesserPrecedence(_opStack.Peek().value, tk.value))
                             {
                                 // ProduceDown(1) applies only the top operator, and the loop
                                 // repeats until the stack top no longer outranks the new operator.
