@@ -353,6 +353,7 @@ namespace DG.DB.Parsing
 
                         }
 
+                        th = thprime;
                     }
 
                     // Dots not followed by a name or bracket are left unconsumed, so the next call
@@ -904,7 +905,7 @@ namespace DG.DB.Parsing
 
                             return new SQLToken ( TokenType.LogicalOp, TokenKeywordType.NotSpecified, word );
                         }
-                        else if ( word == "TRUE" || word == "FALSE" )
+                        else if ( word.ToUpper () == "TRUE" || word.ToUpper () == "FALSE" )
                         {
                             return new SQLToken ( TokenType.BooleanLiteral, TokenKeywordType.NotSpecified, word );
                         }
