@@ -221,12 +221,12 @@ namespace DG.DB
                     PropertyInfo propMember = null;
                     if (atts[i].MemberType == MemberTypes.Field)
                     {
-                        fieldMember = typeof(T).GetField(atts[i].Name);
+                        fieldMember = typeof(T).GetField(atts[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetField);
                         memberType = fieldMember.FieldType;
                     }
                     else if (atts[i].MemberType == MemberTypes.Property)
                     {
-                        propMember = typeof(T).GetProperty(atts[i].Name);
+                        propMember = typeof(T).GetProperty(atts[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty);
                         memberType = propMember.PropertyType;
                     }
                     string sType = null;
@@ -314,12 +314,12 @@ namespace DG.DB
                                     object doTemp = null;
                                     if (SQLMembers[i].MemberType == MemberTypes.Field)
                                     {
-                                        FieldInfo fieldMember = typeof(T).GetField(SQLMembers[i].Name);
+                                        FieldInfo fieldMember = typeof(T).GetField(SQLMembers[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetField);
                                         doTemp = fieldMember.GetValue(obj);
                                     }
                                     else if (SQLMembers[i].MemberType == MemberTypes.Property)
                                     {
-                                        PropertyInfo propMember = typeof(T).GetProperty(SQLMembers[i].Name);
+                                        PropertyInfo propMember = typeof(T).GetProperty(SQLMembers[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty);
                                         doTemp = propMember.GetValue(obj, null);
                                     }
                                     // The ID member must hold an int, because the unboxing cast
@@ -369,13 +369,13 @@ namespace DG.DB
                             Type memberType = null;
                             if (SQLMembers[i].MemberType == MemberTypes.Field)
                             {
-                                FieldInfo fieldMember = typeof(T).GetField(SQLMembers[i].Name);
+                                FieldInfo fieldMember = typeof(T).GetField(SQLMembers[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetField);
                                 memberType = fieldMember.FieldType;
                                 doTemp = fieldMember.GetValue(obj);
                             }
                             else if (SQLMembers[i].MemberType == MemberTypes.Property)
                             {
-                                PropertyInfo propMember = typeof(T).GetProperty(SQLMembers[i].Name);
+                                PropertyInfo propMember = typeof(T).GetProperty(SQLMembers[i].Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty);
                                 memberType = propMember.PropertyType;
                                 doTemp = propMember.GetValue(obj, null);
                             }
