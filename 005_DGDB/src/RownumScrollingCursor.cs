@@ -58,6 +58,7 @@ SELECT *
     ) AS [Table]
     WHERE [Table].[ROWNUM] >= [@StartRow] AND [Table].[ROWNUM] <= [@EndRow]
 ) der ON der.ID = [@IDCOL]
+ORDER BY der.[ROWNUM]
 ");
             sqTemp.addPreparedString("@SELECT", _prs.oQuery.selectPart.ToString(true));
             sqTemp.addPreparedString("@IDCOL", _prs.oQuery.selectPart.selectFields[0].value);
@@ -95,8 +96,10 @@ SELECT *
             Results rs;
             SQLString sqCount = new SQLString();
             sqCount.Append(@"
-SELECT COUNT(*) 
+SELECT COUNT(*) FROM (
+SELECT 1 AS [X]
 [@QueryEnd]
+) AS [CountTable]
 ");
             // Ordering is left out of the count query.
             sqCount.addPreparedString("@QueryEnd", _prs.PartialQuery(QueryParts.From | QueryParts.Where | QueryParts.GroupBy));
