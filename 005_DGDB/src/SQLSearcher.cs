@@ -144,10 +144,14 @@ namespace DG.DB
 
 					string [] patterns;
 
-					// Split() with no arguments splits on whitespace, so runs of spaces give empty
-					// words, and each of those becomes LIKE '%%', which matches any non-null
-					// value.
-					patterns = sPattern.Split();
+					// Split on whitespace, dropping empty words so runs of spaces do not become
+					// LIKE '%%' terms. Blank text still gives one empty word, which matches any
+					// non-null value.
+					patterns = sPattern.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					if (patterns.Length == 0)
+					{
+						patterns = new string[] { "" };
+					}
 					
 					for (int i = 0; i < _arNames.Count; i++) 
 					{
