@@ -356,15 +356,35 @@ namespace DG.DB
 			//sb - SQLStringBuilder
 			StringBuilder sbRetVal = new StringBuilder();
 
-			sbRetVal.Append(_sbSelect.ToString());
+			string sTemplate = _sbSelect.ToString();
+			int iPos = 0;
 
-			for (int idx = 0; idx < _arNames.Count; idx++)
+			while (iPos < sTemplate.Length)
 			{
-				// Placeholders are replaced in the order they were added. A value that itself
-				// contains another placeholder text can be replaced again by a later name.
-				string sName = "[" + (string)_arNames[idx] + "]";
-				string sValue = (string)_arValues[idx];
-				sbRetVal.Replace(sName,sValue);
+				// The SQL text is scanned once; where several names match, the one added first
+				// wins. Inserted values are not scanned again for placeholders.
+				int iMatch = -1;
+				string sName = null;
+				for (int idx = 0; idx < _arNames.Count; idx++)
+				{
+					sName = "[" + (string)_arNames[idx] + "]";
+					if (string.CompareOrdinal(sTemplate, iPos, sName, 0, sName.Length) == 0)
+					{
+						iMatch = idx;
+						break;
+					}
+				}
+
+				if (iMatch >= 0)
+				{
+					sbRetVal.Append((string)_arValues[iMatch]);
+					iPos += sName.Length;
+				}
+				else
+				{
+					sbRetVal.Append(sTemplate[iPos]);
+					iPos++;
+				}
 			}
 
 			string sFinalSQLString = sbRetVal.ToString();
