@@ -126,7 +126,7 @@ namespace DG.DB
                         // The last page is paired with the one before it so the second fetch does
                         // not start past the end. For example, with 95 rows and size 10, request
                         // page 9 loads pages 8 and 9.
-                        if (iRequestedPage == _iNumRows / _iPageSize)
+                        if (iRequestedPage == (_iNumRows - 1) / _iPageSize)
                         {
                             _iPage0 = iRequestedPage - 1;
                             _iPage1 = iRequestedPage;
@@ -311,6 +311,7 @@ namespace DG.DB
                 _iPageSize = value;
                 if (_pages.Count > 0)
                 {
+                    ClearPages();
                     FetchPagesForRecord(iStartRow);
                 }
             }
