@@ -132,13 +132,16 @@ namespace DG.DB
 
         internal static void SetCred(string sName, string sValue)
         {
-            if (_dctCredentials.ContainsKey(sName))
+            lock (_stCredentials)
             {
-                _dctCredentials[sName] = sValue;
-            }
-            else
-            {
-                _dctCredentials.Add(sName, sValue);
+                if (_dctCredentials.ContainsKey(sName))
+                {
+                    _dctCredentials[sName] = sValue;
+                }
+                else
+                {
+                    _dctCredentials.Add(sName, sValue);
+                }
             }
         }
 
@@ -147,13 +150,16 @@ namespace DG.DB
         /// </summary>
         internal static string GetCred(string sName)
         {
-            if (_dctCredentials.ContainsKey(sName))
+            lock (_stCredentials)
             {
-                return _dctCredentials[sName];
-            }
-            else
-            {
-                return "";
+                if (_dctCredentials.ContainsKey(sName))
+                {
+                    return _dctCredentials[sName];
+                }
+                else
+                {
+                    return "";
+                }
             }
         }
 
@@ -165,8 +171,11 @@ namespace DG.DB
         {
             // The current set is saved and replaced by an empty one, so the new context starts
             // with no credentials.
-            _stCredentials.Push(_dctCredentials);
-            _dctCredentials = new Dictionary<string, string>();
+            lock (_stCredentials)
+            {
+                _stCredentials.Push(_dctCredentials);
+                _dctCredentials = new Dictionary<string, string>();
+            }
         }
 
         /// <summary>
@@ -179,16 +188,19 @@ namespace DG.DB
         {
             // With an empty stack nothing changes. bOpen true restores the saved set; false
             // discards it and keeps the current set.
-            if (_stCredentials.Count > 0)
+            lock (_stCredentials)
             {
-                if (bOpen)
+                if (_stCredentials.Count > 0)
                 {
-                    _dctCredentials.Clear();
-                    _dctCredentials = _stCredentials.Pop();
-                }
-                else
-                {
-                    _stCredentials.Pop();
+                    if (bOpen)
+                    {
+                        _dctCredentials.Clear();
+                        _dctCredentials = _stCredentials.Pop();
+                    }
+                    else
+                    {
+                        _stCredentials.Pop();
+                    }
                 }
             }
 
