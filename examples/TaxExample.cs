@@ -58,7 +58,7 @@ static class TaxExample
         ITaxEngineProperties props = engine.Properties;
         props.SetValue("Enabled", true);
         settings(props);
-        engine.PropertiesSave(props);
+        Step("PropertiesSave", () => { engine.PropertiesSave(props); return "saved"; });
 
         CoARInvoice invoice = new CoARInvoice { ReferenceNumber = "INV-1001", TransDate = DateTime.Today, BranchID = 1, CustomerID = 7, BillToID = 7, Taxable = true };
         invoice.Details.Add(new CoARInvoiceDetail { LineNumber = "1", Description = "Toner", Amount = 100, BranchID = 1, DivisionID = 1, TaxFlag = 1, TaxFlagID = 10 });

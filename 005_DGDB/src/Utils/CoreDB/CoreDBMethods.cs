@@ -178,8 +178,7 @@ namespace DG.DB.Utils.CoreDB
 
                 CoRegValue regValue = new CoRegValue();
 
-                // Throws for unsupported types; the catch below then drops the write without a
-                // trace.
+                // Throws for unsupported types; the exception is passed on to the caller.
                 string sType = GetObjectStringType(oValue);
 
                 regValue.sType = sType;
@@ -220,7 +219,7 @@ namespace DG.DB.Utils.CoreDB
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             finally
             {
@@ -329,6 +328,7 @@ namespace DG.DB.Utils.CoreDB
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
