@@ -127,8 +127,7 @@ namespace DG
 
 					/// <summary>
 					/// An empty or null type leaves every field unchanged. When LookupCtrlTypesEx
-					/// is absent the legacy table is used, and that path skips column parsing and
-					/// width setup.
+					/// is absent the legacy table is used, and that path skips width setup.
 					/// </summary>
 					public void Load(string sLookupType)
 					{
@@ -145,6 +144,8 @@ namespace DG
 						sq.Append("SELECT CAST(1 AS BIT) FROM sys.objects WHERE object_id = OBJECT_ID('[dbo].[LookUpCtrlTypesEx]')");
 						if (!Connection.GetSingleDBValueBool(sq.getSQLString())) {
 							LoadLegacy(sLookupType);
+							_queryObj.Parse(SQLSelect, true);
+							LoadColumnSettings();
 							return;
 						}
 
@@ -416,19 +417,16 @@ namespace DG
 							case enmFilterSource.Quick:
 								// From the list or Quick search, add any selection constraints.
 								if (!string.IsNullOrEmpty(SelectionConstraints)) {
-									// Selection constraints are bracketed and ANDed only when a
-									// filter came before; otherwise they are inserted as they
-									// stand.
+									// Selection constraints are always bracketed, and ANDed only
+									// when a filter came before.
 									bFirstDone = sb.Length > 0;
 									if (bFirstDone) {
-										sb.Append(" AND ( ");
+										sb.Append(" AND ");
 									}
 
+									sb.Append(" ( ");
 									sb.Append(SelectionConstraints);
-
-									if (bFirstDone) {
-										sb.Append(" ) ");
-									}
+									sb.Append(" ) ");
 								}
 								break;
 							case enmFilterSource.Code:
@@ -450,6 +448,8 @@ namespace DG
 							}
 						}
 
+						bFirstDone = sb.Length > 0;
+
 						// Grouping is appended after the constraints with no AND, so it must be a
 						// full GROUP BY clause.
 						if (!string.IsNullOrEmpty(Grouping)) {
@@ -463,9 +463,9 @@ namespace DG
 						sb.Replace("<varstart>", strQueryText + "%");
 						sb.Replace("<var>", "%" + strQueryText + "%");
 
-						if (sb.Length > 0) {
-							// WHERE is added only when something was built; when only Grouping is
-							// present, WHERE still comes before it.
+						if (bFirstDone) {
+							// WHERE is added only when a filter or constraint was built; when only
+							// Grouping is present, no WHERE is added.
 							sb.Insert(0, " WHERE ");
 						}
 
