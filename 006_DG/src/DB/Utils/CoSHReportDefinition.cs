@@ -106,6 +106,7 @@ namespace DG.DB.Utils
                 // The ID is set only when a row was found, so a miss does not turn this object
                 // into the requested layout.
                 _iReportDefinitionID = iReportDefinitionID;
+                _iReportDefinitionTypeID = results.FieldValueInt("ReportDefinitionTypeID");
                 _sReportDefinition = results.FieldValueString("ReportDefinition");
                 _sDescription = results.FieldValueString("Description");
                 _sReportFileName = results.FieldValueString("ReportFileName");
