@@ -54,7 +54,7 @@ namespace DG.DB.Utils.ControlBL
                     return oFilterDoc;
                 }
 
-                if (sWhere.Length < 5)
+                if (sWhere.TrimStart().Length < 5)
                 {
                     return oFilterDoc;
                 }
@@ -162,7 +162,7 @@ namespace DG.DB.Utils.ControlBL
 
                     if (!string.IsNullOrEmpty(sLeftPar))
                     {
-                        sTest = sTest.Replace(sLeftPar, "");
+                        sTest = sTest.Substring(0, sTest.Length - sLeftPar.Length).TrimEnd();
                     }
 
                     // Each helper consumes its part from the front of sTest, so they must run in
@@ -597,7 +597,7 @@ namespace DG.DB.Utils.ControlBL
         /// </summary>
         private static int GetWhereRowCount (CoListDialogFilterSet oFilterSet, string sWhere)
         {
-            string sTest = sWhere;
+            string sTest = sWhere.ToUpper();
 
             for (int i = 0; i < oFilterSet.FilterColumns.Count; i++)
             {
@@ -856,7 +856,7 @@ namespace DG.DB.Utils.ControlBL
 
                             string sAppend = xFilterLines[(xFilterLines.Count - 2)];
                             sHoldFrag = " OR";
-                            xFilterLines[(xFilterLines.Count - 2)] = sAppend.Substring(0, sAppend.Length - 2) + sHoldFrag;
+                            xFilterLines[(xFilterLines.Count - 2)] = sAppend.Substring(0, sAppend.Length - 1) + sHoldFrag;
                         }
 
                         iPLastWhereClause = iPThisWhereClause;
