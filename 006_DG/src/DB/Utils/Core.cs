@@ -1595,6 +1595,7 @@ SELECT * FROM synActivityLogEvents WHERE EventID = [@EventID]
 				}
 				lStr = lStr.Substring(0, lStr.Length - 2);
 				lSecObjDesc = GetSecuredObjectDescription(strSecuredObjectID);
+				strMessage = "You have insufficient security rights to perform the requested operation.\r\n(note: you need " + lStr + " rights to " + lSecObjDesc + " to perform the requested operation.)";
 
 				return false;
 			}
@@ -1626,10 +1627,6 @@ SELECT * FROM synActivityLogEvents WHERE EventID = [@EventID]
 				{
 					strSecuredObect = oSecuredObjects[i].Key;
 					strRight = oSecuredObjects[i].Value;
-					nRightsFlag = (CO_RIGHTS_ENUM)Enum.Parse(typeof(CO_RIGHTS_ENUM), strRight);
-
-					CheckRights(strSecuredObect, nRightsFlag, strUserID);
-
 					// A pair of "False" values stops the list early. It returns when nothing has
 					// failed so far and throws when something has.
 					if ((strSecuredObect.ToUpper() == "FALSE") | (strRight.ToUpper() == "FALSE"))
@@ -1641,13 +1638,17 @@ SELECT * FROM synActivityLogEvents WHERE EventID = [@EventID]
 
 						if (strLMessage.Length > 0)
 						{
-							throw new Exceptions.InsufficientRightsException("Insufficient user rights.");
+							break;
 						}
 						else if (!bErrorOccured) 
 						{
 							return ;
 						}
 					}
+
+					nRightsFlag = (CO_RIGHTS_ENUM)Enum.Parse(typeof(CO_RIGHTS_ENUM), strRight);
+
+					CheckRights(strSecuredObect, nRightsFlag, strUserID);
 
 				}
 				catch (ApplicationException)
@@ -3254,7 +3255,7 @@ EXECUTE(@Statements) ");
 					Connection.ChangeDatabase(sDatabase);
 					string sActivityLogDatabase;
 
-					sActivityLogDatabase = Core.NZGetRegValueEZString(REG_SUBKEY_ENUM.cfgSys, "ActivityLogDatabase");
+					sActivityLogDatabase = Convert.ToString(Methods.GetRegValue(sDatabase, 0, Core.GetRegSubKeyText(REG_SUBKEY_ENUM.cfgSys), "ActivityLogDatabase"));
 					if (string.IsNullOrEmpty(sActivityLogDatabase))
 						sActivityLogDatabase = sDatabase + "Logs";
 
@@ -3276,7 +3277,7 @@ END
 							Connection.ExecuteSQLString(lCmd);
 
 							// Set log level to off
-							Core.SetRegValueEZInt(REG_SUBKEY_ENUM.cfgSys, "ActivityLogLevel", 0);
+							Methods.SetRegValue(sDatabase, 0, Core.GetRegSubKeyText(REG_SUBKEY_ENUM.cfgSys), "ActivityLogLevel", 0, new Methods.WriteCacheMethod(writeCache));
 						}
 					}
                 }
