@@ -258,8 +258,8 @@ END
                 // lockout had been set. The row is only changed once EnabledAfter has passed, so
                 // failures made during a lockout do not extend it. Lockout starts when FailCount
                 // exceeds MaxFails: with 3, the fourth failure locks the user for LockoutMinutes.
-                // The final UPDATE filters by user only, so it applies to that user's rows in
-                // every context.
+                // The final UPDATE filters by user and context, so it applies only to that user's
+                // row in this context.
                 SQLString s = new SQLString(@"
 SELECT TOP 1 COALESCE(ProtectedDataFailMax, 3) AS ProtectedDataFailMax, Coalesce(ProtectedDataLockoutMinutes, 5) AS ProtectedDataLockoutMinutes
 FROM ProtectedDataContexts c 
@@ -300,7 +300,7 @@ END
 
 UPDATE ProtectedDataFailures SET
     EnabledAfter = (CASE WHEN FailCount > [@MaxFails] THEN DATEADD(minute, [@LockoutMinutes], @ld_Now) ELSE @ld_Now END) 
-WHERE Name = [@User]
+WHERE Name = [@User] AND Context = [@Context]
 
 ");
                 s.addString("@User", User);
