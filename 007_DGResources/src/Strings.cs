@@ -29,8 +29,8 @@ namespace DG.Resources
         private static string _sCustomStringPath = "";
         /// <summary>
         /// Null means the custom string file for the current culture has not been read yet.
-        /// CustomGetString loads it on the first lookup and never again, so a culture change does
-        /// not reload it.
+        /// CustomGetString loads it on the first lookup. ResetRM clears it on a culture change, so
+        /// the file for the new culture is read on the next lookup.
         /// </summary>
         private static List<string> _lstParentStrings = null;
         private static Dictionary<string, string> _dictGlobalStrings = null;
@@ -950,8 +950,9 @@ namespace DG.Resources
         /// <summary>Resets the resource managers whenever a culture change occurs.</summary>
         public static void ResetRM()
         {
-            // Only creates managers for the new culture. Earlier ones stay cached, and the custom
-            // string cache is not cleared.
+            // Creates managers for the new culture and clears the custom string cache. Earlier
+            // managers stay cached.
+            _lstParentStrings = null;
             GetRM(ResourceLib.commonstrings);
             GetRM(ResourceLib.messagestrings);
             GetRM(ResourceLib.errorstrings);
