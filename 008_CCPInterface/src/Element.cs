@@ -1234,8 +1234,8 @@ namespace CCPInterface
 		/// <summary>
 		/// Sends a system-type reversal built from the same amount, reference and ticket number as
 		/// the failed sale. ChargeAccountTypeID 6 or 7 sends a check reversal and anything else
-		/// sends a card reversal. Every exception is swallowed and nothing is written to the event
-		/// log on failure, so callers never learn whether the reversal worked.
+		/// sends a card reversal. Every exception is caught and written to the event log, so
+		/// callers are not told whether the reversal worked.
 		/// </summary>
 		private void CommunicationReversal()
 		{
@@ -1297,9 +1297,9 @@ namespace CCPInterface
                     oResponse = oExpress.CheckReversal(oCreds, oApp, oTerminal, oTransactions, oExtendedParameters);
                     Utils.WriteToEventLog(ElementUtils.GetEventLogMessage("CheckReversal", oResponse.ExpressResponseCode, oResponse.Transaction.TransactionID, "N/A"));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    //Do Nothing
+                    Utils.WriteToEventLog("CheckReversal error. Reference: " + ((ElementAdditionalData)_oCC.Tag).ReferenceNumber + " Error: " + ex.Message);
                 }
             }
             else
@@ -1309,9 +1309,9 @@ namespace CCPInterface
                     oResponse = oExpress.CreditCardReversal(oCreds, oApp, oTerminal, oCard, oTransactions, oExtendedParameters);
                     Utils.WriteToEventLog(ElementUtils.GetEventLogMessage("CreditCardReversal", oResponse.ExpressResponseCode, oResponse.Transaction.TransactionID, "N/A"));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    //Do Nothing
+                    Utils.WriteToEventLog("CreditCardReversal error. Reference: " + ((ElementAdditionalData)_oCC.Tag).ReferenceNumber + " Error: " + ex.Message);
                 }
 			}
 		}
