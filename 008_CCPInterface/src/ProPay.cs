@@ -370,8 +370,9 @@ namespace CCPInterface
 
             _oCC.SetResults(Convert.ToInt32(res.RequestResult.ResultCode), res.RequestResult.ResultMessage);
             // The transaction number is written whatever the result code, so a failed charge
-            // overwrites the number held before.
-            _oCC.TransactionNumber = res.Transaction.TransactionId;
+            // overwrites the number held before, unless no transaction comes back.
+            if (res.Transaction != null)
+                _oCC.TransactionNumber = res.Transaction.TransactionId;
 
             return (Convert.ToInt32(res.RequestResult.ResultCode) == 0 ? true : false);
         }
@@ -403,8 +404,8 @@ namespace CCPInterface
 
             _oCC.SetResults(Convert.ToInt32(res.RequestResult.ResultCode), res.RequestResult.ResultMessage);
             // Capture, refund and credit only replace TransactionNumber when the result code is
-            // nonzero. On success the original transaction number stays in place.
-            if (Convert.ToInt32(res.RequestResult.ResultCode) != 0)
+            // 0 and a transaction comes back. On failure the original transaction number stays in place.
+            if (Convert.ToInt32(res.RequestResult.ResultCode) == 0 && res.Transaction != null)
                 _oCC.TransactionNumber = res.Transaction.TransactionId;
 
             return (Convert.ToInt32(res.RequestResult.ResultCode) == 0 ? true : false);
@@ -450,8 +451,11 @@ namespace CCPInterface
 
 
             _oCC.SetResults(Convert.ToInt32(res.RequestResult.ResultCode), res.RequestResult.ResultMessage);
-            _oCC.TransactionNumber = res.Transaction.TransactionId;
-            _oCC.AuthorizationNumber = res.Transaction.AuthorizationCode;
+            if (res.Transaction != null)
+            {
+                _oCC.TransactionNumber = res.Transaction.TransactionId;
+                _oCC.AuthorizationNumber = res.Transaction.AuthorizationCode;
+            }
 
             return (Convert.ToInt32(res.RequestResult.ResultCode) == 0 ? true : false);
         }
@@ -489,7 +493,7 @@ namespace CCPInterface
             oRefund.OriginalTransactionId = _oCC.TransactionNumber;
             ProPayAPI.TransactionResult res = spsClient.RefundPaymentV2(id, oRefund);
             _oCC.SetResults(Convert.ToInt32(res.RequestResult.ResultCode), res.RequestResult.ResultMessage);
-            if (Convert.ToInt32(res.RequestResult.ResultCode) != 0)
+            if (Convert.ToInt32(res.RequestResult.ResultCode) == 0 && res.Transaction != null)
                 _oCC.TransactionNumber = res.Transaction.TransactionId;
             return (Convert.ToInt32(res.RequestResult.ResultCode) == 0 ? true : false);
         }
@@ -518,7 +522,7 @@ namespace CCPInterface
 
 
             _oCC.SetResults(Convert.ToInt32(res.RequestResult.ResultCode), res.RequestResult.ResultMessage);
-            if (Convert.ToInt32(res.RequestResult.ResultCode) != 0)
+            if (Convert.ToInt32(res.RequestResult.ResultCode) == 0 && res.Transaction != null)
                 _oCC.TransactionNumber = res.Transaction.TransactionId;
             return (Convert.ToInt32(res.RequestResult.ResultCode) == 0 ? true : false);
         }
