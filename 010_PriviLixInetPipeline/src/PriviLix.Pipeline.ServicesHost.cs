@@ -181,7 +181,7 @@ namespace PriviLix.InetPipeline
 			}
 
 			var serviceBehavior = serviceHost.Description.Behaviors.Find<ServiceDebugBehavior>();
-			serviceBehavior.IncludeExceptionDetailInFaults = true;
+			serviceBehavior.IncludeExceptionDetailInFaults = false;
 
 			return serviceHost;
 		}
