@@ -44,6 +44,7 @@ namespace ESNConfigurator
 			{
 				MessageBox.Show("Failed to load the configuration files, either because they do not exist, or you do not have sufficient rights.");
 				Close();
+				return;
 			}
 
 			XmlNode esnAppSettings = this.esnDoc.SelectSingleNode("/configuration/appSettings");
@@ -198,6 +199,7 @@ namespace ESNConfigurator
 			catch (Exception)
 			{
 				MessageBox.Show("Failed to save the configuration files because they are not in the correct format.");
+				return;
 			}
 
 			try
