@@ -300,8 +300,7 @@ namespace PriviLix.GARBERO.ESNService
                                     : dataBaseInstance;
 
             // Same update as PRIVILIXUpdateAccounts, but rights are checked under the name
-            // "PRIVILIXUpdateAccountAuditList" and there is no finally, so the connection is not
-            // closed by this method.
+            // "PRIVILIXUpdateAccountAuditList".
             PRIVILIXUpdateAccountAuditDate _privilixUpdateAccountAuditDate = new PRIVILIXUpdateAccountAuditDate();
             privilixUpdateAccountAuditDate _privilixUpdateAccountAuditDateInterface = new privilixUpdateAccountAuditDate();
 
@@ -393,6 +392,10 @@ namespace PriviLix.GARBERO.ESNService
                 _privilixUpdateAccountAuditDateInterface.Status = SolmeNo.Resources.ResStrings.FAILURE;
                 _privilixUpdateAccountAuditDateInterface.StatusDescription = ex.Message;
             }//end catch
+            finally
+            {
+                SolmeNo.DBUtils.CloseConnection();
+            }//end finally
 
             _privilixUpdateAccountAuditDate.Add(_privilixUpdateAccountAuditDateInterface);
 
