@@ -26,8 +26,8 @@ namespace PriviLix.GARBERO.ESNService
             AddMaterialsToServiceCall oReturn = new AddMaterialsToServiceCall();
             addMaterialsToServiceCall addMaterialsToServiceCallReturn = new addMaterialsToServiceCall();
             // The status starts as SUCCESS. If the call ID is not valid, or no valid technician is
-            // assigned, the method still returns SUCCESS, with an empty MaterialItemsArray and no
-            // error text.
+            // assigned, the method returns FAILURE, with an empty MaterialItemsArray and error
+            // text.
             addMaterialsToServiceCallReturn.Status = SolmeNo.Resources.ResStrings.SUCCESS;
             addMaterialsToServiceCallReturn.StatusDescription = string.Empty;
             addMaterialsToServiceCallReturn.CallNumber = callNumber;
@@ -105,6 +105,16 @@ namespace PriviLix.GARBERO.ESNService
                             addMaterialsToServiceCallReturn.MaterialItemsArray.Add(item);
                         }
                     }
+                    else
+                    {
+                        addMaterialsToServiceCallReturn.Status = SolmeNo.Resources.ResStrings.FAILURE;
+                        addMaterialsToServiceCallReturn.StatusDescription = "No valid technician is assigned to the call.";
+                    }
+                }
+                else
+                {
+                    addMaterialsToServiceCallReturn.Status = SolmeNo.Resources.ResStrings.FAILURE;
+                    addMaterialsToServiceCallReturn.StatusDescription = SolmeNo.Resources.ResErrors.CALL_NUMBER_NOT_FOUND;
                 }
 
             }
