@@ -65,6 +65,11 @@ namespace PriviLix.GARBERO.ESNService
 						respInfo.StatusDescription = SolmeNo.Resources.ResErrors.INVALID_ENVIRONMENT;
 						return retVal;
 					}
+					SolmeNo.AuthInfo auth = new SolmeNo.AuthInfo() { User = userid, CompanyID = string.IsNullOrWhiteSpace(dataBaseInstance) ? System.Configuration.ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance, Password = password, Version = "8.5.0" };
+					// TALVIVEXAutoUpdate is no ESN_MethodName, so ValidateRights would refuse it; the
+					// user is checked as ValidateRights checks the Internal operations.
+					SolmeNo.DBUtils.CreateConnection(auth.CompanyID);
+					SolmeNo.DBUtils.Authorize(auth);
 					
 					// get the db user and password, we will use these instead of what is passed in
 					string dbUser = System.Configuration.ConfigurationManager.AppSettings["DatabaseUser"];
@@ -147,6 +152,7 @@ namespace PriviLix.GARBERO.ESNService
 				{
 					respInfo.SQLOutput = sqlIM.ToString();
 					mux.ReleaseMutex();
+					SolmeNo.DBUtils.CloseConnection();
 				}
 				return retVal;
 			}
