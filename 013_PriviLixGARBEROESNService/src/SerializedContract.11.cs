@@ -838,15 +838,14 @@ namespace PriviLix.GARBERO.ESNService
                 SolmeNo.PIPTypes.eaCodeType customerCodeType = new SolmeNo.PIPTypes.eaCodeType();
                 customerCodeType.Code = new SolmeNo.PIPTypes.String_ex();
                 customerCodeType.Code.setValue(customerNumber);
-                // The customer is resolved here but the result is not checked, so an unknown
-                // customer number does not stop the listing.
+                // The customer is resolved here; an unknown customer number throws and fails the
+                // call.
                 SolmeNo.pipUtils.ensureCustomerID(ref customerCodeType);
 
                 SolmeNo.pipFMAEquipmentList equipmentList = new SolmeNo.pipFMAEquipmentList();
                 SolmeNo.PIPTypes.eaCodeType customerCode = new SolmeNo.PIPTypes.eaCodeType();
-                // The list is queried with the raw customer number written into a fresh code
-                // object, not the resolved one above.
-                customerCode.Code.Value = customerNumber;
+                // The list is queried with the customer resolved above.
+                customerCode = customerCodeType;
                 equipmentList = SolmeNo.pipEquipmentUtils.pipGetFMAEquipmentList(customerCode, onlyWithMetersDue);
 
                 // Build the xml output

@@ -189,9 +189,15 @@ namespace PriviLix.GARBERO.ESNService
                             _theRecord.AdditionalParameters.Add(new KeyValuePair<string, string>() { Key = "Notes", Value = oRs.NZFieldValueString("Notes") });
                         }
                     }
-                    // Moves to the second result set, the labor lines. This runs even when the
-                    // first set had no rows, so a ticket that is not found still returns a SUCCESS
-                    // record with empty fields.
+                    if (!oRs.HasMoreRecords())
+                    {
+                        _theRecord.Status = ES.Resources.ResStrings.FAILURE;
+                        _theRecord.StatusDescription = ES.Resources.ResErrors.TICKET_NUMBER_NOT_ON_FILE;
+                        response.Add(_theRecord);
+                        return response;
+                    }
+                    // Moves to the second result set, the labor lines. A ticket that is not found
+                    // has already returned a FAILURE record above.
                     oRs.NextResults();
 
                     // LaborArray is assigned only when at least one labor row exists; with none it
@@ -464,11 +470,10 @@ namespace PriviLix.GARBERO.ESNService
 				
 				SolmeNo.pipFMAEquipmentList Response = new SolmeNo.pipFMAEquipmentList();
                 
-				// The lookup uses a separate Account built straight from the raw customerNumber,
-				// so any change ensureCustomerID makes to _CustomerNumber is not used by the
-				// query.
+				// The lookup uses an Account taken from _CustomerNumber, so any change
+				// ensureCustomerID makes to it is used by the query.
 				ES.PIPTypes.eaCodeType Account = default(ES.PIPTypes.eaCodeType);
-				Account.Code.Value = customerNumber;
+				Account = _CustomerNumber;
 
 				Response = pipEquipmentUtils.pipGetFMAEquipmentList(Account, (ES.PIPTypes.Bool_ex)onlyWithMetersDue);
 
