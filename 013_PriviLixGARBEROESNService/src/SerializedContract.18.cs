@@ -523,6 +523,8 @@ namespace PriviLix.GARBERO.ESNService {
                                     fmav.Remarks = "FMAudit status: " + currentMeterReadingResponse.StatusMessage;
                                     #endregion
                                 }
+                            } else {
+                                fmav.Severity = -1;
                             }
                         }
                     }
