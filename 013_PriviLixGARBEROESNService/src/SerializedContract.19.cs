@@ -56,6 +56,7 @@ namespace PriviLix.GARBERO.ESNService
                 {
                     getResponse.Status = ResStrings.FAILURE;
                     getResponse.StatusDescription = ResErrors.CONTACT_NUMBER_IS_REQUIRED;
+                    DBUtils.CloseConnection();
                     return getContract;
                 }
 
@@ -65,12 +66,14 @@ namespace PriviLix.GARBERO.ESNService
                 {
                     getResponse.Status = ResStrings.FAILURE;
                     getResponse.StatusDescription = ResErrors.CONTRACT_NOT_FOUND;
+                    DBUtils.CloseConnection();
                     return getContract;
                 }
 
                 ContractUtils.GetContractDetail(contractNumber, ref getResponse);
                 getResponse.Status = ResStrings.SUCCESS;
                 getResponse.StatusDescription = string.Empty;
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
