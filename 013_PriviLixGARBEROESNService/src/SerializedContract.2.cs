@@ -354,6 +354,7 @@ namespace PriviLix.GARBERO.ESNService
                     lsol.Status = SolmeNo.Resources.ResStrings.FAILURE;
                     lsol.StatusDescription = customerValidation.Description;
 
+                    SolmeNo.DBUtils.CloseConnection();
                     return lsores;
                 }
 
@@ -416,6 +417,7 @@ namespace PriviLix.GARBERO.ESNService
                 lsol.TotalOrder = getSalesOrderListResults.TotalOrder;
                 lsol.Status = getSalesOrderListResults.Status;
                 lsol.StatusDescription = getSalesOrderListResults.StatusDescription;
+                SolmeNo.DBUtils.CloseConnection();
             }
             catch (InvalidOperationException exi)
             {
