@@ -254,7 +254,7 @@ namespace PriviLix.GARBERO.ESNService
                         {
                             // PriorityRank is read as a raw object and converted, so any numeric
                             // column type works; a DBNull makes Convert.ToInt32 throw, and the
-                            // catch below then ends the loop.
+                            // catch below then skips that row.
                             object oPriorityRank = rs.FieldValue("PriorityRank");
                             ticketListArray.Priority = rs.FieldValueString("Priority");
                             ticketListArray.PriorityRank = Convert.ToInt32(oPriorityRank);
@@ -279,13 +279,14 @@ namespace PriviLix.GARBERO.ESNService
                             ticketListArray.DateTime = rs.FieldValueDateTime("Datetime");
 
                             TALVIVEXTicketList2Array.Add(ticketListArray);
-                            // MoveNext sits inside the try, so a failing row ends the loop instead
-                            // of being skipped; rows read before it are kept.
+                            // MoveNext sits inside the try; a failing row is logged and skipped by
+                            // the catch, which moves on to the next row.
                             rs.MoveNext();
                         }
-                        catch
+                        catch (Exception rowEx)
                         {
-                            break;
+                            _oLog.Debug(rowEx.Message);
+                            rs.MoveNext();
                         }
                     }
 
@@ -552,8 +553,7 @@ namespace PriviLix.GARBERO.ESNService
 
         /// <summary>
         /// Searches equipment by any mix of filters. BeginDate and EndDate are accepted but never
-        /// passed to BuildAssetList. This method never calls ValidateRights' matching close in a
-        /// finally, so the connection is closed only on the error path.
+        /// passed to BuildAssetList. The connection is closed in a finally on every path.
         /// </summary>
         public GetAssetList GetAssetList(string pgmid, string userid, string password, string dataBaseInstance, string AuxiliaryID, string Make, string Model, string SerialNumber, string MACAddress, string CustomerNumber, DateTime BeginDate, DateTime EndDate, List<KeyValuePair<string, string>> additionalParameters)
         {
@@ -652,6 +652,10 @@ namespace PriviLix.GARBERO.ESNService
 
                 getAssetListResponse.Status = ResStrings.FAILURE;
                 getAssetListResponse.StatusDescription = objEx.Message;
+            }
+            finally
+            {
+                DBUtils.CloseConnection();
             }
 
             return res;

@@ -71,16 +71,15 @@ namespace PriviLix.GARBERO.ESNService
                     while (results.HasMoreRecords())
                     {
                         talviVexTicketListArray arrayItem = new talviVexTicketListArray();
-                        // A row that fails to convert ends the read loop. Rows read before it are
-                        // kept and returned with a SUCCESS status, so the list can be shorter than
-                        // the procedure's output.
+                        // A row that fails to convert is logged and skipped; the rows before and
+                        // after it are returned with a SUCCESS status.
                         try
                         {
                             var priorityRank = results.FieldValue("PriorityRank");
 
                             arrayItem.Priority = results.FieldValueString("Priority");
-                            // Convert.ToInt32 turns a DBNull rank into 0. A value that cannot be
-                            // converted throws and stops the loop through the catch below.
+                            // A DBNull rank or a value that cannot be converted makes
+                            // Convert.ToInt32 throw, and the catch below skips that row.
                             arrayItem.PriorityRank = Convert.ToInt32(priorityRank);
                             arrayItem.DateEntered = results.FieldValueDateTime("DateEntered");
                             arrayItem.TicketDescription = results.FieldValueString("TicketDescription");
@@ -104,13 +103,14 @@ namespace PriviLix.GARBERO.ESNService
 
                             ticketListArray.Add(arrayItem);
 
-                            // MoveNext sits inside the try, so a failed row is never skipped and
-                            // retried; the loop ends at that row.
+                            // MoveNext sits inside the try; a failing row is logged and skipped by
+                            // the catch, which moves on to the next row.
                             results.MoveNext();
                         }
-                        catch
+                        catch (Exception rowEx)
                         {
-                            break;
+                            _oLog.Debug(rowEx.Message);
+                            results.MoveNext();
                         }
                     }
 
