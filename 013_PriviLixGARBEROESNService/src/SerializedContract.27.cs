@@ -823,9 +823,6 @@ namespace PriviLix.GARBERO.ESNService
                         DG.DB.SQLStatement.StatementType.UPDATE);
                 }
 
-                // The connection is closed both here and in the catch, so it is closed on the
-                // success and exception paths.
-                SolmeNo.DBUtils.CloseConnection();
                 sc.Status = SolmeNo.Resources.ResStrings.SUCCESS;
                 sc.StatusDescription = string.Empty;
             }
@@ -836,6 +833,11 @@ namespace PriviLix.GARBERO.ESNService
                 // Only the message is logged, at debug level. The same text is returned to the
                 // caller.
                 _oLog.Debug(ex.Message);
+            }
+            finally
+            {
+                // The connection is closed here, so it is closed on every path, including early
+                // returns.
                 SolmeNo.DBUtils.CloseConnection();
             }
             return (isc);
