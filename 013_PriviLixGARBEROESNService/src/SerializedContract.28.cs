@@ -428,10 +428,6 @@ namespace PriviLix.GARBERO.ESNService
                 oItemInner._ItemNumber = oItemResponseTemp.IsSuccess ? oItemTemp.Item : string.Empty;
                 oListOfItem.Add(oItemInner);
 
-                // Only the paths that reach this point or the catch close the connection here; the
-                // early validation returns above leave without calling CloseConnection.
-                DBUtils.CloseConnection();
-
             }
             catch (Exception ex)
             {
@@ -442,6 +438,9 @@ namespace PriviLix.GARBERO.ESNService
                 oItem._StatusDescription = ex.Message;
                 oListOfItem.Add(oItem);
                 _oLog.Debug(ex.Message);
+            }
+            finally
+            {
                 DBUtils.CloseConnection();
             }
 
@@ -520,6 +519,9 @@ namespace PriviLix.GARBERO.ESNService
                 oMake._Status = ResStrings.FAILURE;
                 oMake._StatusDescription = ex.Message;
                 _oLog.Debug(ex.Message);
+            }
+            finally
+            {
                 DBUtils.CloseConnection();
             }
 
@@ -634,7 +636,6 @@ namespace PriviLix.GARBERO.ESNService
                 oUnit._Status = ResStrings.FAILURE;
                 oUnit._StatusDescription = ex.Message;
                 _oLog.Debug(ex.Message);
-                DBUtils.CloseConnection();
             }
             finally
             {
@@ -643,6 +644,7 @@ namespace PriviLix.GARBERO.ESNService
                 {
                     DG.DB.Connection.RollbackTrans("AddUnitTrans", true);
                 }
+                DBUtils.CloseConnection();
             }
 
             return oListOfUnit;
@@ -915,6 +917,9 @@ namespace PriviLix.GARBERO.ESNService
                 oVendor._Status = ResStrings.FAILURE;
                 oVendor._StatusDescription = ex.Message;
                 _oLog.Debug(ex.Message);
+            }
+            finally
+            {
                 DBUtils.CloseConnection();
             }
 
