@@ -361,6 +361,10 @@ namespace PriviLix.GARBERO.ESNService
                 {
                     authinfo.IsAuthenticated = false;
                 }
+                finally
+                {
+                    DBUtils.CloseConnection();
+                }
             }
             catch (Exception ex)
             {
@@ -511,6 +515,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 oCreated.Status = SolmeNo.Resources.ResStrings.FAILURE;
                 oCreated.StatusDescription = ResErrors.PHYSICAL_INVENTORY_NUMBER_IS_REQUIRED;
+                DBUtils.CloseConnection();
                 overallResponse.Add(oCreated);
                 return overallResponse;
             }
@@ -519,6 +524,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 oCreated.Status = SolmeNo.Resources.ResStrings.FAILURE;
                 oCreated.StatusDescription = ResErrors.PHYSICAL_INVENTORY_NUMBER_NOT_FOUND;
+                DBUtils.CloseConnection();
                 overallResponse.Add(oCreated);
                 return overallResponse;
             }
@@ -527,6 +533,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 oCreated.Status = SolmeNo.Resources.ResStrings.FAILURE;
                 oCreated.StatusDescription = ResErrors.NO_INVENTORY_COUNTS;
+                DBUtils.CloseConnection();
                 overallResponse.Add(oCreated);
                 return overallResponse;
             }
@@ -739,6 +746,7 @@ namespace PriviLix.GARBERO.ESNService
                     oCreated.StatusDescription = ResErrors.SEE_INVENTORY_COUNT_FAILURES;
                     oCreated.FailedList = failedList;
                 }
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
