@@ -962,6 +962,7 @@ namespace  PriviLix.GARBERO.ESNService
 				{
 					getContractLeaseByCustomerResponse.Status = ResStrings.FAILURE;
                     getContractLeaseByCustomerResponse.StatusDescription = ResErrors.CUSTOMER_NOT_FOUND;
+					DBUtils.CloseConnection();
 					return result;
 				} 
 
@@ -985,6 +986,7 @@ namespace  PriviLix.GARBERO.ESNService
                 
                 getContractLeaseByCustomerResponse.Status = ResStrings.SUCCESS;
                 getContractLeaseByCustomerResponse.StatusDescription = string.Empty;
+                DBUtils.CloseConnection();
 
 			}
 			catch (InvalidOperationException faultException)
