@@ -414,7 +414,7 @@ namespace PriviLix.GARBERO.ESNService {
                     oResult.Add(oStatus);
                 }
                 catch (Exception exCmd) {
-                    oStatus.Status = ResStrings.SUCCESS;
+                    oStatus.Status = ResStrings.FAILURE;
                     // The procedure's exception text is placed into the MESSAGE token of the
                     // resource string.
                     oStatus.StatusDescription = ResErrors.CO_REG_VALUE_ERROR.Replace("MESSAGE", exCmd.Message);
@@ -885,6 +885,7 @@ namespace PriviLix.GARBERO.ESNService {
           oStatus.StatusDescription = ex.Message;
           oResult.Add(oStatus);
         }
+        finally { DBUtils.CloseConnection(); }
 
         return oResult;
       }
