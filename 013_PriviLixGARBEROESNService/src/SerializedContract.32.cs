@@ -578,10 +578,9 @@ namespace PriviLix.GARBERO.ESNService
                             oDOpenServiceCall.OnHoldDescription = oResults.FieldValueString("OnHoldDesc");
                             oDOpenServiceCall.Type = oResults.FieldValueString("Type");
                             oDOpenServiceCall.StartDate = oResults.FieldValueDateTime("StartDate").ToString("yyyy-MM-dd HH:mm:ss");
-                            // Unlike the summary method, ExpirationDate is read without a null
-                            // check. A null value fails the row and, through the break below, ends
-                            // the list there.
-                            oDOpenServiceCall.ExpirationDate = oResults.FieldValueDateTime("ExpirationDate").ToString("yyyy-MM-dd HH:mm:ss");
+                            // As in the summary method, a null ExpirationDate becomes an empty
+                            // string.
+                            oDOpenServiceCall.ExpirationDate = oResults.FieldValueIsNull("ExpirationDate") ? "" : oResults.FieldValueDateTime("ExpirationDate").ToString("yyyy-MM-dd HH:mm:ss");
                             oDOpenServiceCall.Priority = oResults.FieldValueString("Priority");
                             oDOpenServiceCall.AssignedTo = oResults.FieldValueString("AssignedTo");
                             oDOpenServiceCall.CallerName = oResults.FieldValueString("CallerName");
