@@ -479,21 +479,21 @@ namespace PriviLix.GARBERO.ESNService {
                     SolmeNo.InsertOrderResponse oInsertOrderResponse;
 
                     // If the customer requires a PO and none was sent, the blanket PO is used.
-                    // Without a blanket PO the request stops with status SUCCESS, because the
-                    // quote already exists, but it returns no quote number and none of the
-                    // warnings.
+                    // Without a blanket PO the request stops with status FAILURE. The quote
+                    // already exists, so its number and the warnings are returned.
                     if (String.IsNullOrWhiteSpace(customerPONumber) && oBillToCustomer.RequirePONumber) {
                         if (String.IsNullOrWhiteSpace(oBillToCustomer.BlanketPO)) {
                             insertSalesQuote cInsertSalesQuoteerror = new insertSalesQuote();
-                            cInsertSalesQuoteerror.StatusDescription = SolmeNo.Resources.ResErrors.PO_NUMBER_IS_REQUIRED;
-                            cInsertSalesQuoteerror.Status = SolmeNo.Resources.ResStrings.SUCCESS;
+                            cInsertSalesQuoteerror.StatusDescription = SolmeNo.Resources.ResErrors.PO_NUMBER_IS_REQUIRED + (sWarnings.Length > 0 ? System.Environment.NewLine + sWarnings.ToString() : "");
+                            cInsertSalesQuoteerror.Status = SolmeNo.Resources.ResStrings.FAILURE;
+                            cInsertSalesQuoteerror.QuoteNumber = oInsertQuoteResponse.OrderNumber;
                             cInsertSalesQuote.Add(cInsertSalesQuoteerror);
                             return cInsertSalesQuote;
                         }
                         else {
-                            // The blanket PO only replaces the local variable.
-                            // oSalesOrder.PONumber was set earlier and is not updated from it.
+                            // The blanket PO replaces the local variable and the order's PO number.
                             customerPONumber = oBillToCustomer.BlanketPO;
+                            oSalesOrder.PONumber = customerPONumber;
                         }
                     }
 
@@ -571,9 +571,7 @@ namespace PriviLix.GARBERO.ESNService {
                     cInsertSalesQuoteerror.QuoteNumber = oInsertQuoteResponse.OrderNumber;
                     cInsertSalesQuote.Add(cInsertSalesQuoteerror);
                 }
-                // The connection is closed only on this path. The early returns and the exception
-                // path above do not reach this line.
-                SolmeNo.DBUtils.CloseConnection();
+                // The connection is closed in the finally block on every path.
 
             }
             catch (Exception ex) {
@@ -581,6 +579,9 @@ namespace PriviLix.GARBERO.ESNService {
                 cInsertSalesQuoteerror.Status = SolmeNo.Resources.ResStrings.FAILURE;
                 cInsertSalesQuoteerror.StatusDescription = ex.Message;
                 cInsertSalesQuote.Add(cInsertSalesQuoteerror);
+            }
+            finally {
+                SolmeNo.DBUtils.CloseConnection();
             }
 
             return cInsertSalesQuote;                  
@@ -704,8 +705,8 @@ namespace PriviLix.GARBERO.ESNService {
 
                 getUserInfo oUserInfo = new getUserInfo();
 
-                // Only the first row is read. If no row is found, the result is built in the else
-                // branch but is never added, so the caller gets an empty collection.
+                // Only the first row is read. If no row is found, the failure result is built in
+                // the else branch and added.
                 if (Connection.ExecuteSQLStringWithRs(userCmdText, out userInfoRs)) {
                     oUserInfo.UserName = userInfoRs.FieldValueString("UserName");
                     oUserInfo.Active = userInfoRs.FieldValueBool("Active");
@@ -740,6 +741,7 @@ namespace PriviLix.GARBERO.ESNService {
                 else {
                     oUserInfo.Status = SolmeNo.Resources.ResStrings.FAILURE;
                     oUserInfo.StatusDescription = SolmeNo.Resources.ResStrings.USER_NOT_FOUND;
+                    cGetUser.Add(oUserInfo);
                 }
 
                 Connection.CloseResults(userInfoRs);
