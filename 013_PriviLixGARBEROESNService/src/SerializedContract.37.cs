@@ -695,6 +695,7 @@ namespace PriviLix.GARBERO.ESNService
 					}
 				}
 				Connection.CloseResults(oResults);
+				DBUtils.CloseConnection();
 				oTech.Status = ResStrings.SUCCESS;
 				oTech.StatusDescription = string.Empty;
 			}
@@ -737,6 +738,17 @@ namespace PriviLix.GARBERO.ESNService
 			
 			try
 			{
+				string dbInstance = (string.IsNullOrWhiteSpace(dataBaseInstance)) ? ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance;
+				// Check For Valid Version, Rights, and Connection
+				DBUtils.ValidateRights(new AuthInfo()
+				{
+					User = userid,
+					CompanyID = dbInstance,
+					Password = password,
+					Version = "8.5.0"
+				}, "InternalESNAutoUpdate", (int)DBUtils.RightsCode.ViewRights, true);
+				DBUtils.CloseConnection();
+
 				string ecosdbUser = ConfigurationManager.AppSettings["DatabaseUser"];
 				string ecosdbInstance = ConfigurationManager.AppSettings["DefaultDataBaseInstance"];
 				string sqlServer = ConfigurationManager.AppSettings["DatabaseServer"];
@@ -755,7 +767,7 @@ namespace PriviLix.GARBERO.ESNService
 				String path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				var cd = new ContentDisposition(response.Headers["content-disposition"]);
 
-				var compatibleZipFilename = cd.FileName;
+				var compatibleZipFilename = Path.GetFileName(cd.FileName);
 
 				var fullZipFilename = Path.Combine(path, compatibleZipFilename);
 
@@ -788,7 +800,7 @@ namespace PriviLix.GARBERO.ESNService
 				string subfolder = bootstrapperFilename.Substring(0, bootstrapperFilename.IndexOf(ESNService.SerializedContract.ESN_BOOTSTRAPPER_EXE))
 					.Replace("/", "");
 				
-				var exePath = Path.Combine(path, ESNService.SerializedContract.ESN_BOOTSTRAPPER_EXE);
+				var exePath = Path.Combine(Path.Combine(path, subfolder), ESNService.SerializedContract.ESN_BOOTSTRAPPER_EXE);
 				ProcessStartInfo startInfo = new ProcessStartInfo(exePath);
 				startInfo.UseShellExecute = true;
 				startInfo.Arguments =
