@@ -158,6 +158,8 @@ namespace PriviLix.GARBERO.ESNService
 					oCB._FinanceChargeBalance = (decimal)_oCustomerBalReport.FinanceCharge;
 
 					retVal.Add(oCB);
+
+					SolmeNo.DBUtils.CloseConnection();
 			    
 			}
 			catch (Exception oE)
@@ -194,6 +196,7 @@ namespace PriviLix.GARBERO.ESNService
 					record._Status = ResStrings.FAILURE;
 					record._StatusDescription = ex.Message;
 					returnVal.Add(record);
+					DBUtils.CloseConnection();
 					return returnVal;
 				}
 
@@ -203,6 +206,7 @@ namespace PriviLix.GARBERO.ESNService
 					record._Status = ResStrings.FAILURE;
 					record._StatusDescription = ResErrors.INTERNAL_INVOICE_NUMBER_REQUIRED;
 					returnVal.Add(record);
+					DBUtils.CloseConnection();
 					return returnVal;
 				}
 				List<ESN_InvoiceDetail> _list = ServiceUtils.GetInvoiceDetail(internalInvoiceNumber);
@@ -307,6 +311,10 @@ namespace PriviLix.GARBERO.ESNService
 					record._StatusDescription = string.Empty;
 					returnVal.Add(record);
 
+					DBUtils.CloseConnection();
+				}
+				else
+				{
 					DBUtils.CloseConnection();
 				}
 			}
