@@ -467,10 +467,11 @@ namespace PriviLix.GARBERO.ESNService {
                 // When ExecuteCommandWithRs returns false, the entry keeps no status and is
                 // returned as created.
                 if (DG.DB.Connection.ExecuteCommandWithRs(oCm, out oResults)) {
-                    // Path and FileName are read from the current row without a record check. An
-                    // empty value for either gives ATTACHMENT_INFO_MISSING.
-                    string path = oResults.NZFieldValueString("Path");
-                    string filename = oResults.NZFieldValueString("FileName");
+                    // Path and FileName are read from the current row when one exists. A missing
+                    // row or an empty value for either gives ATTACHMENT_INFO_MISSING.
+                    bool hasRow = oResults.HasMoreRecords();
+                    string path = hasRow ? oResults.NZFieldValueString("Path") : string.Empty;
+                    string filename = hasRow ? oResults.NZFieldValueString("FileName") : string.Empty;
                     if (path.Length == 0 || filename.Length == 0) {
                         attachmentDetails.Status = ResStrings.FAILURE;
                         attachmentDetails.StatusDescription = ResErrors.ATTACHMENT_INFO_MISSING;
@@ -556,7 +557,7 @@ namespace PriviLix.GARBERO.ESNService {
                 if (DG.DB.Connection.ExecuteCommandWithRs(oCm, out oResults)) {
                     // TicketNumber is taken from the current row before the loop, so it comes from
                     // the first row.
-                    tList.TicketNumber = oResults.FieldValueString("TicketNumber");
+                    if (oResults.HasMoreRecords()) tList.TicketNumber = oResults.FieldValueString("TicketNumber");
                     tList.Status = ResStrings.SUCCESS;
                     tList.StatusDescription = string.Empty;
 
