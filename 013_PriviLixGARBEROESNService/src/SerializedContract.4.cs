@@ -1036,13 +1036,14 @@ namespace PriviLix.GARBERO.ESNService
 
                 DBUtils.ValidateRights(authInfo, "GetCustomerDetailExt", 1, true);
 
-                // A blank customer number returns before the number check runs. This path returns
-                // without calling CloseConnection.
+                // A blank customer number returns before the number check runs. This path closes
+                // the connection before returning.
                 if (string.IsNullOrWhiteSpace(customerNumber))
                 {
                     getCustomerDetailExt._Status = Resources.ResStrings.FAILURE;
                     getCustomerDetailExt._StatusDescription = ResErrors.CUSTOMER_NUMBER_REQUIRED;
 
+                    DBUtils.CloseConnection();
                     return getCustomerDetailExt;
                 }
 
@@ -1050,12 +1051,13 @@ namespace PriviLix.GARBERO.ESNService
                 // above.
                 if (!string.IsNullOrWhiteSpace(customerNumber))
                 {
-                    // An invalid number also returns early without calling CloseConnection.
+                    // An invalid number also returns early, closing the connection first.
                     if (!CustomerUtils.ValidateCustomerNumber(customerNumber))
                     {
                         getCustomerDetailExt._Status = Resources.ResStrings.FAILURE;
                         getCustomerDetailExt._StatusDescription = ResErrors.INVALID_CUSTOMER;
 
+                        DBUtils.CloseConnection();
                         return getCustomerDetailExt;
                     }
                 }
