@@ -307,6 +307,7 @@ namespace PriviLix.GARBERO.ESNService
                     arrayItem._Active = results.FieldValueBool("Active");
                 }
                 Connection.CloseResults(results);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -351,6 +352,7 @@ namespace PriviLix.GARBERO.ESNService
                     arrayItem._Active = results.FieldValueBool("Active");
                 }
                 Connection.CloseResults(results);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -447,6 +449,7 @@ namespace PriviLix.GARBERO.ESNService
                 }
 
                 DG.DB.Connection.CloseResults(results);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -590,6 +593,10 @@ namespace PriviLix.GARBERO.ESNService
                 _oLog.Debug(ex.Message);
                 machinePerformance._Status = ResStrings.FAILURE;
                 machinePerformance._StatusDescription = ex.Message;
+            }
+            finally
+            {
+                DBUtils.CloseConnection();
             }
 
             return operationCollection;
@@ -789,6 +796,7 @@ namespace PriviLix.GARBERO.ESNService
                     arrayItem._Error = ResErrors.INVALID_CUSTOMER;
                     arrayItem._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     customerEquips.Add(arrayItem);
+                    DBUtils.CloseConnection();
                     return customerEquips;
                 }
 
