@@ -41,6 +41,7 @@ namespace PriviLix.GARBERO.ESNService
                         error._Error = ResErrors.INVALID_CUSTOMER;
                         error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                         oCustomerEquipWithinDates.Add(error);
+                        DBUtils.CloseConnection();
                         return oCustomerEquipWithinDates;
                     }
                 }
@@ -50,6 +51,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.BEGIN_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oCustomerEquipWithinDates.Add(error);
+                    DBUtils.CloseConnection();
                     return oCustomerEquipWithinDates;
                 }
                 if (string.IsNullOrWhiteSpace(endDate))
@@ -58,6 +60,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.END_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oCustomerEquipWithinDates.Add(error);
+                    DBUtils.CloseConnection();
                     return oCustomerEquipWithinDates;
                 }
 
@@ -72,6 +75,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.BEGIN_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oCustomerEquipWithinDates.Add(error);
+                    DBUtils.CloseConnection();
                     return oCustomerEquipWithinDates;
                 }
 
@@ -86,6 +90,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.END_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oCustomerEquipWithinDates.Add(error);
+                    DBUtils.CloseConnection();
                     return oCustomerEquipWithinDates;
                 }
                 #endregion
@@ -197,6 +202,7 @@ namespace PriviLix.GARBERO.ESNService
                     returnValue.Add(dto);
                 }
 
+                DBUtils.CloseConnection();
                 return returnValue;
             }
             catch (Exception ex)
@@ -511,6 +517,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.METER_DUE_BEGIN_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oMetersDue.Add(error);
+                    DBUtils.CloseConnection();
                     return oMetersDue;
                 }
                 if (string.IsNullOrWhiteSpace(endDate))
@@ -519,6 +526,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.METER_DUE_END_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oMetersDue.Add(error);
+                    DBUtils.CloseConnection();
                     return oMetersDue;
                 }
 
@@ -532,6 +540,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.BEGIN_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oMetersDue.Add(error);
+                    DBUtils.CloseConnection();
                     return oMetersDue;
                 }
 
@@ -545,6 +554,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.END_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oMetersDue.Add(error);
+                    DBUtils.CloseConnection();
                     return oMetersDue;
                 }
                 #endregion
@@ -561,8 +571,8 @@ namespace PriviLix.GARBERO.ESNService
                             customerList._Customer_Name = detail.CustomerName;
                             customerList._Customer_Number = detail.CustomerNumber;
                             customerList._Confirmation = ResStrings.CONFIRMATION_SUCCESS;
+                            oMetersDue.Add(customerList);
                         }
-                        oMetersDue.Add(customerList);
                     }
                 }
 
@@ -606,6 +616,7 @@ namespace PriviLix.GARBERO.ESNService
                         error._Error = ResErrors.INVALID_CUSTOMER;
                         error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                         oGetMeterDueList.Add(error);
+                        DBUtils.CloseConnection();
                         return oGetMeterDueList;
                     }
                 }
@@ -616,6 +627,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.METER_DUE_BEGIN_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oGetMeterDueList.Add(error);
+                    DBUtils.CloseConnection();
                     return oGetMeterDueList;
                 }
                 if (string.IsNullOrWhiteSpace(endDate))
@@ -624,6 +636,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.METER_DUE_END_DATE_REQUIRED;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oGetMeterDueList.Add(error);
+                    DBUtils.CloseConnection();
                     return oGetMeterDueList;
                 }
 
@@ -637,6 +650,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.BEGIN_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oGetMeterDueList.Add(error);
+                    DBUtils.CloseConnection();
                     return oGetMeterDueList;
                 }
 
@@ -650,6 +664,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = ResErrors.END_DATE_MUST_BE_IN_CCYYMMDD_FORMAT;
                     error._Confirmation = ResStrings.CONFIRMATION_FAILURE;
                     oGetMeterDueList.Add(error);
+                    DBUtils.CloseConnection();
                     return oGetMeterDueList;
                 }
                 #endregion
@@ -736,6 +751,7 @@ namespace PriviLix.GARBERO.ESNService
                         error._Error = "EquipID or Model/Serial required for meter reads";
                         error._Confirmation = "Y";
                         oMeterReads.Add(error);
+                        DBUtils.CloseConnection();
                         return oMeterReads;
                     }
                 }
@@ -748,6 +764,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = "No equipment record found for equipid";
                     error._Confirmation = "Y";
                     oMeterReads.Add(error);
+                    DBUtils.CloseConnection();
                     return oMeterReads;
                 }
                 else if (oEquip == null && !string.IsNullOrWhiteSpace(model) && !string.IsNullOrWhiteSpace(serial))
@@ -756,6 +773,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = "No equipment record found for model/serial";
                     error._Confirmation = "Y";
                     oMeterReads.Add(error);
+                    DBUtils.CloseConnection();
                     return oMeterReads;
                 }
                 else if (oEquip == null)
@@ -764,6 +782,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = "No equipment record found";
                     error._Confirmation = "Y";
                     oMeterReads.Add(error);
+                    DBUtils.CloseConnection();
                     return oMeterReads;
                 }
 
@@ -773,6 +792,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = "Equipment is not metered";
                     error._Confirmation = "Y";
                     oMeterReads.Add(error);
+                    DBUtils.CloseConnection();
                     return oMeterReads;
                 }
 
@@ -782,6 +802,7 @@ namespace PriviLix.GARBERO.ESNService
                     error._Error = "Equipment is not active";
                     error._Confirmation = "Y";
                     oMeterReads.Add(error);
+                    DBUtils.CloseConnection();
                     return oMeterReads;
                 }
                 #endregion
