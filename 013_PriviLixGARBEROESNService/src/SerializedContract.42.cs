@@ -109,6 +109,7 @@ namespace PriviLix.GARBERO.ESNService
                     getSalesCode._Active = results.FieldValueBool("Active");
                 }
                 DG.DB.Connection.CloseResults(results);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -203,6 +204,7 @@ namespace PriviLix.GARBERO.ESNService
                     getServiceCode._Active = results.FieldValueBool("Active");
                 }                
                 DG.DB.Connection.CloseResults(results);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -275,6 +277,7 @@ namespace PriviLix.GARBERO.ESNService
                 // a failed lookup still returns a record here rather than throwing.
                 getUnit getUnitRecord = GetUnit(unit);
                 getUnit.Add(getUnitRecord);
+                DBUtils.CloseConnection();
             }
             catch (Exception ex)
             {
@@ -520,6 +523,10 @@ namespace PriviLix.GARBERO.ESNService
                 _invoicePayment._Status = ResStrings.FAILURE;
                 _invoicePayment._StatusDescription = ex.Message;
                 invoicePayments.Add(_invoicePayment);
+            }
+            finally
+            {
+                DBUtils.CloseConnection();
             }
             return invoicePayments;
         }
@@ -907,6 +914,10 @@ namespace PriviLix.GARBERO.ESNService
             {
                 _order._Status = "Failure";
                 _order._ErrorMessage = Ex.Message + Ex.StackTrace;
+            }
+            finally
+            {
+                DBUtils.CloseConnection();
             }
             // This add is reached only by the success, failure and exception paths; every early
             // return adds its own entry first.
