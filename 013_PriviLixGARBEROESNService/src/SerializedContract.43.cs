@@ -233,9 +233,6 @@ namespace PriviLix.GARBERO.ESNService
                
                
                 
-                // The connection is closed only on the paths that reach this point. The early
-                // validation returns above do not pass through here.
-                DBUtils.CloseConnection(); // close database
             }
             catch (Exception e)
             {
@@ -245,6 +242,11 @@ namespace PriviLix.GARBERO.ESNService
                 oResult._Status = ResStrings.FAILURE;
                 oResult._StatusDescription = e.Message;
                 oResults.Add(oResult);
+            }
+            finally
+            {
+                // The connection is closed on every path, including the early validation returns.
+                DBUtils.CloseConnection(); // close database
             }
             
             return oResults;    
@@ -312,9 +314,9 @@ namespace PriviLix.GARBERO.ESNService
                         oDetail._CallID = record.CallNumber;
                         oResult.InvoiceArray.Add(oDetail);
                     }
-
-                    DBUtils.CloseConnection();
                 }
+
+                DBUtils.CloseConnection();
              }
 			 catch (Exception e)
             {
@@ -630,6 +632,8 @@ namespace PriviLix.GARBERO.ESNService
                     oResults.Add(oResult);
                 }
                 Connection.CloseResults(results);
+
+                DBUtils.CloseConnection();
             }
             catch (Exception e)
             {
@@ -735,7 +739,10 @@ namespace PriviLix.GARBERO.ESNService
                 // When either key is missing, the placeholder is returned without querying and
                 // without raising an error.
                 if (String.IsNullOrWhiteSpace(itemId) || String.IsNullOrWhiteSpace(locationNumber))
+                {
+                    DBUtils.CloseConnection();
                     return oResults;
+                }
 
                 SQLString oSQL = new SQLString(@"SELECT iw.Allocated, iw.OnHandQty, iw.Ordered
                     FROM ICItemWarehouses iw
@@ -765,6 +772,8 @@ namespace PriviLix.GARBERO.ESNService
                     oResults.Add(oResult);
                 }
                 Connection.CloseResults(results);
+
+                DBUtils.CloseConnection();
             }
             catch (Exception e)
             {
