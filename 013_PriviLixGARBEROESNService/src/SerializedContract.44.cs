@@ -423,9 +423,9 @@ namespace PriviLix.GARBERO.ESNService
                                                                                                 MAKE_AND_MODEL_CATEGORY_REQUIRED_FOR_MODEL;
                                                     saveItemResponse.Add(updateItem);
                                                     // Model failures return at once, before the item is
-                                                    // touched. The connection is left open on these
-                                                    // early returns; only the success path and the catch
-                                                    // close it.
+                                                    // touched. The connection is closed before each of
+                                                    // these early returns.
+                                                    DBUtils.CloseConnection();
                                                     return saveItemResponse;
                                                 }
 
@@ -444,6 +444,7 @@ namespace PriviLix.GARBERO.ESNService
                                                                                                 .
                                                                                                 CANNOT_UPDATE_MODEL_MAKE_IS_INVALID;
                                                     saveItemResponse.Add(updateItem);
+                                                    DBUtils.CloseConnection();
                                                     return saveItemResponse;
                                                 }
 
@@ -463,6 +464,7 @@ namespace PriviLix.GARBERO.ESNService
                                                                                                 .
                                                                                                 CANNOT_UPDATE_MODEL_MODEL_CATEGORY_IS_INVALID;
                                                     saveItemResponse.Add(updateItem);
+                                                    DBUtils.CloseConnection();
                                                     return saveItemResponse;
                                                 }
 
@@ -497,6 +499,7 @@ namespace PriviLix.GARBERO.ESNService
                                                     updateItem._Status = ResStrings.FAILURE;
                                                     updateItem._StatusDescription = modelResponse.ResponseMessage;
                                                     saveItemResponse.Add(updateItem);
+                                                    DBUtils.CloseConnection();
                                                     return saveItemResponse;
                                                 }
 
@@ -508,6 +511,7 @@ namespace PriviLix.GARBERO.ESNService
                                                 updateItem._StatusDescription =
                                                     ResErrors.MODEL_IS_REQUIRED_WHEN_THERE_IS_AN_EQUIPMENT_CODE;
                                                 saveItemResponse.Add(updateItem);
+                                                DBUtils.CloseConnection();
                                                 return saveItemResponse;
                                             }
                                             else
@@ -576,6 +580,7 @@ namespace PriviLix.GARBERO.ESNService
                     }
                     
                 }
+                DBUtils.CloseConnection();
             }
             catch (Exception e)
             {
