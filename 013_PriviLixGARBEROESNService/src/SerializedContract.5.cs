@@ -142,7 +142,8 @@ namespace PriviLix.GARBERO.ESNService
                     eciattachlistByType.StatusDescription = ResStrings.ATTACHMENT_LINK_NOT_FOUND;
                 }
                 Connection.CloseResults(rs);
-                eciattachlistByType.Status = ResStrings.SUCCESS;
+                if (eciattachlistByType.Status != ResStrings.FAILURE)
+                    eciattachlistByType.Status = ResStrings.SUCCESS;
                 retAttachlistByType.Add(eciattachlistByType);
             }
             catch (InvalidOperationException ex)
@@ -366,6 +367,10 @@ namespace PriviLix.GARBERO.ESNService
                 DBUtils.CloseConnection();
                 throw;
             }
+            finally
+            {
+                DBUtils.CloseConnection();
+            }
 
             return contractLeaseList;
         }
@@ -414,6 +419,10 @@ namespace PriviLix.GARBERO.ESNService
                 DBUtils.CloseConnection();
                 contractLease.Status = ResStrings.FAILURE;
                 contractLease.StatusDescription = ex.Message;
+            }
+            finally
+            {
+                DBUtils.CloseConnection();
             }
 
             return contractLeaseDetail;
