@@ -577,6 +577,8 @@ namespace PriviLix.GARBERO.ESNService
                         gscuby.TicketList.Add(tic);
                     }
                 }
+
+                gscuby.Status = ResStrings.SUCCESS;
             }
             catch(Exception ex)
             {
@@ -860,11 +862,12 @@ namespace PriviLix.GARBERO.ESNService
                     }
                 }
 
+                _callDetail.Status = ResStrings.SUCCESS;
             }
             catch (Exception ex)
             {
-                // On success Status is never assigned in this method, so the entry keeps whatever
-                // default the response type gives it.
+                // Status is set to SUCCESS only after every call has been copied, so an exception
+                // part way through replaces it with FAILURE here.
                 _callDetail.Status = ResStrings.FAILURE;
                 _callDetail.StatusDescription = ex.Message;
             }
