@@ -460,7 +460,7 @@ namespace PriviLix.GARBERO.ESNService
                 // equipment code, else Supply when any line is a category S service code, else
                 // Other. Each subquery groups by invoice, so an invoice yields at most one row per
                 // join and the joins do not multiply result rows.
-                DG.DB.SQLString _ss = new DG.DB.SQLString(@"SELECT i.InvoiceNumber, 
+                DG.DB.SQLString _ss = new DG.DB.SQLString(@"SELECT DISTINCT i.InvoiceNumber, 
                         CASE i.TransactionTypeID 
                             WHEN 1	THEN	COALESCE(eq.InvType,su.InvType,'Other') /*INV*/ 
                             WHEN 2	THEN	COALESCE(eq.InvType,su.InvType,'Other')	/*CM*/ 
@@ -630,6 +630,7 @@ namespace PriviLix.GARBERO.ESNService
                     _itemInInvoiceDetail._Status = SolmeNo.Resources.ResStrings.FAILURE;
                     _itemInInvoiceDetail._StatusDescription = ex.Message;
                     _invoiceDetail.Add(_itemInInvoiceDetail);
+                    SolmeNo.DBUtils.CloseConnection();
                     return _invoiceDetail;
                 }
                 
@@ -639,6 +640,7 @@ namespace PriviLix.GARBERO.ESNService
                     _itemInInvoiceDetail._Status = SolmeNo.Resources.ResStrings.FAILURE;
                     _itemInInvoiceDetail._StatusDescription = SolmeNo.Resources.ResErrors.INTERNAL_INVOICE_NUMBER_REQUIRED;
                     _invoiceDetail.Add(_itemInInvoiceDetail);
+                    SolmeNo.DBUtils.CloseConnection();
                     return _invoiceDetail;
                 }
 
@@ -739,7 +741,8 @@ namespace PriviLix.GARBERO.ESNService
             }
 
             // This point is reached only when no detail rows are found, returning an empty list
-            // with no status entry and without closing the connection here.
+            // with no status entry after closing the connection.
+            SolmeNo.DBUtils.CloseConnection();
             return _invoiceDetail;
         }
     }
