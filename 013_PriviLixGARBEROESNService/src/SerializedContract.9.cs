@@ -69,14 +69,18 @@ namespace PriviLix.GARBERO.ESNService
 				// The exception is only logged at Debug level, so it will not appear under a
 				// higher logging threshold.
 				_oLog.Debug(e.Message);
-				// This method has no finally block, so the connection is closed explicitly only on
-				// the failure path.
+				// The finally block closes the connection again, so CloseConnection runs twice on
+				// failure.
 				DBUtils.CloseConnection();
 				_invoicesPayments.Add(new InvoicesPaymentStatus
 				{
 					_Status = ResStrings.FAILURE,
 					_StatusDescription = e.Message
 				});
+			}
+			finally
+			{
+				DBUtils.CloseConnection();
 			}
 
 			return _invoicesPayments;
@@ -228,6 +232,10 @@ namespace PriviLix.GARBERO.ESNService
 					_Status = ResStrings.FAILURE,
 					_StatusDescription = e.Message
 				});
+			}
+			finally
+			{
+				DBUtils.CloseConnection();
 			}
 			return _unappliedPayments;
 		}
