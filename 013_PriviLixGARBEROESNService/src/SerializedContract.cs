@@ -186,18 +186,18 @@ namespace PriviLix.GARBERO.ESNService
 					_customerInvoiceDetailExt._StatusDescription = String.Empty;
 
 					_invoiceDetails.Add(_customerInvoiceDetailExt);
-					// The connection is closed only on this path and in the catch. The
-					// empty-result path and the early returns do not close it.
-					DBUtils.CloseConnection();
 				}
 			}
 			catch (Exception exception)
 			{
 				_oLog.Debug(exception.Message);
-				DBUtils.CloseConnection(); 
 				_customerInvoiceDetailExt._Status = ResStrings.FAILURE;
 				_customerInvoiceDetailExt._StatusDescription = exception.Message;
 				_invoiceDetails.Add(_customerInvoiceDetailExt);
+			}
+			finally
+			{
+				DBUtils.CloseConnection();
 			}
 			
 			return _invoiceDetails;
@@ -498,11 +498,13 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				_oLog.Debug(exception.Message);
 
-				DBUtils.CloseConnection(); 
-
 				failureResponse.Status = ResStrings.FAILURE;
 				failureResponse.StatusDescription = exception.Message;
 
+			}
+			finally
+			{
+				DBUtils.CloseConnection();
 			}
 
 			return _serviceContractDetailsResponse;
