@@ -83,18 +83,23 @@ namespace SolmeNo
                             "INNER JOIN ARCustomers billToCustomer ON sc.BillToID = billToCustomer.CustomerID\n" +
                             "INNER JOIN ARCustomers contractCustomer ON sc.CustomerID = contractCustomer.CustomerID ");
             
+            if (!String.IsNullOrEmpty(billGroup))
+            {
+                query.Append("INNER JOIN SCContractBillGroups scbg ON scbg.GroupID = sc.BillGroupID\n");
+            }
+            query.Append("WHERE 1=1 ");
+
             // Null and empty both mean no bill-to filter.
             if (!String.IsNullOrEmpty(billToCustomerNumber))
             {
-                query.Append("WHERE billToCustomer.CustomerNumber = [@BillToCustomerNumber] ");
+                query.Append("AND billToCustomer.CustomerNumber = [@BillToCustomerNumber] ");
                 query.addString("@BillToCustomerNumber", billToCustomerNumber);
             }
 
             // Null and empty both mean no bill-group filter.
             if (!String.IsNullOrEmpty(billGroup))
             {
-                query.Append("INNER JOIN SCContractBillGroups scbg ON scbg.GroupID = sc.BillGroupID\n" +
-                            "WHERE scbg.BillGroup = [@BillGroup] ");
+                query.Append("AND scbg.BillGroup = [@BillGroup] ");
                 query.addString("@BillGroup", billGroup);
 
             }
@@ -1036,12 +1041,12 @@ namespace SolmeNo
                 BaseBillingCycleID = Convert.ToString(rs.NZFieldValueString("BaseBillingCycleID")),
                 PONumber = Convert.ToString(rs.NZFieldValueString("PONumber")),
                 StartDate = Convert.ToDateTime(rs.NZFieldValueString("StartDate")),
-                ExpirationDate = Convert.ToDateTime(rs.NZFieldValueString("ExpirationDate")),
+                ExpirationDate = Convert.ToDateTime(rs.FieldValueIsNull("ExpirationDate") ? null : rs.NZFieldValueString("ExpirationDate")),
                 IsActive = Convert.ToBoolean(rs.NZFieldValueString("IsActive")),
                 ContractStatus = Convert.ToString(rs.NZFieldValueString("ContractStatus")),
                 ContractMeterGroup = Convert.ToString(rs.NZFieldValueString("ContractMeterGroup")),
-                Allowance = Convert.ToInt32(rs.NZFieldValueString("Allowance")),
-                MeterRate = Convert.ToDecimal(rs.NZFieldValueString("MeterRate")),
+                Allowance = Convert.ToInt32(rs.FieldValueIsNull("Allowance") ? null : rs.NZFieldValueString("Allowance")),
+                MeterRate = Convert.ToDecimal(rs.FieldValueIsNull("MeterRate") ? null : rs.NZFieldValueString("MeterRate")),
                 OverageBillingCycle = Convert.ToString(rs.NZFieldValueString("OverageBillingCycle"))
             };
 
