@@ -13,6 +13,7 @@ namespace SolmeNo
     {
         private static readonly List<PaymentStatus> PaymentStatusList = new List<PaymentStatus>();
         private static readonly List<CoARInvoice> Invoices = new List<CoARInvoice>();
+        private static readonly object ValidateLock = new object();
 
         /// <summary>
         /// Validates a payment and sets the status of the returned Payment object.
@@ -21,9 +22,10 @@ namespace SolmeNo
         /// <returns>List of PaymentStatus</returns>
         public static List<PaymentStatus> ValidatePayment(Payment payment)
         {
-            // These lists are static and shared by every call. Both are emptied here first, so the
-            // list returned to a caller is the same instance that the next call will clear and
-            // refill.
+            lock (ValidateLock)
+            {
+            // These lists are static and shared by every call. Both are emptied here first, and the
+            // caller receives a copy of the status list.
             PaymentStatusList.Clear();
             Invoices.Clear();
 
@@ -49,7 +51,8 @@ namespace SolmeNo
             ValidateDueAmounts();
             ValidateInvoiceBillTos();
 
-            return PaymentStatusList;
+            return new List<PaymentStatus>(PaymentStatusList);
+            }
         }
 
         /// <summary>
@@ -526,6 +529,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return salesInvoiceDetail;
         }
@@ -565,6 +569,7 @@ namespace SolmeNo
                     }
 
                 }
+                Connection.CloseResults(results);
             }
             return salesInvoiceLine;
         }
@@ -749,6 +754,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
 
             return details;
@@ -1116,6 +1122,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
 
             return details;
@@ -1171,6 +1178,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
 
             return details;
@@ -1221,6 +1229,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return details;
         }
@@ -1268,6 +1277,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return details;
         }
@@ -1313,6 +1323,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return details;
         }
@@ -1351,6 +1362,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return details;
         }
@@ -1393,6 +1405,7 @@ namespace SolmeNo
                         results.MoveNext();
                     }
                 }
+                Connection.CloseResults(results);
             }
             return details;
         }
