@@ -27,6 +27,8 @@ namespace SolmeNo
 
         private static List<AuthorizedUser> _objAuthorizedUsers;
 
+        private static readonly object _objLock = new object();
+
         /// <summary>
         /// Loads the list from application state on first use, or creates and stores it there. The
         /// static field then keeps the same instance.
@@ -35,6 +37,7 @@ namespace SolmeNo
         {
             get
             {
+                lock (_objLock)
                 if (_objAuthorizedUsers == null)
                 {
                     _objAuthorizedUsers = (List<AuthorizedUser>)HttpContext.Current.Application["PIPAuthListObject"];
@@ -58,7 +61,7 @@ namespace SolmeNo
             // The entry expires a fixed five minutes after being added; checking it does not
             // extend it.
             objAuthUser.ExpirationDate = DateTime.Now.AddSeconds(iTimeOut);
-            AuthorizedUsers.Add(objAuthUser);
+            lock (_objLock) AuthorizedUsers.Add(objAuthUser);
             // Every add also purges expired entries, which keeps the list from growing without
             // bound.
             AuthorizedUserList.CleanUp();
@@ -67,6 +70,8 @@ namespace SolmeNo
         public static bool IsAuthorized(string UserName, string Password)
         {
             bool blnValid = false;
+            lock (_objLock)
+            {
             // Find returns the first match, so with duplicate entries an older expired one can be
             // found and removed first, giving false on this call.
             AuthorizedUser objAuthUserFound = AuthorizedUsers.Find(delegate(AuthorizedUser auToFind)
@@ -85,6 +90,7 @@ namespace SolmeNo
                     AuthorizedUsers.Remove(objAuthUserFound);
                 }
             }
+            }
 
             return blnValid;
         }
@@ -93,7 +99,7 @@ namespace SolmeNo
         {
             // An entry whose expiration equals the current time exactly is kept until the next
             // call.
-            AuthorizedUsers.RemoveAll(delegate(AuthorizedUser auToRemove) { return auToRemove.ExpirationDate < DateTime.Now; });
+            lock (_objLock) AuthorizedUsers.RemoveAll(delegate(AuthorizedUser auToRemove) { return auToRemove.ExpirationDate < DateTime.Now; });
         }
     }
 }
