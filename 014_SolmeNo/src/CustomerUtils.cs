@@ -77,7 +77,7 @@ namespace SolmeNo
             sqlstr.Append("WHERE CustomerNumber = [@CustomerNumber] and active = 1");
             sqlstr.addString("@CustomerNumber", sCustomerNumber);
             Results oRS;
-            if ((Connection.ExecuteSQLStringWithRs(sqlstr, out oRS)))
+            if ((Connection.ExecuteSQLStringWithRs(sqlstr, out oRS)) && oRS.HasMoreRecords())
             {
                 ESN_Customer customer = new ESN_Customer();
                 customer.CustomerID = oRS.FieldValueID("CustomerID");
@@ -635,11 +635,9 @@ namespace SolmeNo
             {
               //search AttributeID that matches Name
               attributeID = Utils.getIDFromNumber("SHAttributes", "SHAttributeID", "AttributeName", customProperty.Name);
-              // An unknown attribute name returns out of the loop and out of the method.
-              // Properties later in the list are not saved, and CommitTrans is never reached for
-              // the transaction opened above.
+              // An unknown attribute name is skipped, and the rest of the list is still saved.
               if (attributeID == 0)
-                return;
+                continue;
 
               //get customerproperty id if exists for given customer and attribute id
               customProperty.ID = CustomPropertyExistsForCustomer(customerID, attributeID); 
@@ -948,10 +946,11 @@ namespace SolmeNo
 							FROM ARCustomers arc
 							LEFT JOIN ARCustomerContact arcc ON arc.CustomerID = arcc.CustomerID
 							LEFT JOIN CMContacts cmc ON arcc.ContactID = cmc.ContactID 
-							WHERE arc.CustomerNumber=[@CustomerNumber] AND arc.Active = 1");
+							WHERE arc.CustomerNumber=[@CustomerNumber] AND arc.Active = 1 AND cmc.ContactID IS NOT NULL");
           sqlstr.addString("@CustomerNumber", customerNumber);
-          // This call writes over oRs without closing the first result set. Only this second
-          // result set is closed at the end.
+          // The first result set is closed before oRs is reused. This second result set is
+          // closed at the end.
+          Connection.CloseResults(oRs);
           if ((Connection.ExecuteSQLStringWithRs(sqlstr, out oRs)))
           {
             while (oRs.HasMoreRecords())
