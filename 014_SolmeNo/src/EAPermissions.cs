@@ -10,9 +10,10 @@ namespace SolmeNo
 	public class EAPermissions
 	{
 		private static Dictionary<string, EA_Permission> _mappedPermissions;
+		private static readonly object _populateLock = new object();
 
         /// <summary>
-        /// Returns one permission for each set bit in lookupFlags that has an entry under APIName,
+        /// Returns the permissions for each set bit in lookupFlags that has an entry under APIName,
         /// ordered from the lowest bit to the highest. Each entry is the shared instance stored in
         /// the map, not a copy.
         /// </summary>
@@ -34,7 +35,7 @@ namespace SolmeNo
 					string key = APIName + "_" + currentFlagValue.ToString();
 					if (_mappedPermissions.ContainsKey(key))
 					{
-						perms.Add(_mappedPermissions[key]);
+						AddEntriesFor(perms, key);
                         found = true;
 					}
 				}
@@ -71,7 +72,7 @@ namespace SolmeNo
 			// loop.
 			while (_mappedPermissions.ContainsKey(key))
 			{
-				perms.Add(_mappedPermissions[key]);
+				AddEntriesFor(perms, key);
 				currentFlagValue <<= 1;
 				key = APIName + "_" + currentFlagValue.ToString();
 			}
@@ -85,6 +86,7 @@ namespace SolmeNo
 		/// </summary>
 		static private void PopulateMappedPermissions()
 		{
+			lock (_populateLock)
 			if (_mappedPermissions == null)
 			{
 				// The field is set before the entries are added, so the null check above passes as
@@ -239,14 +241,14 @@ namespace SolmeNo
 				AddMappedPermission(Consts.ESN_MethodName.GetAssetMeters, 1, Consts.SecuredObject.Equipment, DBUtils.CO_RIGHTS_ENUM.rSelect);
 				AddMappedPermission(Consts.ESN_MethodName.GetCategory, 1, Consts.SecuredObject.Categories, DBUtils.CO_RIGHTS_ENUM.rSelect);
 				AddMappedPermission(Consts.ESN_MethodName.GetCategoryList, 1, Consts.SecuredObject.Categories, DBUtils.CO_RIGHTS_ENUM.rSelect);
-				// These four calls share suffix 1, and the key assignment replaces rather than
-				// appends, so only the last of them is kept for this name.
+				// These four calls share suffix 1; each later one is stored in an extra slot, so
+				// all of them are kept and returned for this flag.
 				AddMappedPermission(Consts.ESN_MethodName.GetContractDetail, 1, Consts.SecuredObject.Customers, DBUtils.CO_RIGHTS_ENUM.rSelect);
 				AddMappedPermission(Consts.ESN_MethodName.GetContractDetail, 1, Consts.SecuredObject.Contracts, DBUtils.CO_RIGHTS_ENUM.rSelect);
 				AddMappedPermission(Consts.ESN_MethodName.GetContractDetail, 1, Consts.SecuredObject.Equipment, DBUtils.CO_RIGHTS_ENUM.rSelect);
 				AddMappedPermission(Consts.ESN_MethodName.GetContractDetail, 1, Consts.SecuredObject.MeterReadings, DBUtils.CO_RIGHTS_ENUM.rSelect);
-				// The same suffix-1 replacement applies to the calls below: only the last entry
-				// with a given name and suffix stays in the map. The same is true for
+				// The same applies to the calls below: every entry with a given name and suffix
+				// stays in the map. The same is true for
 				// GetContractLeaseDetail, GetCustomerEquipExt, GetContractList,
 				// GetCustomerContactWebRights, GetCustomerContactDetails and GetContactCustomers.
 				AddMappedPermission(Consts.ESN_MethodName.GetContractDetailExt, 1, Consts.SecuredObject.Customers, DBUtils.CO_RIGHTS_ENUM.rSelect);
@@ -437,11 +439,25 @@ namespace SolmeNo
 			// The key is the enum member's name, an underscore and the flag value, so
 			// TALVIVEXAddTicket3 with suffix 8 is stored as "TALVIVEXAddTicket3_8". LookupFor and
 			// AllPermissionsFor build the same text from the caller's string, so that string must
-			// match the enum member name exactly, including case. The indexer assigns rather than
-			// adds, so a second call with the same name and suffix replaces the first entry
-			// without an error. The four GetContractDetail calls all use suffix 1, so only the
-			// last one (MeterReadings, rSelect) remains in the map.
-			_mappedPermissions[API_Name.ToString() + "_" + suffix.ToString()] = new EA_Permission(secured, right);
+			// match the enum member name exactly, including case. A second call with the same
+			// name and suffix is stored under the key followed by "_2", then "_3" and so on, and
+			// the lookups return these with the first entry. The four GetContractDetail calls all
+			// use suffix 1, so all four remain in the map.
+			string key = API_Name.ToString() + "_" + suffix.ToString();
+			string slot = key;
+			for (int n = 2; _mappedPermissions.ContainsKey(slot); n++)
+				slot = key + "_" + n.ToString();
+			_mappedPermissions[slot] = new EA_Permission(secured, right);
+		}
+
+		/// <summary>
+		/// Adds the entry stored under key and any further entries stored for the same key.
+		/// </summary>
+		static private void AddEntriesFor(List<EA_Permission> perms, string key)
+		{
+			perms.Add(_mappedPermissions[key]);
+			for (int n = 2; _mappedPermissions.ContainsKey(key + "_" + n.ToString()); n++)
+				perms.Add(_mappedPermissions[key + "_" + n.ToString()]);
 		}
 	}
 }
