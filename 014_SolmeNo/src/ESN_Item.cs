@@ -216,7 +216,7 @@ namespace SolmeNo {
                 stmt.addZNInt("ModelID", Model.ModelID);
                 // Remarks is non-null here only when the note block above ran or the caller set
                 // it.
-                stmt.addString("Remarks", Remarks.Substring(0, Math.Min(Remarks.Length, 1024))); // The remarks column will accept any length string, but the stored procedures/utlities can't handle longer than 1024
+                stmt.addString("Remarks", (Remarks ?? string.Empty).Substring(0, Math.Min((Remarks ?? string.Empty).Length, 1024))); // The remarks column will accept any length string, but the stored procedures/utlities can't handle longer than 1024
                 stmt.addZNInt("NoteID", NoteID);
                 // NoteFlag is 1 when remarks are present and 0 otherwise.
                 stmt.addInt("NoteFlag", string.IsNullOrEmpty(this.Remarks) ? 0 : 1);
