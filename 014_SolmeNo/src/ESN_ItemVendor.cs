@@ -29,7 +29,7 @@ namespace SolmeNo {
             sql.addInt("@ItemID", itemID);
             sql.addInt("@VendorID", vendorID);
             Results rs;
-            if (Connection.ExecuteSQLStringWithRs(sql, out rs)) {
+            if (Connection.ExecuteSQLStringWithRs(sql, out rs) && rs.HasMoreRecords()) {
                 ESN_ItemVendor itemVendorResult = new ESN_ItemVendor();
                 itemVendorResult.ItemID = itemID;
                 itemVendorResult.VendorID = vendorID;
