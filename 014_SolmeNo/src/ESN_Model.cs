@@ -69,7 +69,7 @@ namespace SolmeNo {
                 // leaves the stored description unchanged.
                 if (isNewModel) {
                     stmt.addBool("Active", true);
-                    stmt.addString("Description", this.Model);
+                    stmt.addString("Description", string.IsNullOrEmpty(this.Description) ? this.Model : this.Description);
                     stmt.addBool("RequireMeteronServiceCalls", false);
                     stmt.addString("MeterInstructions", string.Empty);
                     stmt.addZNInt("PriorityID", DG.DB.Utils.Basic.IDNull);
