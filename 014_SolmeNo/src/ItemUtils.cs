@@ -250,6 +250,7 @@ namespace SolmeNo
             else
             {
                 // No results found.
+                Connection.CloseResults(_results);
                 return null;
             }
         }
@@ -316,9 +317,9 @@ namespace SolmeNo
                               "FROM ICItems it LEFT JOIN ICModels m ON it.ModelID = m.ModelID " +
                               "LEFT JOIN ICMakes mk ON m.MakeID = mk.MakeID " +
                               "LEFT JOIN ICItemVendorMfgNumbers ivn ON ivn.ItemID = it.ItemID " +
-                              "WHERE ((it.Item LIKE '%'+[@OEMVendor]+'%') OR " +
+                              "WHERE (((it.Item LIKE '%'+[@OEMVendor]+'%') OR " +
                               "(it.PrefMfgNumber LIKE '%'+[@OEMVendor]+'%') OR " +
-                              "(ivn.MfgNumber LIKE '%'+[@OEMVendor]+'%') AND [@OEMVendor] <> '' )");
+                              "(ivn.MfgNumber LIKE '%'+[@OEMVendor]+'%')) AND [@OEMVendor] <> '' )");
 
             // The make and model alternative is added only when both values are given. A make
             // without a model, or a model without a make, is ignored.
