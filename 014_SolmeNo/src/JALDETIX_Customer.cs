@@ -64,7 +64,7 @@ namespace SolmeNo
 
             DG.DB.Results rs;
 
-            if (DG.DB.Connection.ExecuteSQLStringWithRs(sql, out rs))
+            if (DG.DB.Connection.ExecuteSQLStringWithRs(sql, out rs) && rs.HasMoreRecords())
             {
                 balanceReport.FinanceCharge = (double)rs.FieldValueCurrency("TotalFinanceCharges");
             }
@@ -98,9 +98,10 @@ namespace SolmeNo
             DG.DB.SQLString sql = new DG.DB.SQLString("SELECT DefaultWarehouseID FROM GLBranches WHERE BranchID=[@BranchID]");
             sql.addInt("@BranchID", BranchID);
             DG.DB.Results rs;
-            DG.DB.Connection.ExecuteSQLStringWithRs(sql, out rs);
-
-            defaultWarehouseID = rs.FieldValueInt(0);
+            if (DG.DB.Connection.ExecuteSQLStringWithRs(sql, out rs) && rs.HasMoreRecords())
+            {
+                defaultWarehouseID = rs.FieldValueInt(0);
+            }
 
             DG.DB.Connection.CloseResults(rs);
 
@@ -116,9 +117,11 @@ namespace SolmeNo
             {
                 if (rs.NZFieldValueInt("ARCustomerAliases") == 1)
                 {
+                    DG.DB.Connection.CloseResults(rs);
                     return true;
                 }
             }
+            DG.DB.Connection.CloseResults(rs);
             return false;
 
         }
