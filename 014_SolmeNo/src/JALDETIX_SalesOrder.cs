@@ -268,7 +268,7 @@ namespace SolmeNo
                     if (Math.Abs(item.Quantity) > 0)
                     {
                         // DetailBinID is passed as the initial value of an output parameter. Its
-                        // returned value is not read back into the item.
+                        // returned value is kept in the item's SODetailBinID.
                         db.AddInt("@SODetailBinID", item.DetailBinID, DG.DB.Command.ParameterDirection.Output);
                         db.AddInt("@SOID", iSOID);
                         db.AddInt("@DetailID", Linenumber);
@@ -286,6 +286,7 @@ namespace SolmeNo
                         db.AddString("@ContractNumber", ContractNumber);
                         db.AddString("@Notes", item.LineItemNotes);
                         DG.DB.Connection.ExecuteCommand(db);
+                        item.SODetailBinID = db.ParameterInt("@SODetailBinID");
                         ++Linenumber;
                     }
                 }
@@ -380,7 +381,7 @@ namespace SolmeNo
                         db.AddInt("@DefaultBinID", item.DetailBinID);
                         db.AddInt("@SOID", item.SalesOrderID);
                         db.AddString("@SONumber", item.SalesOrderNumber);
-                        db.AddInt("@SODetailBinID", item.DetailBinID);
+                        db.AddInt("@SODetailBinID", item.SODetailBinID);
                         // @SODetailID reuses this PO's own line counter. It matches the sales
                         // order line only when both orders skipped the same zero-quantity items.
                         db.AddInt("@SODetailID", Linenumber);

@@ -33,6 +33,7 @@ namespace SolmeNo
         public decimal Price { get; set; }
         public decimal CalculatedPrice { get; set; }
         public int DetailBinID { get; set; }
+        public int SODetailBinID { get; set; }
         public string LineItemNotes { get; set; }
         /// <summary>
         /// This value is used only when OverridePrice is true. CostOverride likewise applies only
