@@ -150,6 +150,7 @@ namespace SolmeNo
                 oPayment = AutoAddInvoices(sq, true, (currency)calcAmount, payment);
                 CalcTotals(oPayment, (currency)calcAmount);
             } catch (Exception) {
+                throw;
             }
             return oPayment; 
         }
@@ -228,10 +229,10 @@ namespace SolmeNo
                         while (oResults.HasMoreRecords()) {
 
                             int applyToReceivablePayableID = oResults.NZFieldValueInt("ReceivablePayableID");
-                            // Schedule amounts come back positive and are negated here to match
-                            // the sign of TotalAppliedToMe and Amount on the application. Both are
+                            // Schedule amounts come back positive, the same sign as
+                            // TotalAppliedToMe and Amount on the application. Both are
                             // compared against this value below.
-                            currency scheduleAmount = -oResults.FieldValueCurrency("Amount");
+                            currency scheduleAmount = oResults.FieldValueCurrency("Amount");
 
 
                             for (int x = 0; x < _oPayment.Details.Count; x++) {
@@ -301,6 +302,7 @@ namespace SolmeNo
 
                 Connection.CloseResults(oResults);
             } catch (Exception) {
+                throw;
             }
             return _oPayment;
         }
