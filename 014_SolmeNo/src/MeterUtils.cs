@@ -31,6 +31,7 @@ namespace SolmeNo
                     // back silently instead of failing.
                     if (sourceId > 0) intMeterSource = sourceId;
                 }
+                Connection.CloseResults(sourceRes);
             }
 
             foreach (var oMeterReading in oMeterReadings)
