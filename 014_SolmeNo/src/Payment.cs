@@ -54,6 +54,7 @@ namespace SolmeNo
                 List<CoARInvoice> lstNumbers = new List<CoARInvoice>();               // List of invoices the payment is applied to
                 currency cInvoiceTotal = 0;
                 currency payAmount = currency.ConvertTo(Amount);
+                currency cRemaining = payAmount;                                      // Part of the payment not yet applied to an invoice
 
                 #endregion
 
@@ -105,6 +106,10 @@ namespace SolmeNo
                     // This is overwritten on each pass, so after the loop it holds only the last
                     // invoice's due amount.
                     cInvoiceTotal = objTmpInv.Due; // Update Variable being used for invoice amount overpaid or underpaid.
+                    currency cApplied = (!string.IsNullOrEmpty(InvoiceNumber))
+                        ? payAmount
+                        : ((cInvoiceTotal < cRemaining) ? cInvoiceTotal : cRemaining);
+                    cRemaining = cRemaining - cApplied;
                     #endregion
 
                     #region Setup detail record
@@ -116,20 +121,19 @@ namespace SolmeNo
                         : Basic.IDNull;
 
                     // The remaining open amount passed here is the invoice's open amount minus the
-                    // whole receipt amount, for every invoice. For example, open 100 and receipt
-                    // 150 gives -50.
-                    objDetail.SetFromARInvoice(objReceipt.ReceiptType, objReceipt.Amount, objTmpInv.ReceivablePayable.OpenAmount - objReceipt.Amount, objDetail.ApplyToID, objReceipt.CheckDate);
+                    // part of the receipt applied to this invoice.
+                    objDetail.SetFromARInvoice(objReceipt.ReceiptType, objReceipt.Amount, objTmpInv.ReceivablePayable.OpenAmount - cApplied, objDetail.ApplyToID, objReceipt.CheckDate);
                     objDetail.ReceivablePayableApplication.TermDiscountGLID = Core.GetRegValueEZInt(Core.REG_SUBKEY_ENUM.Connection, "ARTermDiscountGLID");
                     objDetail.ReceivablePayableApplication.TermDiscountDeptID = Core.GetRegValueEZInt(Core.REG_SUBKEY_ENUM.Connection, "ARTermDiscountDeptID");
                     objDetail.TermDiscountGLID = objDetail.ReceivablePayableApplication.TermDiscountGLID;
                     objDetail.TermDiscountDeptID = objDetail.ReceivablePayableApplication.TermDiscountDeptID;
 
                     // With a single InvoiceNumber the whole payment goes to that invoice.
-                    // Otherwise each invoice is credited exactly its due amount, whatever the
-                    // payment total.
+                    // Otherwise each invoice is credited its due amount, limited to what remains
+                    // of the payment.
                     objDetail.Amount = (!string.IsNullOrEmpty(InvoiceNumber))
                         ? payAmount
-                        : cInvoiceTotal;
+                        : cApplied;
 
                     objDetail.TaxAdjustment = false;
 
@@ -143,9 +147,11 @@ namespace SolmeNo
                     #endregion
                 }
 
-                // A null ID from PostReceipt returns with IsSuccess still true and no message.
+                // A null ID from PostReceipt returns with IsSuccess false.
                 if (objAR.PostReceipt(objReceipt) == Basic.IDNull)
                 {
+                    objResponse.IsSuccess = false;
+                    objResponse.ResponseMessage = sMessages;
                     return objResponse;
                 }
                 else
