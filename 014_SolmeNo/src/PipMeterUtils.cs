@@ -1517,6 +1517,11 @@ namespace SolmeNo
 								tx.Commit();
 							}
 						}
+						else if (!allDuplicates && string.IsNullOrEmpty((string)rp.Status))
+						{
+							rp.Status = SolmeNo.Resources.ResStrings.FAILURE;
+							rp.StatusDescription = "One or more meter readings failed verification.";
+						}
 					}
 					catch(System.Exception ex)
 					{
