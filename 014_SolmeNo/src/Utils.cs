@@ -107,11 +107,17 @@ namespace SolmeNo
             string sTime;
             int iHours = (int)time;
             double dMins = time - iHours;
+            int iMins = (int)Math.Round(dMins * 60);
+            if (iMins == 60)
+            {
+                iHours++;
+                iMins = 0;
+            }
 
             //To cap at 99 hours
             string hours = iHours >= 99 ? "99" : iHours.ToString("00");
 
-            sTime = Math.Round(dMins * 60).ToString("00");
+            sTime = iMins.ToString("00");
             
             return hours + sTime;
         }
