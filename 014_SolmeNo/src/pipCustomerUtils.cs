@@ -88,7 +88,7 @@ namespace SolmeNo
                 if (Customer.BranchNumber.Code.Valid)
                 {
 
-                    pipUtils.ensureCustomerID(ref Customer.BranchNumber);
+                    pipUtils.ensureGLBranch(ref Customer.BranchNumber);
                 }
                 else if (Customer.BranchNumber.ID.Valid)
                 {
@@ -253,8 +253,8 @@ namespace SolmeNo
                         pipUtils.ensureCustomerID(ref Customer.BillToNumber);
                         dgCustomer.BillToID = Customer.BillToNumber.ID.Value;
                     }
-                    // The branch is resolved here with ensureGLBranch, while the add path resolves
-                    // it with the customer lookups.
+                    // The branch is resolved here with ensureGLBranch, as the add path does for a
+                    // branch code.
                     if (Customer.BranchNumber.Code.Valid)
                     {
                         pipUtils.ensureGLBranch(ref Customer.BranchNumber);
@@ -870,9 +870,9 @@ namespace SolmeNo
             ss.Append("WHERE c.CustomerID in (select CustomerID from (select Count(cd.EquipmentID) AS EquipmentCount, cd.LocationID, arc.CustomerID, arc.CustomerName from SCContractDetails cd ");
             ss.Append("join SCContracts c on cd.ContractID = c.ContractID ");
             ss.Append("join ARCustomers arc on cd.LocationID = arc.CustomerID ");
-            // AND binds tighter than OR, so any contract detail with a null EndDate qualifies here
-            // whatever the contract's Active and Terminated flags are.
-            ss.Append("where c.Active = 1 and c.Terminated = 0 and cd.EndDate <= GETDATE() or cd.EndDate is null ");
+            // The EndDate test is grouped, so a null EndDate qualifies only on an active,
+            // unterminated contract.
+            ss.Append("where c.Active = 1 and c.Terminated = 0 and (cd.EndDate <= GETDATE() or cd.EndDate is null) ");
             ss.Append("group by cd.locationid, arc.CustomerID, arc.CustomerName) as counts where equipmentcount > 0) ");
 
             Results rs;
@@ -908,6 +908,7 @@ namespace SolmeNo
 
             // Make the CustomerIDList Where Clause Part
             CustomerIDList = "(";
+            if (Customers.Details != null)
             foreach (pipCustomerListDetail cd in Customers.Details)
             {
                 if (cd.CustomerNumber.ID.Valid)
@@ -915,9 +916,14 @@ namespace SolmeNo
                     CustomerIDList = CustomerIDList + cd.CustomerNumber.ID.Value.ToString() + ",";
                 }
             }
-            // The ID list always starts with "(", so dropping its last character removes the
-            // trailing comma; if no detail has a valid ID, the "(" itself is dropped and the IN
-            // clause ends up as just ")".
+            // When no detail has a valid ID, there is nothing to look up and an empty array is
+            // returned.
+            if (CustomerIDList.Length == 1)
+            {
+                return new pipCustomerData[0];
+            }
+            // The ID list starts with "(" and ends with a comma here, so dropping its last
+            // character removes the trailing comma.
             CustomerIDList = CustomerIDList.Substring(0, CustomerIDList.Length - 1);
             CustomerIDList = CustomerIDList + ")";
 
@@ -1183,10 +1189,10 @@ namespace SolmeNo
                             foreach (pipCustomerListDetail cl2 in cl.Details)
                             {
                                 bool found = false;
+                                if (p.Customers.Details != null)
                                 foreach (pipCustomerListDetail cl3 in p.Customers.Details)
                                 {
-                                    // Duplicates are matched by customer number code, and this
-                                    // assumes the meter-due list is not null.
+                                    // Duplicates are matched by customer number code.
                                     if (cl3.CustomerNumber.Code.Value == cl2.CustomerNumber.Code.Value)
                                     {
                                         found = true;
