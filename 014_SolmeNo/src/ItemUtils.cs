@@ -182,7 +182,7 @@ namespace SolmeNo
                 oItem.TaxFlag = oResults.NZFieldValueInt("TaxFlag");
                 oItem.UnitOfMeasure.ID = oResults.NZFieldValueID("UMID");
                 oItem.UnitOfMeasure.TextID = oResults.NZFieldValueString("UnitOfMeasure");
-                oItem.Weight = (decimal)oResults.NZFieldValue("Weight");
+                oItem.Weight = Convert.ToDecimal(oResults.NZFieldValue("Weight"));
                 oItem.WeightUnitOfMeasure.ID = oResults.NZFieldValueID("WeightUMID");
                 oItem.WeightUnitOfMeasure.TextID = oResults.NZFieldValueString("WeightUnitOfMeasure");
                 oItem.Yield = oResults.NZFieldValueInt("Yield");

@@ -131,9 +131,8 @@ namespace SolmeNo
 			item.WebEnabled = rs.FieldValueBool("WebEnabled");
 			pipUtils.FilleaCode(ref item.UnitOfMeasure, rs, "UMID", "UnitOfMeasure");
 			item.Yield = rs.NZFieldValueInt("Yield");
-			// Weight is cast directly rather than read through an NZ accessor, so a NULL Weight
-			// column makes this cast throw.
-			item.Weight = (decimal)rs.FieldValue("Weight");
+			// Weight is read through an NZ accessor, so a NULL Weight column reads as zero.
+			item.Weight = Convert.ToDecimal(rs.NZFieldValue("Weight"));
 			pipUtils.FilleaCode(ref item.WeightUnitOfMeasure, rs, "WeightUMID", "WeightUnitOfMeasure");
 			pipUtils.FilleaCode(ref item.Make, rs, "MakeID", "Make");
 			pipUtils.FilleaCode(ref item.Model, rs, "ModelID", "Model");
@@ -1119,10 +1118,12 @@ namespace SolmeNo
 						sw.Details = details.ToArray();
 						summaries.Add(sw);
 					}
+					Connection.CloseResults(details_rs);
 					rs.MoveNext();
 				}
 				while (rs.HasMoreRecords());
 			}
+			Connection.CloseResults(rs);
 
 			return summaries.ToArray();
 		}
@@ -1388,11 +1389,8 @@ namespace SolmeNo
 				// The update is built only from valid fields plus the note columns.
 				Connection.ExecuteStatement(sqlState2, SQLStatement.StatementType.Update);
 
-				// The transaction is committed here. The history insert below and the tracking and
-				// custom-property saves run after the commit, so a failure in them calls rollback
-				// on a transaction that has already been committed.
-				Connection.CommitTrans("saveItem");
-
+				// The history insert below and the tracking and custom-property saves run inside
+				// the same transaction, which is committed once at the end.
 				if (item.OEMNumber.Valid)
 				{
 					SQLString sqlOEMCheck = new SQLString();
@@ -1419,8 +1417,6 @@ namespace SolmeNo
 						sqlState1.addString("CreateDate", System.DateTime.Now.ToString());
 						sqlState1.addString("LastUpdate", System.DateTime.Now.ToString());
 						Connection.ExecuteStatement(sqlState1, SQLStatement.StatementType.Insert, false);
-
-						Connection.CommitTrans("saveItem");
 					}
 					Connection.CloseResults(rs);
 				}
@@ -1429,6 +1425,8 @@ namespace SolmeNo
 				pipUpdateTrackingConfigLink(item.TrackingConfig.ID.Value, item.Item.ID.Value, 1);
 
                 pipSaveCustomProperties(item, auth);
+
+				Connection.CommitTrans("saveItem");
 
 				return item;
 			}
