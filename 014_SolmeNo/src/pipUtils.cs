@@ -682,8 +682,12 @@ namespace SolmeNo {
             string strDBUserID;
             string strDBPassword;
             string strDBServer;
-            GetDBAuthInfo(out strDBUserID, out strDBPassword, out strDBServer);
-            if (strDBUserID.Length > 0 || strDBPassword.Length > 0 || strDBServer.Length > 0) {
+            try {
+                GetDBAuthInfo(out strDBUserID, out strDBPassword, out strDBServer);
+            } catch {
+                return false;
+            }
+            if (!String.IsNullOrEmpty(strDBUserID) || !String.IsNullOrEmpty(strDBPassword) || !String.IsNullOrEmpty(strDBServer)) {
                 return true;
             } else {
                 return false;
