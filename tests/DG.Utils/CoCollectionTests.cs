@@ -15,6 +15,15 @@ namespace Backend.Tests.DG.Utils
 
         private class PlainItem : ICoCollectable { }
 
+        private class TreeItem : ICoTreeCollectable
+        {
+            public int ParentID { get; set; }
+            public int SortOrder { get; set; }
+            public int Depth { get; set; }
+            public int DetailID { get; set; }
+            public bool Hidden { get; set; }
+        }
+
         private static CoCollection<Item> Keyed(params string[] keys)
         {
             CoCollection<Item> col = new CoCollection<Item>();
@@ -70,6 +79,16 @@ namespace Backend.Tests.DG.Utils
             Assert.Throws<ArgumentException>(() => col.Add(new Item(5), "a"));
             Assert.Equal(1, col.Count);
             Assert.Equal(0, col.get_ItemByKey("a").V);
+        }
+
+        [Fact]
+        public void TreeDuplicateKeyLeavesTheFirstItemsKey()
+        {
+            CoCollectionTree<TreeItem> tree = new CoCollectionTree<TreeItem>();
+            tree.EnableKeyedAccess();
+            tree.Add(new TreeItem(), "a");
+            Assert.Throws<ArgumentException>(() => tree.Add(new TreeItem(), "a"));
+            Assert.Equal(0, tree.get_IndexByKey("a"));
         }
 
         [Fact]

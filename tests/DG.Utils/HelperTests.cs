@@ -85,6 +85,7 @@ namespace Backend.Tests.DG.Utils
             Assert.Equal(1590, h.ParseToTotalMinutes("1 Day 2 Hours 30 Minutes"));
             Assert.Equal(135, h.ParseToTotalMinutes("2.25"));
             Assert.Equal(90, h.ParseToTotalMinutes("1:30"));
+            Assert.Equal(65, h.ParseToTotalMinutes("1:5"));
             Assert.Equal(480, h.ParseToTotalMinutes("8"));
             Assert.Equal(120, h.ParseToTotalMinutes("2h"));
             Assert.Equal("1 Day 2 Hours 30 Minutes", h.FormatFromTotalMinutes(1590));
@@ -150,6 +151,8 @@ namespace Backend.Tests.DG.Utils
         {
             double r = global::DG.Utils.Math.Financial.Rate(12, -100, 1000, global::DG.Utils.Math.Financial.DueDate.EndOfPeriod);
             Assert.InRange(r, 0.02922, 0.02924);
+            r = global::DG.Utils.Math.Financial.Rate(12, -100, 1000, global::DG.Utils.Math.Financial.DueDate.BegOfPeriod);
+            Assert.InRange(r, 0.03503, 0.03504);
         }
 
         [Fact]
@@ -172,6 +175,7 @@ namespace Backend.Tests.DG.Utils
             Assert.Equal("none", Token.StrToken("none", ",", ref rest));
             Assert.Equal("", rest);
             Assert.Equal(2, Token.CountToken("a,b,c", ","));
+            Assert.Equal(2, Token.CountToken("a,b,", ","));
         }
     }
 
