@@ -83,7 +83,7 @@ namespace Backend.Tests.DG
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
             try
             {
-                Assert.StartsWith("12/31/2023 ", Basic.GetUSDate("31.12.2023"));
+                Assert.Equal("12/31/2023", Basic.GetUSDate("31.12.2023"));
             }
             finally
             {
