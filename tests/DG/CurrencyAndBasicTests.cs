@@ -42,6 +42,7 @@ namespace Backend.Tests.DG
         {
             Assert.Equal("'O''Neil'", Basic.SQLQuotedString("O'Neil"));
             Assert.Equal("'O''N'", Basic.SQLQuotedString("O'Neil", 4));
+            Assert.Equal("'O'", Basic.SQLQuotedString("O'Neil", 2));
             Assert.Equal("''", Basic.SQLQuotedString(null));
             Assert.Equal("NULL", Basic.ObjectToSafeSQLString(DBNull.Value));
             Assert.Equal("NULL", Basic.ObjectToSafeSQLString(0, true));
@@ -69,6 +70,7 @@ namespace Backend.Tests.DG
             {
                 Assert.Equal("1234.5", Basic.GetSQLDecimalString(1234.5m));
                 Assert.Equal("0.1", Basic.GetSQLDecimalString(0.1));
+                Assert.Equal("1234.5", Basic.ObjectToSafeSQLString(1234.5m));
             }
             finally
             {
