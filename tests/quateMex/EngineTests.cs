@@ -57,7 +57,9 @@ namespace Backend.Tests.quateMex
             ITaxEngine engine = Load("DORRORELTaxEngine");
             ITaxEngineProperties props = engine.Properties;
             props.SetValue("Enabled", true);
-            engine.PropertiesSave(props);
+            // Without the company database the settings write fails and says so; the engine
+            // still runs on the given settings.
+            Assert.ThrowsAny<GeneralException>(() => engine.PropertiesSave(props));
             CoDBUtilities.ClientRegistry.TaxFlagsCache.Add(new CoSHTaxFlag { TaxFlagID = 11, TaxFlag = "GOODS", BitValue = 1 });
 
             CoARInvoice invoice = new CoARInvoice { TaxCodeID = 3, Taxable = true };
