@@ -31,6 +31,15 @@ namespace Backend.Tests.DG.DB
             Assert.Equal(" UPDATE t SET a=NULL, d='04 Mar 2020 01:05:06 PM' WHERE b=6 ", sq.getSQLString());
             Assert.True(sq.ContainsParam("[@B]"));
         }
+
+        [Fact]
+        public void AValueIsInsertedAsGivenEvenWhenItLooksLikeAPlaceholder()
+        {
+            SQLString sq = new SQLString("UPDATE t SET a=[@A] WHERE b=[@B]");
+            sq.addString("@A", "see [@B]");
+            sq.addInt("@B", 5);
+            Assert.Equal(" UPDATE t SET a='see [@B]' WHERE b=5 ", sq.getSQLString());
+        }
     }
 
     public class SQLStatementTests
@@ -78,6 +87,15 @@ namespace Backend.Tests.DG.DB
             s.AddSearchColumnString("Name");
             s.AddSearchColumnString("City");
             Assert.Equal(" SELECT * FROM Customers  WHERE  " + expectedSearch, s.getSearchQuery("ab o'c", type));
+        }
+
+        [Fact]
+        public void AnyIgnoresRepeatedSpaces()
+        {
+            SQLSearcher s = new SQLSearcher();
+            s.Append("SELECT * FROM Customers");
+            s.AddSearchColumnString("Name");
+            Assert.Equal(" SELECT * FROM Customers  WHERE  ((Name LIKE '%ab%'  OR Name LIKE '%cd%' )) ", s.getSearchQuery(" ab  cd ", SQLSearcher.enPatternMatchType.ANY));
         }
 
         [Fact]
