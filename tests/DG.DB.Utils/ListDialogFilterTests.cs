@@ -101,6 +101,19 @@ namespace Backend.Tests.DG.DB.Utils
         }
 
         [Fact]
+        public void LegacyWhereLinksLeaveTheValuesWhole()
+        {
+            CoListDialogFilterSet set = SetWithColumns("Name", "C.NAME", "STRING", "Balance", "C.BALANCE", "MONEY");
+            string row = "<row><field value=\"{0}\" alias=\"{1}\" /><relation value=\"{2}\" datatype=\"{3}\" /><values from=\"{4}\" /><logic value=\"{5}\" /></row>";
+            Assert.Equal("<filter complex=\"false\">" + string.Format(row, "Name", "C.NAME", "EQUAL", "STRING", "SANDY", "AND")
+                + string.Format(row, "Balance", "C.BALANCE", "GREATER", "MONEY", "1", "") + "</filter>",
+                LegacyWhereConversion.GetFilterStateFromQuery(set, "WHERE ((C.NAME = 'Sandy') AND (C.BALANCE > 1))").OuterXml);
+            Assert.Equal("<filter complex=\"false\">" + string.Format(row, "Name", "C.NAME", "EQUAL", "STRING", "SANDY", "OR")
+                + string.Format(row, "Balance", "C.BALANCE", "GREATER", "MONEY", "1", "OR") + string.Format(row, "Name", "C.NAME", "EQUAL", "STRING", "ORR", "") + "</filter>",
+                LegacyWhereConversion.GetFilterStateFromQuery(set, "WHERE ((C.NAME = 'Sandy')) OR ((C.BALANCE > 1)) OR ((C.NAME = 'Orr'))").OuterXml);
+        }
+
+        [Fact]
         public void LegacyComplexOrShortWhereKeepsNoRows()
         {
             CoListDialogFilterSet set = SetWithColumns("Name", "C.NAME", "STRING");
