@@ -68,6 +68,15 @@ namespace Backend.Tests.ESNService
         }
 
         [Fact]
+        public void AutoUpdateChecksTheCallerBeforeFetchingTheScript()
+        {
+            var answer = new SerializedContract().TALVIVEXAutoUpdate("pgm", "admin", "pw", "CO1", "file:///nonexistent/update.sql", null).Single();
+
+            Assert.Equal("Failure", answer.Status);
+            Assert.Contains("Unable to obtain database connection information", answer.StatusDescription);
+        }
+
+        [Fact]
         public void ServiceVersionNeedsNoDatabase()
         {
             // The test host's folder holds PriviLix.InetPipeline.exe, as the service's folder does.
