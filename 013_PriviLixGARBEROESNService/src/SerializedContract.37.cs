@@ -877,7 +877,7 @@ namespace PriviLix.GARBERO.ESNService
 				
 				SQLString sql = new SQLString(
 @"
-			SELECT i.InvoiceNumber, 
+			SELECT DISTINCT i.InvoiceNumber, 
                         CASE i.TransactionTypeID 
                             WHEN 1	THEN	COALESCE(eq.InvType,su.InvType,'Other') /*INV*/ 
                             WHEN 2	THEN	COALESCE(eq.InvType,su.InvType,'Other')	/*CM*/ 

@@ -354,7 +354,7 @@ namespace PriviLix.GARBERO.ESNService
                 // service-code item makes it 'Supply', and anything else is 'Other'. Types 7 to 11
                 // map straight to 'Service' or 'Contract'. The GROUP BY in each subquery keeps one
                 // row per invoice, so these joins never multiply the invoice rows.
-                SQLString oSQL = new SQLString(@"SELECT i.InvoiceNumber, 
+                SQLString oSQL = new SQLString(@"SELECT DISTINCT i.InvoiceNumber, 
                         CASE i.TransactionTypeID 
                             WHEN 1	THEN	COALESCE(eq.InvType,su.InvType,'Other') /*INV*/ 
                             WHEN 2	THEN	COALESCE(eq.InvType,su.InvType,'Other')	/*CM*/ 
