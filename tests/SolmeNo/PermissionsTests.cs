@@ -27,5 +27,13 @@ namespace Backend.Tests.SolmeNo
             Assert.Contains("TALVIVEXAddTicket2", ex.Message);
             Assert.DoesNotContain("[APINAME]", ex.Message);
         }
+
+        [Fact]
+        public void EveryRightMappedToTheSameFlagIsReturned()
+        {
+            var perms = EAPermissions.LookupFor("GetContractDetail", 1);
+
+            Assert.Equal(new[] { Consts.SecuredObject.Customers, Consts.SecuredObject.Contracts, Consts.SecuredObject.Equipment, Consts.SecuredObject.MeterReadings }, perms.Select(p => p.SecuredObject).ToArray());
+        }
     }
 }

@@ -55,6 +55,17 @@ namespace Backend.Tests.SolmeNo
         }
 
         [Fact]
+        public void ALaterValidationLeavesAnEarlierResultAsItWas()
+        {
+            var first = ARUtils.ValidatePayment(CashPayment());
+            var payment = CashPayment();
+            payment.CheckNumber = "";
+            ARUtils.ValidatePayment(payment);
+
+            Assert.Equal(ResErrors.CUSTOMER_NUMBER_IS_REQUIRED, Assert.Single(first)._StatusDescription);
+        }
+
+        [Fact]
         public void AMissingCheckNumberIsReportedOnce()
         {
             var payment = CashPayment();
