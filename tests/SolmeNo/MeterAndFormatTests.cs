@@ -57,6 +57,7 @@ namespace Backend.Tests.SolmeNo
 
             Assert.Equal("0130", Utils.ConvertToHHMM(1.5));
             Assert.Equal("9915", Utils.ConvertToHHMM(120.25));
+            Assert.Equal("0200", Utils.ConvertToHHMM(1.999));
         }
 
         [Fact]
