@@ -210,11 +210,11 @@ namespace SolmeNo
                 // Custom ship-to fields are always sent as null, together with
                 // CustomShipToProvided = 0, so the ShipTo address properties on this object are
                 // ignored for sales orders.
-                db.AddZNString("@ShipToAddress", (string)null);
-                db.AddZNString("@ShipToCity", (string)null);
-                db.AddZNString("@ShipToState", (string)null);
-                db.AddZNString("@ShipToZip", (string)null);
-                db.AddZNString("@ShipToCountry", (string)null);
+                db.AddZNString("@ShipToAddress", null);
+                db.AddZNString("@ShipToCity", null);
+                db.AddZNString("@ShipToState", null);
+                db.AddZNString("@ShipToZip", null);
+                db.AddZNString("@ShipToCountry", null);
                 db.AddZNInt("@QuoteID", QuoteID);
                 db.AddInt("@StatusID", 1);
                 DG.DB.Connection.ExecuteCommand(db);

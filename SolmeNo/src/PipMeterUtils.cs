@@ -1557,7 +1557,7 @@ namespace SolmeNo
 			double baseDisplay, bool baseReset, double baseResetValue, int baseMeterDigits, double variance,
 			ref double estimatedActual, ref double estimatedDisplay, ref bool estimatedRollover, ref double saneMaxActual, ref double saneMaxDisplay, ref bool saneRollover)
 		{
-			double daysDiff = ((DateTime)readingDate - (DateTime)baseReadingDate).TotalDays;
+			double daysDiff = (readingDate - baseReadingDate).TotalDays;
 			// Clamps the day gap to at least one day, so a same-day or future-dated base still
 			// yields one day of expected usage instead of zero or a negative estimate.
 			if (daysDiff < 1) daysDiff = 1;

@@ -390,7 +390,7 @@ namespace SolmeNo
 					sql = "select EquipmentID ";
 					// The same WHERE clause and parameters as the count are reused, so the ID
 					// query hits the one row just counted.
-					EquipmentNumber.ID = (int)pipGetSerialNumberQueryInt(sql + sqlWhere, "EquipmentID", SerialNumber, Make, Model);
+					EquipmentNumber.ID = pipGetSerialNumberQueryInt(sql + sqlWhere, "EquipmentID", SerialNumber, Make, Model);
 					EquipmentNumber.ID.Valid = true;
 					ed = new pipEquipmentData();
 					ed = pipGetEquipment(EquipmentNumber);
@@ -1144,7 +1144,7 @@ namespace SolmeNo
 				// going forwards would skip the element after each removal.
 				for(int lp = returndata.EquipmentList.Count - 1; lp >= 0; lp--)
 				{
-					string eq = ((pipFMAEquipmentListData)returndata.EquipmentList[lp]).EquipmentNumber.Code.Value;
+					string eq = returndata.EquipmentList[lp].EquipmentNumber.Code.Value;
 					bool found = false;
 					// When the due list is null or has no details, every equipment row is removed,
 					// so the result is empty rather than unfiltered.
