@@ -159,7 +159,7 @@ namespace SolmeNo {
 
                 // TaxFlagID exists only from company revision 32516 on; older databases get
                 // neither the lookup nor the column.
-                Boolean taxFlagIDAvailable = DBUtils.GetCompanyRevision() >= 32516;
+                Boolean taxFlagIDAvailable = DBUtils.GetCompanyRevision() >= Consts.COMPANY_REVISION_TAXFLAG;
 
                 // Reads the configured default tax flag ID, then its BitValue from active
                 // SHTaxFlags. taxFlag stays 1 if no active flag matches.

@@ -917,7 +917,7 @@ WHERE cd.EquipmentID=[@EquipmentID]");
                     // files. So 1 gives all files, 3 gives only FIXPLOC, and any other value gives
                     // everything but FIXPLOC. The same value is passed to the procedure and to
                     // ZipMachinePerformanceFiles, so all three must agree.
-                    if (iFileFilter == 1 || iFileFilter == 3)
+                    if (iFileFilter == Consts.MACHINE_PERFORMANCE_ALLFILES || iFileFilter == Consts.MACHINE_PERFORMANCE_ONLY_FIXPLOC)
                     {//dump FIXPLOC
                         writer = File.CreateText(outputPath + "FIXPLOC");
                         // Item starts at 0 so the first row always writes the full item prefix,
@@ -975,7 +975,7 @@ WHERE cd.EquipmentID=[@EquipmentID]");
                     }
                     // With filter 1 the FIXPLOC set was consumed above and NextResults has already
                     // moved on. With other values the first set read here must be the serial set.
-                    if (iFileFilter != 3)
+                    if (iFileFilter != Consts.MACHINE_PERFORMANCE_ONLY_FIXPLOC)
                     {
                         writer = File.CreateText(outputPath + "FIXSERL");
                         while (rs.HasMoreRecords())
@@ -1327,13 +1327,13 @@ WHERE cd.EquipmentID=[@EquipmentID]");
             //Depending on file filter (input), determine what should be added to zip
             using (ZipFile zip = new ZipFile())
             {
-                if (iFileFilter == 1 || iFileFilter == 3)
+                if (iFileFilter == Consts.MACHINE_PERFORMANCE_ALLFILES || iFileFilter == Consts.MACHINE_PERFORMANCE_ONLY_FIXPLOC)
                 {
                        // The empty directory argument puts each file at the root of the archive,
                        // with no folder path.
                        zip.AddFile((filePath + "FIXPLOC"), "");
                 }
-                if (iFileFilter != 3)
+                if (iFileFilter != Consts.MACHINE_PERFORMANCE_ONLY_FIXPLOC)
                 {
                     zip.AddFile((filePath + "FIXSERL"), "");
                     zip.AddFile((filePath + "FIXSERV"), "");
