@@ -44,21 +44,21 @@ namespace SolmeNo
                 // written yet because every insert comes after this loop. The rollover and
                 // severity-type checks run in this order, so a reading that is both a rollover and
                 // has severity type 5 reports the "less than last read" message.
-                if (oMeterReading.IsRollover || oMeterReading.SeverityType == 2 || oMeterReading.SeverityType == 3)
+                if (oMeterReading.IsRollover || oMeterReading.SeverityType == (int)pipMeterReferenceMessages.SeverityType.ReadingLessThanPreviousPeriodMarkedEstimated || oMeterReading.SeverityType == (int)pipMeterReferenceMessages.SeverityType.ReadingLessThanLastReading)
                 {
                     response.IsSuccess = false;
                     response.ResponseMessage = ResErrors.NEW_METER_READ_LESS_THAN_LAST_METER_READ;
 
                     return response;
                 }
-                if (oMeterReading.SeverityType == 5)
+                if (oMeterReading.SeverityType == (int)pipMeterReferenceMessages.SeverityType.ReadingInTheFuture)
                 {
                     response.IsSuccess = false;
                     response.ResponseMessage = ResErrors.INVALID_DATE;
 
                     return response;
                 }
-                if (oMeterReading.SeverityType == 1 || oMeterReading.SeverityType == 4)
+                if (oMeterReading.SeverityType == (int)pipMeterReferenceMessages.SeverityType.ReadingLessThanPreviousPeriod || oMeterReading.SeverityType == (int)pipMeterReferenceMessages.SeverityType.ReadingGreaterThanFuturePeriod)
                 {
                     response.IsSuccess = false;
                     response.ResponseMessage = ResErrors.DATE_IS_LESS_THAN_LAST_METER_DATE;

@@ -1061,7 +1061,7 @@ namespace SolmeNo
 									r.IsValid = true;
 									r.IsValidForBilling = true;
 									r.Severity = 0;
-									r.SeverityType = 0;
+									r.SeverityType = (int)pipMeterReferenceMessages.SeverityType.NoError;
 									foundReading.StatusMessage = "Non-sequential meter reading accepted.";
 									rp.MeterResults.Add(foundReading);
 								}
