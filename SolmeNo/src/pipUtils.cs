@@ -734,9 +734,9 @@ namespace SolmeNo {
         static void GetDBAuthInfo(out string sUserID, out string sPassword, out string sServer) {
             try {
                 // First check and see if the web.config stuff is in there
-                DG.Common.Utils.Encryption.RijndaelHelper rijLacener = new DG.Common.Utils.Encryption.RijndaelHelper("enmParameterType.passwordenc");
+                DG.Common.Utils.Encryption.RijndaelHelper helper = new DG.Common.Utils.Encryption.RijndaelHelper("enmParameterType.passwordenc");
                 sUserID = System.Configuration.ConfigurationManager.AppSettings["DatabaseUser"];
-                sPassword = rijLacener.Decrypt(System.Configuration.ConfigurationManager.AppSettings["DatabasePassword"]);
+                sPassword = helper.Decrypt(System.Configuration.ConfigurationManager.AppSettings["DatabasePassword"]);
                 sServer = System.Configuration.ConfigurationManager.AppSettings["DatabaseServer"];
 
                 if (!String.IsNullOrEmpty(sServer) && !String.IsNullOrEmpty(sPassword))
