@@ -1202,7 +1202,7 @@ namespace SolmeNo
 										validNext = true;
 									}
 
-									var mdmates = Math.Pow(10, r.MeterDigits);
+									var meterMax = Math.Pow(10, r.MeterDigits);
 
 									// r.IsValid was set to true when this loop iteration began, so
 									// this branch does not run here.
@@ -1222,8 +1222,8 @@ namespace SolmeNo
 										r.Severity = 2;
 										r.SeverityType = (int)pipMeterReferenceMessages.SeverityType.ReadingInTheFuture;
 									}
-									else if (r.MeterDigits > 0 && r.Display > mdmates && mdmates > 0)
-									//ignore this sanity check if the mdmates are invalid
+									else if (r.MeterDigits > 0 && r.Display > meterMax && meterMax > 0)
+									//ignore this sanity check if the meterMax is invalid
 									{
 										r.IsValid = false;
 										r.IsValidForBilling = false;
@@ -1602,10 +1602,10 @@ namespace SolmeNo
 
 			if (baseMeterDigits > 0)
 			{
-				double displayMates = Math.Pow(10, baseMeterDigits);
-				if (displayMates <= displayReading)
+				double rollAt = Math.Pow(10, baseMeterDigits);
+				if (rollAt <= displayReading)
 				{
-					displayReading = displayReading - displayMates;
+					displayReading = displayReading - rollAt;
 					// The rollover flag is only ever set here, never cleared, so callers must pass
 					// it in as false.
 					wasRollover = true;
@@ -1636,15 +1636,15 @@ namespace SolmeNo
 			}
 			else
 			{
-				double displayMates = Math.Pow(10, baseMeterDigits);
+				double rollAt = Math.Pow(10, baseMeterDigits);
 				if (!baseReset)
 				{
-					actualReading = displayReading + displayMates - baseDisplay + baseActual;
+					actualReading = displayReading + rollAt - baseDisplay + baseActual;
 					return;
 				}
 				else
 				{
-					actualReading = displayReading + displayMates - baseResetValue + baseActual;
+					actualReading = displayReading + rollAt - baseResetValue + baseActual;
 					return;
 				}
 			}
