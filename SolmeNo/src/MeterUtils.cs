@@ -179,11 +179,11 @@ namespace SolmeNo
                         cmd.ClearParameters();
                         // True when SeverityType is zero or negative. It drives the actual value,
                         // billing validity and validity of each row.
-                        var isSeverityLessThanZero = oMeterReading.SeverityType <= 0;
+                        var hasNoSeverityType = oMeterReading.SeverityType <= 0;
 
                         // This changes the caller's reading object. After the call, ActualReading
                         // stays at -1 for every reading with a positive severity type.
-                        if (!isSeverityLessThanZero)
+                        if (!hasNoSeverityType)
                         {
                             oMeterReading.ActualReading = -1;
                         }
@@ -208,14 +208,14 @@ namespace SolmeNo
                         cmd.AddString("@vs_Remarks", oMeterReading.Notes);
                         // Billing validity and row validity use the same flag, so a flagged
                         // reading can never be billed through this path.
-                        cmd.AddBool("@vb_IsValidForBilling", isSeverityLessThanZero);
+                        cmd.AddBool("@vb_IsValidForBilling", hasNoSeverityType);
                         cmd.AddBool("@vb_IsEstimate", false);
                         cmd.AddBool("@vb_IsOverEstimate", false);
                         cmd.AddString("@vi_OverriddenID", null);
                         cmd.AddBool("@vb_WasReset", false);
                         cmd.AddInt("@vb_ResetValue", 0);
                         cmd.AddBool("@vb_IsRollOver", oMeterReading.IsRollover);
-                        cmd.AddBool("@vb_IsValid", isSeverityLessThanZero);
+                        cmd.AddBool("@vb_IsValid", hasNoSeverityType);
                         cmd.AddString("@vs_UpdatorID", sUpdateUser);
                         cmd.AddBool("@vb_PostGeneral", true);
                         cmd.AddBool("@vb_PostToMTMeters", true);
