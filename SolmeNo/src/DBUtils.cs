@@ -221,9 +221,9 @@ namespace SolmeNo
                     sPassword = key.GetValue("3").ToString();
 
                     // Decode password and user id
-                    sPassword = Tools.SimpleCrypt(1, sPassword, Tools.UnMangle(RegistryDecodeKey), false);
-                    sUserID = Tools.SimpleCrypt(1, sUserID, Tools.UnMangle(RegistryDecodeKey), false);
-                    sServer = Tools.SimpleCrypt(1, sServer, Tools.UnMangle(RegistryDecodeKey), false);
+                    sPassword = Tools.SimpleCrypt(Tools.CurrentEncType, sPassword, Tools.UnMangle(RegistryDecodeKey), false);
+                    sUserID = Tools.SimpleCrypt(Tools.CurrentEncType, sUserID, Tools.UnMangle(RegistryDecodeKey), false);
+                    sServer = Tools.SimpleCrypt(Tools.CurrentEncType, sServer, Tools.UnMangle(RegistryDecodeKey), false);
                 }
                 else
                 {

@@ -755,9 +755,9 @@ namespace SolmeNo {
                     sServer = key.GetValue("1").ToString();
                     sUserID = key.GetValue("2").ToString();
                     sPassword = key.GetValue("3").ToString();
-                    sPassword = Tools.SimpleCrypt(1, sPassword, Tools.UnMangle(Tools.TOOL), false);
-                    sUserID = Tools.SimpleCrypt(1, sUserID, Tools.UnMangle(Tools.TOOL), false);
-                    sServer = Tools.SimpleCrypt(1, sServer, Tools.UnMangle(Tools.TOOL), false);
+                    sPassword = Tools.SimpleCrypt(Tools.CurrentEncType, sPassword, Tools.UnMangle(Tools.TOOL), false);
+                    sUserID = Tools.SimpleCrypt(Tools.CurrentEncType, sUserID, Tools.UnMangle(Tools.TOOL), false);
+                    sServer = Tools.SimpleCrypt(Tools.CurrentEncType, sServer, Tools.UnMangle(Tools.TOOL), false);
                 } else {
                     throw new ApplicationException(Common.ExecutingAppName + "Application registry config key not found.");
                 }
