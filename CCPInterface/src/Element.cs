@@ -204,7 +204,7 @@ namespace CCPInterface
 			if (!CredentialsExist()) { return false; }
 			// Types 6 and 7 are treated as bank accounts even when IsACHType is false. The |
 			// operator evaluates all three tests.
-			if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == 7 | _oCC.ChargeAccountTypeID == 6)
+			if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount)
 			{
 				ACHInfo frm = new ACHInfo();
 				frm.ShowDialog();
@@ -689,14 +689,14 @@ namespace CCPInterface
 
             // ChargeAccountTypeID 6 is sent as a checking account and 7 as savings. Both go to
             // CheckSale, and every other type goes to CreditCardSale.
-            if (_oCC.ChargeAccountTypeID == 6 | _oCC.ChargeAccountTypeID == 7)
+            if (_oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount)
             {
                 CCPInterface.ElementAPI.DemandDepositAccount oACH = new CCPInterface.ElementAPI.DemandDepositAccount();
                 CCPInterface.ElementAPI.Identification oID = new CCPInterface.ElementAPI.Identification();
 
                 // Only 6 maps to Checking, so any other value that reaches this branch is treated
                 // as Savings.
-                oACH.DDAAccountType = (_oCC.ChargeAccountTypeID == 6) ? CCPInterface.ElementAPI.DDAAccountType.Checking : CCPInterface.ElementAPI.DDAAccountType.Savings;
+                oACH.DDAAccountType = (_oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount) ? CCPInterface.ElementAPI.DDAAccountType.Checking : CCPInterface.ElementAPI.DDAAccountType.Savings;
                 try
                 {
                     oResponse = oExpress.CheckSale(oCreds, oApp, oTerminal, oACH, oTransactions, oID, oAddress, oExtendedParameters);
@@ -885,7 +885,7 @@ namespace CCPInterface
 		public bool ProcessCardNoAccount()
 		{
 			if (!CredentialsExist()) { return false; }
-			if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == 7 | _oCC.ChargeAccountTypeID == 6)
+			if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount)
 			{
 				ACHInfo frm = new ACHInfo();
 				frm.ShowDialog(_frmParent);
@@ -932,7 +932,7 @@ namespace CCPInterface
             if (!CredentialsExist()) { return false; }
             // Authorization is refused for ACH accounts before any call is made. The result is
             // recorded as code 99 with an empty transaction number.
-            if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == 7 | _oCC.ChargeAccountTypeID == 6)
+            if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount)
             {
                 _oCC.SetResults(99, "Authorizing a charge for an ACH transaction is not supported by this vault.");
                 _oCC.TransactionNumber = "";
@@ -1002,7 +1002,7 @@ namespace CCPInterface
 		public bool AuthorizeCardNoAccount()
 		{
 			if (!CredentialsExist()) { return false; }
-            if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == 7 | _oCC.ChargeAccountTypeID == 6)
+            if (_oCC.IsACHType | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount)
             {
                 _oCC.SetResults(99, "Authorizing a charge for an ACH transaction is not supported by this vault.");
                 _oCC.TransactionNumber = "";
@@ -1113,7 +1113,7 @@ namespace CCPInterface
 			oTerminal.MotoPRIVILIXCode = CCPInterface.ElementAPI.MotoPRIVILIXCode.Single;
 			oTerminal.TerminalType = CCPInterface.ElementAPI.TerminalType.MOTO;
 
-            if (_oCC.ChargeAccountTypeID == 6 | _oCC.ChargeAccountTypeID == 7)
+            if (_oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount)
             {
                 try
                 {
@@ -1290,7 +1290,7 @@ namespace CCPInterface
 				oExtendedParameters = new CCPInterface.ElementAPI.ExtendedParameters[1];
 			}
 
-            if (_oCC.ChargeAccountTypeID == 6 | _oCC.ChargeAccountTypeID == 7)
+            if (_oCC.ChargeAccountTypeID == (int)enmChargeAccountType.CheckingAccount | _oCC.ChargeAccountTypeID == (int)enmChargeAccountType.SavingsAccount)
             {
                 try
                 {
