@@ -146,11 +146,11 @@ namespace PriviLix.InetPipeline
 		    if (isEncrypted)
 			{
 				var encoder = new PriviLixMessageEncodingBindingElement();
-				var transport = new System.ServiceModel.Channels.HttpTransportBindingElement {MaxReceivedMessageSize = 2147483647};
+				var transport = new System.ServiceModel.Channels.HttpTransportBindingElement {MaxReceivedMessageSize = Int32.MaxValue};
 				binding = new System.ServiceModel.Channels.CustomBinding(new System.ServiceModel.Channels.BindingElement[] {encoder, transport});
 			}
 			else
-				binding = new BasicHttpBinding {MaxReceivedMessageSize = 2147483647, ReaderQuotas =
+				binding = new BasicHttpBinding {MaxReceivedMessageSize = Int32.MaxValue, ReaderQuotas =
 					{
 						MaxStringContentLength = Int32.MaxValue,
 						MaxArrayLength = Int32.MaxValue
