@@ -514,8 +514,8 @@ namespace PriviLix.InetPipeline
                 }
             };
 
-            System.Collections.IEnumerable xenu = obj as System.Collections.IEnumerable;
-            if (xenu != null && obj.GetType() != typeof(string))
+            System.Collections.IEnumerable enumerable = obj as System.Collections.IEnumerable;
+            if (enumerable != null && obj.GetType() != typeof(string))
             {
                 System.Collections.IEnumerator e = ((System.Collections.IEnumerable)obj).GetEnumerator();
                 while (e.MoveNext())
