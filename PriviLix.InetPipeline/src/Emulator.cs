@@ -517,7 +517,7 @@ namespace PriviLix.InetPipeline
             System.Collections.IEnumerable enumerable = obj as System.Collections.IEnumerable;
             if (enumerable != null && obj.GetType() != typeof(string))
             {
-                System.Collections.IEnumerator e = ((System.Collections.IEnumerable)obj).GetEnumerator();
+                System.Collections.IEnumerator e = enumerable.GetEnumerator();
                 while (e.MoveNext())
                 {
                     writeProperty(indent, e.Current, elementName);
