@@ -153,7 +153,7 @@ namespace quateMex
             else
                 i.TaxDetails = null;
 
-            return (object)taxTotal;
+            return taxTotal;
         }
 
         public void CancelTax( string transNumber, string notused )
