@@ -176,25 +176,25 @@ namespace ESNConfigurator
 		{
 			try
 			{
-				XmlNode usernameNode = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseServer']");
-				usernameNode.Attributes["value"].Value = this.ServerText.Text;
-				usernameNode = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseUser']");
-				usernameNode.Attributes["value"].Value = this.UserText.Text;
-				usernameNode = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabasePassword']");
-				usernameNode.Attributes["value"].Value = EncryptionHelper.Encrypt(this.PasswordText.Password);
-				usernameNode = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DefaultDataBaseInstance']");
-				usernameNode.Attributes["value"].Value = this.DatabaseText.Text;
-				usernameNode = this.esnDoc.SelectSingleNode("/configuration/privilixInetPipeline/services/add[@type='PriviLix.GARBERO.ESNService.SerializedContract, ESNService']");
-				usernameNode.Attributes["port"].Value = this.PortText.Text;
+				XmlNode node = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseServer']");
+				node.Attributes["value"].Value = this.ServerText.Text;
+				node = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseUser']");
+				node.Attributes["value"].Value = this.UserText.Text;
+				node = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabasePassword']");
+				node.Attributes["value"].Value = EncryptionHelper.Encrypt(this.PasswordText.Password);
+				node = this.esnDoc.SelectSingleNode("/configuration/appSettings/add[@key='DefaultDataBaseInstance']");
+				node.Attributes["value"].Value = this.DatabaseText.Text;
+				node = this.esnDoc.SelectSingleNode("/configuration/privilixInetPipeline/services/add[@type='PriviLix.GARBERO.ESNService.SerializedContract, ESNService']");
+				node.Attributes["port"].Value = this.PortText.Text;
 
-				usernameNode = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseServer']");
-				usernameNode.Attributes["value"].Value = this.ServerText.Text;
-				usernameNode = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseUser']");
-				usernameNode.Attributes["value"].Value = this.UserText.Text;
-				usernameNode = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabasePassword']");
-				usernameNode.Attributes["value"].Value = EncryptionHelper.Encrypt(this.PasswordText.Password);
-				usernameNode = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DefaultDataBaseInstance']");
-				usernameNode.Attributes["value"].Value = this.DatabaseText.Text;
+				node = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseServer']");
+				node.Attributes["value"].Value = this.ServerText.Text;
+				node = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabaseUser']");
+				node.Attributes["value"].Value = this.UserText.Text;
+				node = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DatabasePassword']");
+				node.Attributes["value"].Value = EncryptionHelper.Encrypt(this.PasswordText.Password);
+				node = this.pipelineDoc.SelectSingleNode("/configuration/appSettings/add[@key='DefaultDataBaseInstance']");
+				node.Attributes["value"].Value = this.DatabaseText.Text;
 			}
 			catch (Exception)
 			{
