@@ -129,8 +129,7 @@ namespace PriviLix.InetPipeline
 
 		private ServiceHost NewRestHost(Type type, Uri uri)
 		{
-			var serviceHost = new WebServiceHost(type, new[] { uri });
-			return serviceHost;
+			return new WebServiceHost(type, new[] { uri });
 		}
 
 		private ServiceHost NewSoapHost(Type type, Uri uri, string portAddress, string bindingNamespace, bool isEncrypted)
