@@ -404,8 +404,7 @@ namespace CCPInterface
                     SageVault.Url = _sVaultURL;
                     // Returns the vault's answer directly and does not call SetResults, so the
                     // record's previous result text is left in place. Any exception becomes false.
-                    bool bReturn = SageVault.DELETE_DATA(_sMerchantID, _sMerchantKey, _oCC.PaymentAccountID);
-                    return bReturn;
+                    return SageVault.DELETE_DATA(_sMerchantID, _sMerchantKey, _oCC.PaymentAccountID);
                 }
                 catch
                 {
