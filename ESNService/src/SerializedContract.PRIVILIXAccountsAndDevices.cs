@@ -449,7 +449,7 @@ namespace PriviLix.GARBERO.ESNService
                     equipmentNumber.Code = new SolmeNo.PIPTypes.String_ex();
                     // The asset ID is resolved to an equipment ID; devices whose ID cannot be
                     // resolved are skipped silently.
-                    equipmentNumber.Code.setValue((String)equipment.AssetID);
+                    equipmentNumber.Code.setValue(equipment.AssetID);
 
                     // Make sure ID is populated
                     SolmeNo.pipUtils.ensureEquipmentID(ref equipmentNumber);

@@ -89,23 +89,23 @@ namespace PriviLix.GARBERO.ESNService
                 // The first result set carries only TotalItems, and the ticket rows for the page
                 // follow in the next set. If the first set is empty, the call reports FAILURE with
                 // NO_DATA_RETURNED.
-                if ((bool)oResults.HasMoreRecords())
+                if (oResults.HasMoreRecords())
                 {
-                    oDReturn.TotalItems = (int)oResults.FieldValueInt("TotalItems");
+                    oDReturn.TotalItems = oResults.FieldValueInt("TotalItems");
                     // When TotalItems is 0, the second set is never read. The call still succeeds,
                     // with an empty ticket list. Only rows present in the second set are returned,
                     // so the list may hold fewer than PageSize items.
-                    if (oDReturn.TotalItems>0 && (bool)oResults.HasMoreResults())
+                    if (oDReturn.TotalItems>0 && oResults.HasMoreResults())
                     {
                         oResults.NextResults();
-                        while ((bool)oResults.HasMoreRecords())
+                        while (oResults.HasMoreRecords())
                         {
                             // Fields read with NZ accessors tolerate database nulls. TicketNumber,
                             // Title, RowNum and DateEntered use the plain accessors, so the
                             // procedure must always supply them.
                             talviVexHistoryTicket oDHistoryTicket = new talviVexHistoryTicket()
                             {
-                                RowNum = (int)oResults.FieldValueInt("RowNum")
+                                RowNum = oResults.FieldValueInt("RowNum")
                                 , TicketNumber = oResults.FieldValueString("TicketNumber")
                                 , Title = oResults.FieldValueString("Title") 
                                 , ContractNumber = oResults.NZFieldValueString("ContractNumber")
@@ -423,7 +423,7 @@ namespace PriviLix.GARBERO.ESNService
                 oCmd.AddString("@CustomerNumber", CustomerNumber);
                 // The caller's Today is passed through unchanged. The age buckets are worked out
                 // by the procedure relative to it, not relative to the server clock.
-                oCmd.AddDateTime("@Today", (DateTime)Today);
+                oCmd.AddDateTime("@Today", Today);
 
                 if (DG.DB.Connection.ExecuteCommandWithRs(oCmd, out oResults))
 
@@ -560,7 +560,7 @@ namespace PriviLix.GARBERO.ESNService
                 // Period must be at least 1. Its meaning as an age range is defined by the
                 // procedure.
                 oCmd.AddInt("@Period", Period);
-                oCmd.AddDateTime("@Today", (DateTime)Today);
+                oCmd.AddDateTime("@Today", Today);
 
                 // If the procedure returns nothing, the method still reports SUCCESS with an empty
                 // call list and no description.
@@ -697,10 +697,10 @@ namespace PriviLix.GARBERO.ESNService
                 }
 
                 //populate contacts from resultset 2
-                if ((bool)oResults.HasMoreResults())
+                if (oResults.HasMoreResults())
                 {
                     oResults.NextResults();
-                    while ((bool)oResults.HasMoreRecords())
+                    while (oResults.HasMoreRecords())
                     {
                         talviVexGetCustomerDetailContact oDOpenContact = new talviVexGetCustomerDetailContact();
                         oDOpenContact.ContactName = oResults.NZFieldValueString("ContactName");
@@ -714,10 +714,10 @@ namespace PriviLix.GARBERO.ESNService
                 oDReturn.Contacts = oDOpenContacts;
 
                 //populate locations from resultset 3
-                if ((bool)oResults.HasMoreResults())
+                if (oResults.HasMoreResults())
                 {
                     oResults.NextResults();
-                    while ((bool)oResults.HasMoreRecords())
+                    while (oResults.HasMoreRecords())
                     {
                         talviVexGetCustomerDetailLocation oDLocation = new talviVexGetCustomerDetailLocation();
                         oDLocation.CustomerNumber = oResults.NZFieldValueString("CustomerNumber");
@@ -734,10 +734,10 @@ namespace PriviLix.GARBERO.ESNService
                 oDReturn.Locations = oDLocations;
 
                 //populate contracts from resultset 4
-                if ((bool)oResults.HasMoreResults())
+                if (oResults.HasMoreResults())
                 {
                     oResults.NextResults();
-                    while ((bool)oResults.HasMoreRecords())
+                    while (oResults.HasMoreRecords())
                     {
                         talviVexGetCustomerDetailContract oDContract = new talviVexGetCustomerDetailContract();
                         oDContract.ContractNumber = oResults.NZFieldValueString("ContractNumber");
@@ -828,7 +828,7 @@ namespace PriviLix.GARBERO.ESNService
                 if (DG.DB.Connection.ExecuteCommandWithRs(oCmd, out oResults))
                 {
                     TALVIVEXGetContractDetailsArray oDContractLines = new TALVIVEXGetContractDetailsArray();
-                    while ((bool)oResults.HasMoreRecords())
+                    while (oResults.HasMoreRecords())
                     {
                         try
                         {

@@ -304,7 +304,7 @@ namespace PriviLix.GARBERO.ESNService
                     if (noteUserPermittedNoteTypes[callNoteEncryptInfo.TypeID])
                     {
                         NoteDetailEncryptor noteEncryptor = new NoteDetailEncryptor(callNoteEncryptInfo);
-                        aLinkNoteToTicket.Note = ((RijndaelEncryptor)noteEncryptor).Encrypt(aLinkNoteToTicket.Note);
+                        aLinkNoteToTicket.Note = noteEncryptor.Encrypt(aLinkNoteToTicket.Note);
                     }
 
                     ix++;

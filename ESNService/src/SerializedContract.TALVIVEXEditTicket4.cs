@@ -338,7 +338,7 @@ namespace PriviLix.GARBERO.ESNService
                     if (permittedUserIDNoteTypes[NoteTypeEncrypt.TypeID])
                     {
                         var thenote = new NoteDetailEncryptor(NoteTypeEncrypt);
-                        note.Note = ((RijndaelEncryptor)thenote).Encrypt(note.Note);
+                        note.Note = thenote.Encrypt(note.Note);
                     }
                     i++;
                 }

@@ -449,7 +449,7 @@ namespace PriviLix.GARBERO.ESNService
 			// EquipmentArray is created before the try block so the response holds an empty,
 			// non-null array even when the call fails.
 			_theResponse.EquipmentArray = new drabeNexEquipmentArray();
-			_theResponse.Status = (string)ES.Resources.ResStrings.SUCCESS;
+			_theResponse.Status = ES.Resources.ResStrings.SUCCESS;
 			_theResponse.StatusDescription = string.Empty;
 			try
 			{
@@ -480,9 +480,9 @@ namespace PriviLix.GARBERO.ESNService
 				foreach (ES.pipFMAEquipmentListData record in Response.EquipmentList)
 				{
 					drabeNexEquipmentRecord data = new drabeNexEquipmentRecord();                    
-					data.AssetID = (string)record.AssetID.Code.Value;                    
-					data.EquipmentNumber = (string)record.EquipmentNumber.Code.Value;
-                    data.CustomerNumber = (string)record.CustomerNumber.Code.Value;
+					data.AssetID = record.AssetID.Code.Value;                    
+					data.EquipmentNumber = record.EquipmentNumber.Code.Value;
+                    data.CustomerNumber = record.CustomerNumber.Code.Value;
 					data.MakeDescription = (string)record.MakeDescription;
 					data.ModelDescription = (string)record.ModelDescription;
 					data.SerialNumber = (string)record.SerialNumber;
@@ -492,10 +492,10 @@ namespace PriviLix.GARBERO.ESNService
 					// missing value becomes depends on those types' conversion operators.
 					data.MeterDueDate = ((DateTime)record.MeterDueDate);
 					data.InstallDate = ((DateTime)record.InstallDate);
-					data.ContractType = ((string)record.ContractType.Code.Value);
+					data.ContractType = record.ContractType.Code.Value;
 					data.IsContractActive = ((bool)record.IsContractActive);
 					data.ContractExpiration = ((DateTime)record.ContractExpiration);
-					data.BillCode = ((string)record.BillCode.Code.Value);
+					data.BillCode = record.BillCode.Code.Value;
 					data.BillCodeDescription = (string)record.BillCodeDescription;
 					data.Location = (string)record.Location;
 					data.Contact = (string)record.Contact;
@@ -515,7 +515,7 @@ namespace PriviLix.GARBERO.ESNService
 			}
 			catch (Exception ex)
 			{
-				_theResponse.Status = (string)ES.Resources.ResStrings.FAILURE;
+				_theResponse.Status = ES.Resources.ResStrings.FAILURE;
 				_theResponse.StatusDescription = ex.Message;
 			}
 			finally

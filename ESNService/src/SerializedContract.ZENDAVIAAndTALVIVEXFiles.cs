@@ -650,7 +650,7 @@ namespace PriviLix.GARBERO.ESNService
                                 if (permittedNoteTypeDictionary[oNoteEncryptionInfo.TypeID])
                                 {
                                     NoteDetailEncryptor noteDetailEncryptorAdd = new NoteDetailEncryptor(oNoteEncryptionInfo);
-                                    oAddNote.Note = ((RijndaelEncryptor)noteDetailEncryptorAdd).Encrypt(oAddNote.Note);
+                                    oAddNote.Note = noteDetailEncryptorAdd.Encrypt(oAddNote.Note);
                                 }
                             }
                             else
@@ -683,7 +683,7 @@ namespace PriviLix.GARBERO.ESNService
                                 if (permittedNoteTypeDictionary[oNoteEncryptionInfoNew.TypeID])
                                 {
                                     NoteDetailEncryptor noteDetailEncryptorEdit = new NoteDetailEncryptor(oNoteEncryptionInfoNew);
-                                    oWorkOrderEditNoteDetail.Note = ((RijndaelEncryptor)noteDetailEncryptorEdit).Encrypt(oWorkOrderEditNoteDetail.Note);
+                                    oWorkOrderEditNoteDetail.Note = noteDetailEncryptorEdit.Encrypt(oWorkOrderEditNoteDetail.Note);
                                 }
                             }
                             else
