@@ -947,7 +947,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = DatabaseInstance, Password = password, Version = "8.5.0" },
-                                       "AssetIdAccessories", 1, true);
+                                       "AssetIdAccessories", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //Validate input parameter assetID
                 if (string.IsNullOrWhiteSpace(assetID))
@@ -1014,7 +1014,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = DatabaseInstance, Password = password, Version = "8.5.0" },
-                                       "AssetIdDetail", 1, true);
+                                       "AssetIdDetail", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //Validate input parameter assetID
                 if (string.IsNullOrWhiteSpace(assetID))
@@ -1069,7 +1069,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = DatabaseInstance, Password = password, Version = "8.5.0" },
-                                       "AssetIdDetailMore", 1, true);
+                                       "AssetIdDetailMore", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //Validate input parameter assetID
                 if (string.IsNullOrWhiteSpace(assetID))

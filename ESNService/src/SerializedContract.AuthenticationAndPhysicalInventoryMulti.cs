@@ -32,7 +32,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = strDBI,
                     Password = password,
                     Version = "8.5.0"
-                }, "AssetIdList", 1, true);
+                }, "AssetIdList", (int)DBUtils.RightsCode.ViewRights, true);
                 if (String.IsNullOrEmpty(equipmentID) && String.IsNullOrEmpty(make) && String.IsNullOrEmpty(modelNumber) && String.IsNullOrEmpty(serialNumber) && String.IsNullOrEmpty(macAddress))
                 {
                     throw new InvalidOperationException("API requires at least one of the following parameters: equipmentID, make, modelNumber, serialNumber, macAddress");
@@ -155,7 +155,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = strDBI,
                     Password = password,
                     Version = "8.5.0"
-                }, "ContractTypeList", 1, true);
+                }, "ContractTypeList", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 SQLString sqlString = new SQLString("SELECT ContractCode, Description FROM SCContractCodes WHERE (Active = 1) ");
@@ -222,7 +222,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = strDBI,
                     Password = password,
                     Version = "8.5.0"
-                }, "ContractTypeDetail", 1, true);
+                }, "ContractTypeDetail", (int)DBUtils.RightsCode.ViewRights, true);
 
                 SQLString sqlString = new SQLString(
                                @"SELECT ContractCode, Description FROM SCContractCodes cc

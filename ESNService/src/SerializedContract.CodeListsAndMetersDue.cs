@@ -28,7 +28,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = dataBaseInstance, Password = password, Version = "8.5.0" }, "GetCustomerEquipWithinDates",
-                    1, true);
+                    (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Validation Calls
 
@@ -146,7 +146,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetEquipmentCodeList", 1, true);
+                    "GetEquipmentCodeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 Results r;
                 if (DG.DB.Connection.ExecuteSQLStringWithRs(new SQLString("SELECT EquipmentCode, Description, Active FROM ICEquipmentCodes"), out r))
@@ -190,7 +190,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetEquipmentTrackingConfigList", 1, true);
+                    "GetEquipmentTrackingConfigList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 foreach (var e in EquipmentUtils.GetEquipmentTrackingConfigList())
                 {
@@ -304,7 +304,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetInventoryCodeList", 1, true);
+                    "GetInventoryCodeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 Results r;
                 if (DG.DB.Connection.ExecuteSQLStringWithRs(new SQLString("SELECT InventoryCode, Description, Active FROM ICInventoryCodes"), out r))
@@ -348,7 +348,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetItem", 1, true);
+                    "GetItem", (int)DBUtils.RightsCode.ViewRights, true);
 
                 var itemGui = ItemUtils.GetItemExtended(itemNumber);
 
@@ -419,7 +419,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetItemListEx", 1, true);
+                    "GetItemListEx", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(oemVendorNum))
                 {
@@ -460,7 +460,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // Validate rights
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = database, Password = password, Version = "8.5.0" },
-                    "GetMakeList", 1, true);
+                    "GetMakeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 Results r;
                 if (DG.DB.Connection.ExecuteSQLStringWithRs(new SQLString("SELECT Make, Description, Active FROM ICMakes"), out r))
@@ -504,7 +504,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = dataBaseInstance, Password = password, Version = "8.5.0" }, "GetMeterDueCustomerList",
-                        1, true);
+                        (int)DBUtils.RightsCode.ViewRights, true);
 
                 DateTime dBegDate;
                 DateTime dEndDate;
@@ -600,7 +600,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = dataBaseInstance, Password = password, Version = "8.5.0" }, "GetMeterDueList",
-                    1, true);
+                    (int)DBUtils.RightsCode.ViewRights, true);
 
                 DateTime dBegDate;
                 DateTime dEndDate;
@@ -740,7 +740,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 DBUtils.ValidateRights(new AuthInfo { User = userid, CompanyID = dataBaseInstance, Password = password, Version = "8.5.0" }, "GetMeterReadInfo",
-                    1, true);
+                    (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Validation Calls
                 if (string.IsNullOrWhiteSpace(equipid))

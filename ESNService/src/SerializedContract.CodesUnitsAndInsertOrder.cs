@@ -25,7 +25,7 @@ namespace PriviLix.GARBERO.ESNService
                 // The rights check runs before any query. A rejection throws, and the catch below
                 // logs it, closes the connection and rethrows.
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetModelCategoryList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetModelCategoryList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // WHERE 1=1 lets the optional filter below be added with a plain AND.
                 DG.DB.SQLString s = new DG.DB.SQLString("SELECT ModelCategory, Description, Active FROM ICModelCategories WHERE 1=1");
@@ -86,7 +86,7 @@ namespace PriviLix.GARBERO.ESNService
                 _salesCode.Add(getSalesCode);
 
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetSalesCode", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetSalesCode", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // The argument check comes after the rights check, so an unauthorised caller fails
                 // on rights even when no code is given.
@@ -127,7 +127,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetSalesCodeList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetSalesCodeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.SQLString s = new DG.DB.SQLString("SELECT SalesCode, Description, Active FROM ICSalesCodes");
 
@@ -176,7 +176,7 @@ namespace PriviLix.GARBERO.ESNService
                 _serviceCode.Add(getServiceCode);
 
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetServiceCode", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetServiceCode", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(serviceCode))
                 {
@@ -222,7 +222,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetServiceCodeList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetServiceCodeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.SQLString s = new DG.DB.SQLString("SELECT ServiceCode, Description, Active FROM ICServiceCodes");
 
@@ -266,7 +266,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetUnit", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetUnit", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(unit))
                 {
@@ -328,7 +328,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetUnitList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetUnitList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //OFS-8234: Use TextID for Unit to Satisfy the Accounting Email
                 DG.DB.SQLString s = new DG.DB.SQLString("SELECT TextID, Description, Active FROM ICUnits");
@@ -375,7 +375,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo authInfo = new AuthInfo { User = userid, CompanyID = CompanyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetVendorList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetVendorList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.SQLString s = new DG.DB.SQLString("SELECT VendorNumber, Active FROM APVendors");
 

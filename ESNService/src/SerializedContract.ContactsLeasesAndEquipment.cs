@@ -38,7 +38,7 @@ namespace PriviLix.GARBERO.ESNService
                 const string programName = "PRIVILIXGetAttachmentListByType";
                 // ValidateRights signals denial by throwing. The catch turns the exception into a
                 // failure response and closes the connection before returning.
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
             }
             catch (Exception e)
             {
@@ -183,7 +183,7 @@ namespace PriviLix.GARBERO.ESNService
                 const string programName = "GetContactCustomers";
                 // A rights failure throws, and the catch below turns it into a failure response
                 // carrying the exception message.
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetContactCustomersParameters(contactNumber))
                 {
@@ -327,7 +327,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 const string programName = "GetContractLeaseList";
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 // A customer number that does not exist returns a failure response without
                 // throwing.
@@ -395,7 +395,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 const string programName = "GetContractLeaseDetail";
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Rights are checked before the lease number, so an unauthorized caller gets the
                 // rights error first.
@@ -446,7 +446,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 const string programName = "GetCustomerEquipExt";
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetCustomerEquipExtParameters(customerNumber, customPropertyAttribute))
                 {
@@ -652,7 +652,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 const string programName = "GetCustomerContactWebRights";
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetCustomerContactWebRightsParameters(contactNumber, customerNumber))
                 {
@@ -804,7 +804,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
                 const string programName = "GetMeterReadings";
-                DBUtils.ValidateRights(authInfo, programName, 1, true);
+                DBUtils.ValidateRights(authInfo, programName, (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetMeterReadingsParameters(equipmentNumber, fromDate, toDate))
                 {

@@ -42,7 +42,7 @@ namespace PriviLix.GARBERO.ESNService
                 // message without reaching the outer handler that closes the connection.
                 try
                 {
-                    DBUtils.ValidateRights(ai, "GetContractDetail", 1, true);
+                    DBUtils.ValidateRights(ai, "GetContractDetail", (int)DBUtils.RightsCode.ViewRights, true);
                 }
                 catch (Exception ex)
                 {
@@ -111,7 +111,7 @@ namespace PriviLix.GARBERO.ESNService
                 bool isContractCustomerNumber = false;
                 string contractCustomerNumber = string.Empty;
 
-                DBUtils.ValidateRights(ai, "GetContractList", 1, true);
+                DBUtils.ValidateRights(ai, "GetContractList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // parse out populate additionalParameters
                 if (additionalParameters != null && additionalParameters.Count > 0)
@@ -225,7 +225,7 @@ namespace PriviLix.GARBERO.ESNService
                 ai.Password = password;
                 ai.Version = "8.5.0";
 
-                DBUtils.ValidateRights(ai, "GetMeterCodeList", 1, true);
+                DBUtils.ValidateRights(ai, "GetMeterCodeList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // MinValue and MaxValue are treated as "no date supplied", since a DateTime
                 // argument cannot be null.

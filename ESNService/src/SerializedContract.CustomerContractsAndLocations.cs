@@ -40,7 +40,7 @@ namespace  PriviLix.GARBERO.ESNService
                 AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
                 // Throws when the caller lacks rights. The exception reaches the catch blocks
                 // below, which close the connection and rethrow it to the caller as-is.
-                DBUtils.ValidateRights(authInfo, "GetContractBillGroupList", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetContractBillGroupList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // build our select
                 SQLString oSql = new SQLString("SELECT BillGroup, Description, Active, CreateDate, LastUpdate FROM SCContractBillGroups");
@@ -134,7 +134,7 @@ namespace  PriviLix.GARBERO.ESNService
                 }
                 //end of additional parameters
                 
-                DBUtils.ValidateRights(authInfo, "GetContractsByCustomer", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetContractsByCustomer", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Both checks always run, so the failure description can hold several
                 // space-separated messages at once.
@@ -356,7 +356,7 @@ namespace  PriviLix.GARBERO.ESNService
 
                 // Check the user authentication, it will throw expection if rights are violated.
                 AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetCustomerLocations", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetCustomerLocations", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //validate the parameters
                 if (!ValidateGetCustomerLocationsParameters(customerNumber))
@@ -512,7 +512,7 @@ namespace  PriviLix.GARBERO.ESNService
                 // Check the user authentication, it will throw expection if rights are violated.
                 AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
                 // Rights are checked under the name "CustomerList", not under this method's name.
-                DBUtils.ValidateRights(authInfo, "CustomerList", 1, true);
+                DBUtils.ValidateRights(authInfo, "CustomerList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // build our select
                 SQLString oSql = new SQLString(@"SELECT
@@ -730,7 +730,7 @@ namespace  PriviLix.GARBERO.ESNService
             {
                 // Check the user authentication, it will throw expection if rights are violated.
                 AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(authInfo, "GetActiveSalesQuotesByDate", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetActiveSalesQuotesByDate", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // All three checks run and append to one description. An empty contact or ship-to
                 // customer therefore also fails the contact-to-customer check.
@@ -954,7 +954,7 @@ namespace  PriviLix.GARBERO.ESNService
 
 				// Check the user authentication, it will throw expection if rights are violated.
 				AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" }; 
-				DBUtils.ValidateRights(authInfo, "GetContractLeaseListByCustomer", 1, true);
+				DBUtils.ValidateRights(authInfo, "GetContractLeaseListByCustomer", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // At this point the number is known to be non-blank, so only the existence test
                 // decides the outcome.

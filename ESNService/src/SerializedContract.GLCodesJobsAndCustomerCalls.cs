@@ -51,7 +51,7 @@ namespace PriviLix.GARBERO.ESNService
                 // The rights check runs before any input validation, so a caller without rights
                 // never learns whether the filters were valid. If ValidateRights throws, the catch
                 // turns the exception message into a FAILURE response.
-                DBUtils.ValidateRights(authInfo, "GetDistributionCodes", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetDistributionCodes", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Validation never throws on bad input. Instead it adds messages to
                 // _distributionCodeStatusDescription, and this branch then returns them as a
@@ -206,7 +206,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0",
                 };
 
-                DBUtils.ValidateRights(authInfo, "GetDepts", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetDepts", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetDeptsParameters(filters))
                 {
@@ -334,7 +334,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0",
                 };
 
-                DBUtils.ValidateRights(authInfo, "GetJobs", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetJobs", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetJobsParameters(filters))
                 {
@@ -518,7 +518,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0",
                 };
 
-                DBUtils.ValidateRights(authInfo, "GetOpenServiceCallsByEquipment", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetOpenServiceCallsByEquipment", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 if (!ValidateGetOpenServiceCallsByEquipmentParameters(equipmentNumber))
@@ -645,7 +645,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0",
                 };
 
-                DBUtils.ValidateRights(authInfo, "GetCustomerServiceCallsByDate", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetCustomerServiceCallsByDate", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 if (!ValidateGetCustomerServiceCallsByDateParameters(customerNumber, pageSize, currentPage))
@@ -849,7 +849,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
 
 
-                DBUtils.ValidateRights(authInfo, "GetCustomerContactDetails", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetCustomerContactDetails", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetCustomerContactDetailsParameters(customerNumber, contactNumber))
                 {
@@ -1034,7 +1034,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0",
                 };
 
-                DBUtils.ValidateRights(authInfo, "GetCustomerDetailExt", 1, true);
+                DBUtils.ValidateRights(authInfo, "GetCustomerDetailExt", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // A blank customer number returns before the number check runs. This path closes
                 // the connection before returning.

@@ -601,7 +601,7 @@ namespace PriviLix.GARBERO.ESNService {
             GetUserList cGetUserList = new GetUserList();
 
             try {
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "GetUserList", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "GetUserList", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 var userListCmdText = new SQLString(
                     "SELECT " +
@@ -669,7 +669,7 @@ namespace PriviLix.GARBERO.ESNService {
             GetUser cGetUser = new GetUser();
 
             try {
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "GetUser", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "GetUser", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 Results userInfoRs;
 
@@ -785,7 +785,7 @@ namespace PriviLix.GARBERO.ESNService {
             TALVIVEXSaveUserGridSettings cTALVIVEXSaveUserGridSettings = new TALVIVEXSaveUserGridSettings();
 
             try {
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXSaveUserGridSettings", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXSaveUserGridSettings", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // A blank agent number fails before the procedure is called. The finally block
                 // still closes the connection on this early return.
@@ -851,7 +851,7 @@ namespace PriviLix.GARBERO.ESNService {
             TALVIVEXSaveUserGridColumnSettings cTALVIVEXSaveUserGridColumnSettings = new TALVIVEXSaveUserGridColumnSettings();
 
             try {
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXSaveUserGridColumnSettings", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXSaveUserGridColumnSettings", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 if (String.IsNullOrWhiteSpace(agentNumber)) {
                     talviVexSaveUserGridColumnSettings cTALVIVEXSaveUserGridColumnSettings1 = new talviVexSaveUserGridColumnSettings();
@@ -912,7 +912,7 @@ namespace PriviLix.GARBERO.ESNService {
             cTALVIVEXGetUserGridSettings.Add(talviVexGetUserGridSettings);
 
             try {
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXGetUserGridSettings", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo() { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" }, "TALVIVEXGetUserGridSettings", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 if (String.IsNullOrWhiteSpace(agentNumber)) {
                     talviVexGetUserGridSettings.Status = SolmeNo.Resources.ResStrings.FAILURE;

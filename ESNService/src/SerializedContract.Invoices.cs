@@ -42,7 +42,7 @@ namespace PriviLix.GARBERO.ESNService
                 // Rights are checked before any invoice or message lookup, so a caller without
                 // rights causes no data queries. An exception thrown here is caught below and
                 // returned as a failure response carrying its message.
-                DBUtils.ValidateRights(info, "GetContractInvoice", 1, true);
+                DBUtils.ValidateRights(info, "GetContractInvoice", (int)DBUtils.RightsCode.ViewRights, true);
 
                 bool paramValidationFlag = ValidateGetContractInvoiceParameters(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
 
@@ -239,7 +239,7 @@ namespace PriviLix.GARBERO.ESNService
                     Password = password,
                     Version = "8.5.0"
                 };
-                DBUtils.ValidateRights(info, "GetSCLeaseCodesList", 1, true);
+                DBUtils.ValidateRights(info, "GetSCLeaseCodesList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 Results scLeaseCodesList;
                 var sqlSr = new SQLString("SELECT LeaseCode, LeaseCodeDescription, Active, CreateDate, LastUpdate FROM SCLeaseCodes");
@@ -311,7 +311,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
                 // An exception from the rights check becomes a failure response, not a thrown
                 // error.
-                DBUtils.ValidateRights(info, "GetServiceInvoice", 1, true);
+                DBUtils.ValidateRights(info, "GetServiceInvoice", (int)DBUtils.RightsCode.ViewRights, true);
 
                 bool paramValidationFlag = ValidateGetServiceInvoiceParameters(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
 
@@ -493,7 +493,7 @@ namespace PriviLix.GARBERO.ESNService
                     Password = password,
                     Version = "8.5.0"
                 };
-                DBUtils.ValidateRights(info, "GetInvoiceListByCustomer", 1, true);
+                DBUtils.ValidateRights(info, "GetInvoiceListByCustomer", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // The key is matched without regard to case. Only the value "true", in any case,
                 // turns the flag on. If the key appears more than once, the last entry wins. A
@@ -657,7 +657,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0"
                 };
                 // An exception from the rights check is caught and returned as a failure response.
-                DBUtils.ValidateRights(info, "GetSalesInvoice", 1, true);
+                DBUtils.ValidateRights(info, "GetSalesInvoice", (int)DBUtils.RightsCode.ViewRights, true);
 
                 bool paramValidationFlag = ValidateGetSalesInvoiceParameters(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
 
@@ -834,7 +834,7 @@ namespace PriviLix.GARBERO.ESNService
                 };
                 // An exception from the rights check becomes a failure response carrying its
                 // message.
-                DBUtils.ValidateRights(info, "GetMiscChargeInvoice", 1, true);
+                DBUtils.ValidateRights(info, "GetMiscChargeInvoice", (int)DBUtils.RightsCode.ViewRights, true);
 
                 bool paramValidationFlag = ValidateGetMiscChargeInvoiceParameters(invoiceNumber, invoiceMessageName1, invoiceMessageName2);
 

@@ -56,7 +56,7 @@ namespace PriviLix.GARBERO.ESNService
                 // version has to be made in all of them together.
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "GetCustomerWithKey" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "GetCustomerWithKey" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Get Customers
                 if (siteKey != null && siteKey.Count > 0)
@@ -174,7 +174,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXUpdateAccounts" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXUpdateAccounts" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Accounts.Count() throws on a null array, and sourceApplication.ToUpper() throws
                 // on a null source; either ends in FAILURE with the exception message before any
@@ -317,7 +317,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXUpdateAccountAuditList" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXUpdateAccountAuditList" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // This list object is created but nothing in this method reads it.
                 SolmeNo.pipFMACustomerList customerDateut = new SolmeNo.pipFMACustomerList();
@@ -722,7 +722,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXEquipCustUpdateList" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXEquipCustUpdateList" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
 
                 // Get Equipment with Due Meters
@@ -832,7 +832,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXEquipmentList" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXEquipmentList" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Validate Customer
                 SolmeNo.PIPTypes.eaCodeType customerCodeType = new SolmeNo.PIPTypes.eaCodeType();
@@ -932,7 +932,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXCustomerList" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "PRIVILIXCustomerList" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 SolmeNo.pipFMACustomerList customerList = new SolmeNo.pipFMACustomerList();
                 // Both flags are passed straight to the customer list query, which does the
@@ -1006,7 +1006,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
                 // See if user is valid
-                SolmeNo.DBUtils.ValidateRights(authInfo, "GetServiceCallNoteUpdateList" /*method*/, 1 /*days*/, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "GetServiceCallNoteUpdateList" /*method*/, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.Command sqlcommand = new DG.DB.Command();
                 sqlcommand.SetProcedure("[ESN_GetServiceCallNoteUpdateList]");

@@ -442,7 +442,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				SolmeNo.AuthInfo authInfo = new SolmeNo.AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "GetVendors", 1, true);
+				DBUtils.ValidateRights(authInfo, "GetVendors", (int)DBUtils.RightsCode.ViewRights, true);
 
 				// A null filters object throws inside validation and is reported as a FAILURE.
 				if (!ValidateGetVendorsParameters(filters))
@@ -758,7 +758,7 @@ namespace PriviLix.GARBERO.ESNService
 			try
 			{
 				AuthInfo authInfo = new AuthInfo() { User = userid, CompanyID = companyId, Password = password, Version = "8.5.0" };
-				DBUtils.ValidateRights(authInfo, "GetGLJournalEntries", 1, true);
+				DBUtils.ValidateRights(authInfo, "GetGLJournalEntries", (int)DBUtils.RightsCode.ViewRights, true);
 
 				// An empty or null module skips the check and is passed on unchanged to the query.
 				if ((!string.IsNullOrEmpty(module)) && (!APUtils.ValidateCoModuleSysCode(module)))

@@ -95,7 +95,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesOrderDetails", 1, true);
+                }, "GetActiveSalesOrderDetails", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // A failed check returns early. The finally block below still runs, so the
                 // connection is closed on this path too.
@@ -222,7 +222,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveRecentlyPurchasedItems", 1, true);
+                }, "GetLiveRecentlyPurchasedItems", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Only STARTDATE and ENDDATE are read, matched without regard to letter case.
                 // Other keys are ignored. If a key appears twice, the later value wins.
@@ -335,7 +335,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveSalesOrders", 1, true);
+                }, "GetLiveSalesOrders", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 string orderNumber = null;
                 string poNumber = null;
@@ -460,7 +460,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetLiveSalesOrderByID", 1, true);
+                }, "GetLiveSalesOrderByID", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 var customerValidation =
                    SolmeNo.ParameterValidators.ValidateCustomer(customerNumber, "CustomerNumber", true);
@@ -614,7 +614,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesQuoteDetails", 1, true);
+                }, "GetActiveSalesQuoteDetails", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 if (!ValidateGetActiveSalesQuoteDetailsQuoteNumberParameter(salesQuoteNumber))
                 {
@@ -722,7 +722,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetActiveSalesOrdersByDate", 1, true);
+                }, "GetActiveSalesOrdersByDate", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Must run before the id lookups below, which expect a contact and customer that
                 // exist.
@@ -928,7 +928,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = dataBaseInstanceValue,
                     Password = password,
                     Version = "8.5.0"
-                }, "PRIVILIXEquimentListLookup", 1, true);
+                }, "PRIVILIXEquimentListLookup", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // The filter values are passed unchanged to the lookup. No parameter is validated
                 // here.

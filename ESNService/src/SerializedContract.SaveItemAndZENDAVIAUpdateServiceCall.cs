@@ -140,7 +140,7 @@ namespace PriviLix.GARBERO.ESNService
             MeterCodeList ml = new MeterCodeList();
             try
             {
-                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = dataBaseID, Password = password, Version = "8.5.0" }, "MeterCodeList", 1, true);
+                DBUtils.ValidateRights(new AuthInfo() { User = userid, CompanyID = dataBaseID, Password = password, Version = "8.5.0" }, "MeterCodeList", (int)DBUtils.RightsCode.ViewRights, true);
                 DateTime dtTime;
                 // There is no MinValue guard here, unlike GetLocationList. Any date that parses
                 // adds a filter, and the comparison is strictly later (>), not >=.

@@ -202,7 +202,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 // validate rights.
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceCall", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceCall", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 getServiceCallsByWorkOrder serviceCallsByWorkOrderReturn = new getServiceCallsByWorkOrder();
 
@@ -444,7 +444,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 // validate rights.
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceCall", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceCall", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // The call number must name an existing call. It is resolved to its numeric CallID
                 // first, because most procedures below take the ID.
@@ -671,7 +671,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 // A rights failure throws into the outer catch. The response then holds FAILURE
                 // and no TicketList.
-                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceTicketUpdateList", 1, true);
+                SolmeNo.DBUtils.ValidateRights(new SolmeNo.AuthInfo { User = userid, CompanyID = m_company, Password = password, Version = "8.5.0" }, "GetServiceTicketUpdateList", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 Command oCmd = new Command();
                 oCmd.SetProcedure("[ESN_GetServiceTicketUpdateList]");

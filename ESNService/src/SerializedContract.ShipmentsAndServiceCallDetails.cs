@@ -40,7 +40,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetRelatedItems", 1, true);
+                }, "GetRelatedItems", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 // Both the equipment and the customer checks always run, so a single FAILURE entry
@@ -190,7 +190,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetMeterSources", 1, true);
+                }, "GetMeterSources", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // No input besides the credentials is used. Every meter source is returned in a
                 // single SUCCESS entry.
@@ -255,7 +255,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetServiceCallStatusList", 1, true);
+                }, "GetServiceCallStatusList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 var _callStatusList=new List<ESN_SCCallStatus>();
                 // This replaces the empty list created on the line above. Only the returned list
@@ -435,7 +435,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetShipments", 1, true);
+                }, "GetShipments", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // A null key throws on Trim() and is reported through the catch block with the
                 // exception message.
@@ -524,7 +524,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetServiceCallUpdatesByMakeModelSerial", 1, true);
+                }, "GetServiceCallUpdatesByMakeModelSerial", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // At least one of the three filters must be non-blank. A null filter throws on
                 // Trim() before this check can answer and is reported through the catch block.
@@ -614,7 +614,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetModelList2", 1, true);
+                }, "GetModelList2", (int)DBUtils.RightsCode.ViewRights, true);
 
                 foreach (var _mlist2 in ItemUtils.GetModelList2(make))
                 {
@@ -670,7 +670,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = DBInstance,
                     Password = password,
                     Version = "8.5.0"
-                }, "GetServiceCallDetails", 1, true);
+                }, "GetServiceCallDetails", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // All six filters are trimmed, so a null in any of them throws and is reported
                 // through the catch block with the exception message.

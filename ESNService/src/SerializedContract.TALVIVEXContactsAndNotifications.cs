@@ -36,7 +36,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = sCompanyID,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXGetFileSettings", 1, true);
+                }, "TALVIVEXGetFileSettings", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.Command cmd = new DG.DB.Command();
                 cmd.SetProcedure("[DHD_GetFileSettings]");
@@ -324,7 +324,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = sCompanyID,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXFindCustomers", 1, true);
+                }, "TALVIVEXFindCustomers", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 DG.DB.Command cmd = new DG.DB.Command();
                 cmd.SetProcedure("[DHD_FindCustomersByFilter]");
@@ -406,7 +406,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = sCompanyID,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXGetContacts", 1, true);
+                }, "TALVIVEXGetContacts", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(customerNumber)) // CustomerNumber is required.
                 {
@@ -535,7 +535,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = sCompanyID,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXGetNotificationList", 1, true);
+                }, "TALVIVEXGetNotificationList", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // An early return here still runs the finally block, so the connection is closed.
                 if (string.IsNullOrWhiteSpace(agentNumber))
@@ -808,7 +808,7 @@ namespace PriviLix.GARBERO.ESNService
                     CompanyID = sCompanyID,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXGetTechsInGroup", 1, true);
+                }, "TALVIVEXGetTechsInGroup", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // A blank group number returns one FAILURE entry before any database call.
                 if (string.IsNullOrWhiteSpace(groupNumber))

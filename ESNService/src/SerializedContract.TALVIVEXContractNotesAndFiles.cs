@@ -46,7 +46,7 @@ namespace PriviLix.GARBERO.ESNService
 
                 // Rights are checked before input validation. Anything thrown here lands in the
                 // catch and comes back as FAILURE carrying the exception message.
-                DBUtils.ValidateRights(oAuth, MethodBase.GetCurrentMethod().Name, 1, true);
+                DBUtils.ValidateRights(oAuth, MethodBase.GetCurrentMethod().Name, (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Zero and negative IDs are rejected before any database work.
                 if (ContractDetailID <= 0)
@@ -221,7 +221,7 @@ namespace PriviLix.GARBERO.ESNService
                     Version = "8.5.0"
                 };
 
-                DBUtils.ValidateRights(oAuth, MethodBase.GetCurrentMethod().Name, 1, true);
+                DBUtils.ValidateRights(oAuth, MethodBase.GetCurrentMethod().Name, (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Only the e-mail address is mandatory. A blank ContactNumber skips the contact
                 // check below.

@@ -30,7 +30,7 @@ namespace PriviLix.GARBERO.ESNService
                 // caller gets FAILURE with the exception message, not a fault. The name passed
                 // identifies this operation to the rights check, so it must match when the method
                 // is renamed.
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetHistoryTickets", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetHistoryTickets", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // Each input check returns at once with FAILURE and its own error text. The first
                 // failing check decides the message, so moving checks around changes what callers
@@ -183,7 +183,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetDefaultCallType", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetDefaultCallType", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 Command oRepairCmd = new Command();
                 oRepairCmd.SetProcedure(@"[DHD_GetDefaultCallType]");
@@ -246,7 +246,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetEinfoSetting", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetEinfoSetting", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 Command oRepairCmd = new Command();
                 oRepairCmd.SetProcedure(@"[DHD_GetEInfoSetting]");
@@ -305,7 +305,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetNoteTypes", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetNoteTypes", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 // The permitted types are fetched once, before the loop, and reused for every row
                 // instead of being looked up per note type.
@@ -389,7 +389,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerServiceSummary", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerServiceSummary", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 
                 if (String.IsNullOrWhiteSpace(CustomerNumber))
@@ -518,7 +518,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerOpenServiceByPeriod", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerOpenServiceByPeriod", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 
                 if (String.IsNullOrWhiteSpace(CustomerNumber))
@@ -631,7 +631,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerDetail", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetCustomerDetail", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
 
                 if (string.IsNullOrWhiteSpace(CustomerNumber))
@@ -793,7 +793,7 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.CompanyID = companyId;
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetContractDetails", 1, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXGetContractDetails", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
 
                 if (String.IsNullOrWhiteSpace(ContractNumber))
                 {

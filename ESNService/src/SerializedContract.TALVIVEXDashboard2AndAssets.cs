@@ -28,7 +28,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuthInfo = new AuthInfo { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuthInfo, "TALVIVEXGetCustomerDashboard2", 1, true);
+                DBUtils.ValidateRights(oAuthInfo, "TALVIVEXGetCustomerDashboard2", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(customerNumber))
                 {
@@ -222,7 +222,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuthInfo = new AuthInfo { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuthInfo, "TALVIVEXTicketList2", 1, true);
+                DBUtils.ValidateRights(oAuthInfo, "TALVIVEXTicketList2", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(technicianNumber))
                 {
@@ -353,7 +353,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuthInfo = new AuthInfo { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuthInfo, "GetAssetDetail", 1, true);
+                DBUtils.ValidateRights(oAuthInfo, "GetAssetDetail", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(AuxiliaryID) && string.IsNullOrWhiteSpace(AssetID) && string.IsNullOrWhiteSpace(Make) && string.IsNullOrWhiteSpace(Model) && string.IsNullOrWhiteSpace(SerialNumber))
                 {
@@ -569,7 +569,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 StringBuilder errorStringBuilder = new StringBuilder();
                 AuthInfo oAuthInfo = new AuthInfo { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuthInfo, "GetAssetList", 1, true);
+                DBUtils.ValidateRights(oAuthInfo, "GetAssetList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Every missing-filter or unknown-customer message is gathered first, so a single
                 // failure response lists all the problems, each on its own line after the
@@ -679,7 +679,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 StringBuilder errorStringBuilder = new StringBuilder();
                 AuthInfo oAuthInfo = new AuthInfo { User = userid, CompanyID = dbInstance, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuthInfo, "GetMeterDueCustomerList2", 1, true);
+                DBUtils.ValidateRights(oAuthInfo, "GetMeterDueCustomerList2", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (begDate == DateTime.MinValue || begDate == DateTime.MaxValue)
                 {

@@ -54,7 +54,7 @@ namespace PriviLix.GARBERO.ESNService
                 oAuth.Version = "8.5.0";
                 // Any exception raised here or further down is caught below. It is reported as a
                 // FAILURE status with the exception message, not as a fault to the caller.
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetContractDetails", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetContractDetails", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(ContractNumber))
                 {
@@ -176,7 +176,7 @@ namespace PriviLix.GARBERO.ESNService
                 oAuth.CompanyID = database;
                 oAuth.Password = password;
                 oAuth.Version = "8.5.0";
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetEquipment", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetEquipment", (int)DBUtils.RightsCode.ViewRights, true);
 
                 if (string.IsNullOrWhiteSpace(equipmentNumber))
                 {
@@ -354,7 +354,7 @@ namespace PriviLix.GARBERO.ESNService
                 oAuth.CompanyID = database;
                 oAuth.Password = password;
                 oAuth.Version = "8.5.0";
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetHistoricalCommunications", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetHistoricalCommunications", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // All parameter problems are collected before returning, so the caller sees every
                 // issue at once. Each message is put on its own line, after the "Parameter issues:

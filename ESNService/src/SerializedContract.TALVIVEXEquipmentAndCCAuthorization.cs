@@ -47,7 +47,7 @@ namespace PriviLix.GARBERO.ESNService
                 // Rights are checked before the inputs are validated. Because the check sits
                 // inside the try, anything it throws becomes a failure entry carrying the
                 // exception message.
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetEquipment", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetEquipment", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //                     Description: Equipment Number
                 //                      Frequency: R
@@ -259,7 +259,7 @@ namespace PriviLix.GARBERO.ESNService
                 AuthInfo oAuth = new AuthInfo { User = userid, CompanyID = companyID, Password = password, Version = "8.5.0" };
                 // Each operation passes its own method name to the rights check, which ties the
                 // permission to this exact name.
-                DBUtils.ValidateRights(oAuth, "TALVIVEXInsertCCAuthorization", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXInsertCCAuthorization", (int)DBUtils.RightsCode.ViewRights, true);
 
                 //                     Description: Call Number
                 //                      Frequency: R
@@ -453,7 +453,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuth = new AuthInfo { User = userid, CompanyID = companyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetCustomerDashboard", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetCustomerDashboard", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 //                     Description: Customer Number
@@ -649,7 +649,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuth = new AuthInfo { User = userid, CompanyID = companyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuth, "TALVIVEXClearCCAuthorization", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXClearCCAuthorization", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 //                     Description: Call Number
@@ -850,7 +850,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuth = new AuthInfo { User = userid, CompanyID = companyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetContract", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetContract", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 //                     Description: Contract Number - String only in WebIMPACT contract number is int
@@ -1107,7 +1107,7 @@ namespace PriviLix.GARBERO.ESNService
             try
             {
                 AuthInfo oAuth = new AuthInfo { User = userid, CompanyID = companyID, Password = password, Version = "8.5.0" };
-                DBUtils.ValidateRights(oAuth, "TALVIVEXFindCntEquip", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXFindCntEquip", (int)DBUtils.RightsCode.ViewRights, true);
 
 
                 //                     Description: Customer Number

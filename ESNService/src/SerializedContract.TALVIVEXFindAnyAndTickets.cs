@@ -39,7 +39,7 @@ namespace PriviLix.GARBERO.ESNService
                 // getCustomers=false and getContacts=true checks right 2 even if equipment
                 // contracts are also requested.
                 if (getCustomers)
-                    SolmeNo.DBUtils.ValidateRights(oAuthInfo, "TALVIVEXFindAny", 1, true);
+                    SolmeNo.DBUtils.ValidateRights(oAuthInfo, "TALVIVEXFindAny", (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
                 else if (getContacts)
                     SolmeNo.DBUtils.ValidateRights(oAuthInfo, "TALVIVEXFindAny", 2, true);
                 else

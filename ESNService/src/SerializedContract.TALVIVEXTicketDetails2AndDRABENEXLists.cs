@@ -385,7 +385,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = companyId,
 					Password = password,
 					Version = "8.5.0"
-				}, "DRABENEXCustomerList", 1, true);
+				}, "DRABENEXCustomerList", (int)ES.DBUtils.RightsCode.ViewRights, true);
 
 				List<ES.ESN_DRABENEXCustomerList> custList;
 				// Without onlyWithMetersDue the full customer list is returned and
@@ -459,7 +459,7 @@ namespace PriviLix.GARBERO.ESNService
 					CompanyID = companyId,
 					Password = password,
 					Version = "8.5.0"
-				}, "DRABENEXEquipmentList", 1, true);
+				}, "DRABENEXEquipmentList", (int)ES.DBUtils.RightsCode.ViewRights, true);
 				
 				// The customer number is wrapped in the PIP code type before ensureCustomerID is
 				// given it by reference.

@@ -26,7 +26,7 @@ namespace PriviLix.GARBERO.ESNService {
                     CompanyID = dbName,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXNotesList", 1, true);
+                }, "TALVIVEXNotesList", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // Unlike TALVIVEXTicketDetails, a whitespace-only ticket number passes this check
                 // and reaches the procedure.
@@ -241,7 +241,7 @@ namespace PriviLix.GARBERO.ESNService {
                     Version = "8.5.0"
                 };
 
-                DBUtils.ValidateRights(auth, "TALVIVEXTicketDetails", 1, true);
+                DBUtils.ValidateRights(auth, "TALVIVEXTicketDetails", (int)DBUtils.RightsCode.ViewRights, true);
 
                 // The ticket number is checked only after rights validation, so bad credentials
                 // are reported ahead of a missing ticket number.
@@ -442,7 +442,7 @@ namespace PriviLix.GARBERO.ESNService {
                     CompanyID = dbName,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXAttachmentDetail", 1, true);
+                }, "TALVIVEXAttachmentDetail", (int)DBUtils.RightsCode.ViewRights, true);
             } catch (Exception ex) {
                 attachmentDetails.Status = ResStrings.FAILURE;
                 attachmentDetails.StatusDescription = ex.Message;
@@ -528,7 +528,7 @@ namespace PriviLix.GARBERO.ESNService {
                     CompanyID = dbName,
                     Password = password,
                     Version = "8.5.0"
-                }, "TALVIVEXAttachmentList", 1, true);
+                }, "TALVIVEXAttachmentList", (int)DBUtils.RightsCode.ViewRights, true);
             } catch (Exception ex) {
                 tList.Status = ResStrings.FAILURE;
                 tList.StatusDescription = ex.Message;

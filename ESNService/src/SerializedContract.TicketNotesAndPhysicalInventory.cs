@@ -115,7 +115,7 @@ namespace PriviLix.GARBERO.ESNService {
                     Version = "8.5.0"
                 };
 
-                DBUtils.ValidateRights(oAuth, "TALVIVEXGetSageSettings", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXGetSageSettings", (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Initial Validation
 	            //CompanyID
@@ -375,7 +375,7 @@ namespace PriviLix.GARBERO.ESNService {
                     Version = "8.5.0"
                 };
 
-                DBUtils.ValidateRights(oAuth, "TALVIVEXCoGetRegValue", 1, true);
+                DBUtils.ValidateRights(oAuth, "TALVIVEXCoGetRegValue", (int)DBUtils.RightsCode.ViewRights, true);
 
                 #region Do the Work
                 Command oCmd = new Command();
@@ -455,7 +455,7 @@ namespace PriviLix.GARBERO.ESNService {
             Version = "8.5.0"
           };
 
-          DBUtils.ValidateRights(oAuth, "GetPhysicalInventoryCountList", 1, true);
+          DBUtils.ValidateRights(oAuth, "GetPhysicalInventoryCountList", (int)DBUtils.RightsCode.ViewRights, true);
 
           #region Do the Work
           Command oCmd = new Command();
@@ -543,7 +543,7 @@ namespace PriviLix.GARBERO.ESNService {
             Version = "8.5.0"
           };
 
-          DBUtils.ValidateRights(oAuth, "GetPhysicalInventoryCounts", 1, true);
+          DBUtils.ValidateRights(oAuth, "GetPhysicalInventoryCounts", (int)DBUtils.RightsCode.ViewRights, true);
 
           #region Initial Validation
 

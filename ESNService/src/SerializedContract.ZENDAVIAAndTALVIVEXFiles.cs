@@ -48,7 +48,7 @@ namespace PriviLix.GARBERO.ESNService
                 StringBuilder stringBuilderParameterErrors = new StringBuilder();
 
                 //Begin: Validate rights for user name in company database
-                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, 1, true);
+                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
                 //End: Validate rights for user name in company database
 
                 //Begin: Validate customer number
@@ -315,7 +315,7 @@ namespace PriviLix.GARBERO.ESNService
                 //End: Build AuthObject
 
                 //Begin: Validate rights for user name in company database
-                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, 1, true);
+                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
                 //End: Validate rights for user name in company database
 
                 //Begin: Validate Customer Number
@@ -393,7 +393,7 @@ namespace PriviLix.GARBERO.ESNService
                 //End: Build AuthObject
 
                 //Begin: Validate rights for user name in company database
-                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, 1, true);
+                SolmeNo.DBUtils.ValidateRights(authObject, MethodBase.GetCurrentMethod().Name, (int)SolmeNo.DBUtils.RightsCode.ViewRights, true);
                 //End: Validate rights for user name in company database
 
                 //Begin: Validate Parameters

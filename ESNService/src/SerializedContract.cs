@@ -61,7 +61,7 @@ namespace PriviLix.GARBERO.ESNService
 				// straight away. The outer catch would do the same and also close the connection.
 				try
 				{
-					DBUtils.ValidateRights(auth, "GetCustomerInvoiceDetailExt", 1, true);
+					DBUtils.ValidateRights(auth, "GetCustomerInvoiceDetailExt", (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch (Exception authEx)
 				{
@@ -225,7 +225,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetLiveSalesInvoiceByID", 1, true);
+				DBUtils.ValidateRights(auth, "GetLiveSalesInvoiceByID", (int)DBUtils.RightsCode.ViewRights, true);
 
 				if (!ValidateParameters(customerNumber, invoiceNumber))
 				{
@@ -366,7 +366,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetLiveSalesInvoices", 1, true);
+				DBUtils.ValidateRights(auth, "GetLiveSalesInvoices", (int)DBUtils.RightsCode.ViewRights, true);
 
 				if (null != filters && filters.Count > 0)
 				{
@@ -464,7 +464,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				try
 				{
-					DBUtils.ValidateRights(auth, "GetContractDetailExt", 1, true);
+					DBUtils.ValidateRights(auth, "GetContractDetailExt", (int)DBUtils.RightsCode.ViewRights, true);
 				}
 				catch(Exception authEx)
 				{
@@ -520,7 +520,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				AuthInfo auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetContracts", 1, true);
+				DBUtils.ValidateRights(auth, "GetContracts", (int)DBUtils.RightsCode.ViewRights, true);
 
 				List<ValidationResponse> validations = GetContractsParameterValidator.ValidateGetContractsParameters(filters);
 
@@ -577,7 +577,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				AuthInfo auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetLiveARCustomerBalance", 1, true);
+				DBUtils.ValidateRights(auth, "GetLiveARCustomerBalance", (int)DBUtils.RightsCode.ViewRights, true);
 
 				// ValidateCustomerNumberParameter appends to the invoice description field, so
 				// that field is cleared first. Its text is then copied into the balance
@@ -663,7 +663,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				AuthInfo auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetCustomProperties", 1, true);
+				DBUtils.ValidateRights(auth, "GetCustomProperties", (int)DBUtils.RightsCode.ViewRights, true);
 
 				//Validate the input parameters
 				if (!ValidateGetCustomPropertiesParameters(filters))

@@ -30,7 +30,7 @@ namespace PriviLix.GARBERO.ESNService
 
 				// Throws when the caller lacks rights for "GetBranches". The catch below turns
 				// that into a FAILURE response, so a query only runs after this passes.
-				DBUtils.ValidateRights(auth, "GetBranches", 1, true);
+				DBUtils.ValidateRights(auth, "GetBranches", (int)DBUtils.RightsCode.ViewRights, true);
 
 				if (!ValidateGetBranchesParameters(filters))
 				{
@@ -81,7 +81,7 @@ namespace PriviLix.GARBERO.ESNService
 			{
 				AuthInfo auth = new AuthInfo { User = userid, CompanyID = sDataBaseInstance, Password = password, Version = "8.5.0" };
 
-				DBUtils.ValidateRights(auth, "GetGLAccounts", 1, true);
+				DBUtils.ValidateRights(auth, "GetGLAccounts", (int)DBUtils.RightsCode.ViewRights, true);
 
 				if (!ValidateGetAccountsParameters(filters))
 				{
