@@ -93,13 +93,13 @@ namespace PriviLix.GARBERO.ESNService
                 authInfo.Password = password;
                 authInfo.Version = "8.5.0";
 
-                int serviceVersion = 3;             // version 3
+                int requestedRights = 3;            // version 3
                 if (linkNoteToWOArray.Length != 0)  // link note to wo
-                    serviceVersion |= 4;
+                    requestedRights |= 4;
                 if (linkNoteToTicketArray.Length != 0)  // link note to ticket
-                    serviceVersion |= 8;
+                    requestedRights |= 8;
 
-                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXAddTicket3", serviceVersion, true);
+                SolmeNo.DBUtils.ValidateRights(authInfo, "TALVIVEXAddTicket3", requestedRights, true);
 
                 /********  Check the parameters ********/
                 // check for required data

@@ -36,7 +36,7 @@ namespace PriviLix.GARBERO.ESNService
             // A blank or whitespace-only database instance falls back to the
             // DefaultDataBaseInstance app setting. The chosen value becomes the company ID for the
             // rights check.
-            string sWarehouse = (string.IsNullOrWhiteSpace(dataBaseInstance)) ?
+            string sDataBaseInstance = (string.IsNullOrWhiteSpace(dataBaseInstance)) ?
                                 ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance;
 
             TALVIVEXEditTicket2 oTALVIVEXEditTicket2 = new TALVIVEXEditTicket2();
@@ -58,7 +58,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 AuthInfo oAuthInfo = new AuthInfo();
                 oAuthInfo.User = userid;
-                oAuthInfo.CompanyID = sWarehouse;
+                oAuthInfo.CompanyID = sDataBaseInstance;
                 oAuthInfo.Password = password;
                 oAuthInfo.Version = "8.5.0";
 
@@ -535,7 +535,7 @@ namespace PriviLix.GARBERO.ESNService
                                                                  List<KeyValuePair<string, string>> additionalParameters)
         {
             // The same instance fallback applies as in the ticket edit.
-            string sWarehouse = (string.IsNullOrWhiteSpace(dataBaseInstance)) ?
+            string sDataBaseInstance = (string.IsNullOrWhiteSpace(dataBaseInstance)) ?
                                 ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance;
 
             getItemByAlternateNumber oGetItemByAlternateNumber = new getItemByAlternateNumber();
@@ -545,7 +545,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 AuthInfo oAuthInfo = new AuthInfo();
                 oAuthInfo.User = userid;
-                oAuthInfo.CompanyID = sWarehouse;
+                oAuthInfo.CompanyID = sDataBaseInstance;
                 oAuthInfo.Password = password;
                 oAuthInfo.Version = "8.5.0";
 
@@ -626,7 +626,7 @@ namespace PriviLix.GARBERO.ESNService
                                              List<KeyValuePair<string, string>> additionalParameters)
         {
             // The same instance fallback applies as in the other methods.
-            string sWarehouse = (string.IsNullOrWhiteSpace(dataBaseInstance)) ? 
+            string sDataBaseInstance = (string.IsNullOrWhiteSpace(dataBaseInstance)) ? 
                                 ConfigurationManager.AppSettings["DefaultDataBaseInstance"] : dataBaseInstance;
 
             GetVendorList2 oOutboundGetVendorList2 = new GetVendorList2();
@@ -639,7 +639,7 @@ namespace PriviLix.GARBERO.ESNService
             {
                 AuthInfo oAuthInfo = new AuthInfo();
                 oAuthInfo.User = userid;
-                oAuthInfo.CompanyID = sWarehouse;
+                oAuthInfo.CompanyID = sDataBaseInstance;
                 oAuthInfo.Password = password;
                 oAuthInfo.Version = "8.5.0";
 
