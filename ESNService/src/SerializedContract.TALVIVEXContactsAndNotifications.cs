@@ -840,10 +840,8 @@ namespace PriviLix.GARBERO.ESNService
                             // FullName is built as first name, a space, then last name. For
                             // example, "Ann" and "Lee" give "Ann Lee". If either part is empty,
                             // the result has a leading or trailing space.
-                            string fStr = string.Empty;
-                            fStr = reTechs.FieldValueString("FirstName") + " " +
-                                   reTechs.FieldValueString("LastName");
-                            field.FullName = fStr;
+                            field.FullName = reTechs.FieldValueString("FirstName") + " " +
+                                             reTechs.FieldValueString("LastName");
                             fieldArray.Add(field);
                         }
                         catch
