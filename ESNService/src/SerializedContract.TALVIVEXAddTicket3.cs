@@ -405,7 +405,7 @@ namespace PriviLix.GARBERO.ESNService
                         dbCommand.AddString("@EquipModel", EquipModel);
                     if (!string.IsNullOrWhiteSpace(EquipSN))
                         dbCommand.AddString("@EquipSN", EquipSN);
-                    dbCommand.AddInt("@EquipCreate", 1);    // not an input parameter
+                    dbCommand.AddInt("@EquipCreate", (int)DHD_EquipmentNotFoundCreate.CreateAndLink);    // not an input parameter
                     dbCommand.AddString("@CallType", CallType);
                     if (!string.IsNullOrWhiteSpace(QueueNumber))
                         dbCommand.AddString("@QueueNumber", QueueNumber);
