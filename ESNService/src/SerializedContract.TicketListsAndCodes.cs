@@ -491,7 +491,7 @@ namespace PriviLix.GARBERO.ESNService
                 int iFileFilter;
                 // Only the strings "1", "2" and "3" pass. A value that does not parse as an
                 // integer gets the same message as an out-of-range number.
-                if (!int.TryParse(fileFilter, out iFileFilter) || (iFileFilter != 1 && iFileFilter != 2 && iFileFilter != 3))
+                if (!int.TryParse(fileFilter, out iFileFilter) || (iFileFilter != Consts.MACHINE_PERFORMANCE_ALLFILES && iFileFilter != Consts.MACHINE_PERFORMANCE_EXCLUDE_FIXPLOC && iFileFilter != Consts.MACHINE_PERFORMANCE_ONLY_FIXPLOC))
                 {
                     machinePerformance._Status = ResStrings.FAILURE;
                     machinePerformance._StatusDescription = ResErrors.INVALID_FILE_FILTER;
