@@ -588,13 +588,13 @@ namespace DG.DB
 		public decimal NZParameterDecimal(string sName)
         {
 			//will return parameters that are of the Numeric data types
-			return (decimal)Convert.ToDecimal(NzParameterValue(sName));
+			return Convert.ToDecimal(NzParameterValue(sName));
 		}
 		
 		public double NZParameterDouble(string sName)
         {
 			//will return parameters that are of the Double data type
-			return (double)Convert.ToDouble(NzParameterValue(sName));
+			return Convert.ToDouble(NzParameterValue(sName));
 		}
 		
 		public currency NZParameterCurrency(string sName)

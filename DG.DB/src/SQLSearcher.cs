@@ -135,7 +135,7 @@ namespace DG.DB
 							sSearchWhere += " OR " ;
 						}
 						sSearchWhere +=(string)_arNames[i] + " LIKE '%" 
-							+ (string)sPreparedPattern + "%'";
+							+ sPreparedPattern + "%'";
 					}
 
 					break; 
@@ -164,14 +164,14 @@ namespace DG.DB
 						for (int j=0 ; j < patterns.Length ; j++) 
 						{
 						
-							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL((string)patterns[j]);
+							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL(patterns[j]);
 
 							if ( j > 0 )
 							{
 								sSearchWhere += " OR ";
 							}
 
-							sSearchWhere += (string)_arNames[i] + " LIKE '%" + (string)sPreparedPattern + "%' ";
+							sSearchWhere += (string)_arNames[i] + " LIKE '%" + sPreparedPattern + "%' ";
 
 						}
 					}
@@ -193,13 +193,13 @@ namespace DG.DB
 						for (int j=0 ; j < patterns.Length ; j++) 
 						{
 						
-							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL((string)patterns[j]);
+							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL(patterns[j]);
 
 							if ( j > 0 )
 							{
 								sSearchWhere += " AND ";
 							}
-							sSearchWhere += (string)_arNames[i] + " LIKE '%" + (string)sPreparedPattern + "%' ";
+							sSearchWhere += (string)_arNames[i] + " LIKE '%" + sPreparedPattern + "%' ";
 
 						}
 	
@@ -223,14 +223,14 @@ namespace DG.DB
 						for (int i = 0;i < _arNames.Count; i++) 
 						{
 						
-							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL((string)patterns[j]);
+							sPreparedPattern = DG.DB.Utils.Basic.PrepareStringSQL(patterns[j]);
 
 							if (i > 0) 
 							{
 								sSearchWhere += " OR " ;
 							}
 							sSearchWhere += (string)_arNames[i] + " LIKE '%" 
-								+ (string)sPreparedPattern + "%' ";
+								+ sPreparedPattern + "%' ";
 
 						}
 
