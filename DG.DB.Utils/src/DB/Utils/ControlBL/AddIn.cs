@@ -122,7 +122,7 @@ namespace DG.DB.Utils.ControlBL
         /// </summary>
         public CoAddIn this[int nIndex]
         {
-            get { return ((CoAddIn)_col[nIndex]); }
+            get { return _col[nIndex]; }
         }
 
         /// <summary>
@@ -132,8 +132,8 @@ namespace DG.DB.Utils.ControlBL
         {
             int i = 0;
             for (i = 0; i <= _col.Count - 1; i++) {
-                if (((CoAddIn)_col[i]).AddInID == AddInID) {
-                    return (CoAddIn)_col[i];
+                if (_col[i].AddInID == AddInID) {
+                    return _col[i];
                 }
             }
             return null;

@@ -369,7 +369,7 @@ namespace DG.DB.Utils.ControlBL
                 if (complex)
                 {
                     XmlNode whereThing = doc.DocumentElement.ChildNodes[0];
-                    json.Add("where", (string)whereThing.Attributes["value"].Value);
+                    json.Add("where", whereThing.Attributes["value"].Value);
                 }
                 else
                 {
