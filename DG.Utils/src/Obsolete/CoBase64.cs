@@ -51,7 +51,7 @@ namespace DG.Utils.Obsolete
                 nValue = this.ReadBitsAsInt();
             }
             // Pads with = until the length is a multiple of 4, e.g. 6 characters become 8.
-            while (((double)sConverted.ToString().Length % 4) != 0)
+            while ((sConverted.ToString().Length % 4) != 0)
             {
                 sConverted.Append("=");
             }
@@ -209,7 +209,7 @@ namespace DG.Utils.Obsolete
         /// </summary>
         private int Floor(double dblInput)
         {
-            return (int)Convert.ToInt32(System.Math.Round(Convert.ToDouble(dblInput - 0.4999999999999), 0));
+            return Convert.ToInt32(System.Math.Round(Convert.ToDouble(dblInput - 0.4999999999999), 0));
         }
 
         private string BinaryToString(byte[] AR)

@@ -135,7 +135,7 @@ namespace DG.Utils.Obsolete
 
                 if (nDecimals > 0)
                 {
-                    return d.ToString(DG.Common.Utils.Format.DecimalFormatString((int)nDecimals,
+                    return d.ToString(DG.Common.Utils.Format.DecimalFormatString(nDecimals,
                         DG.Common.Utils.Format.enmNumberSymbolType.nstPercent));
                 }
 
