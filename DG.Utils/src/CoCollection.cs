@@ -309,7 +309,7 @@ namespace DG.Utils
 
             oNode = _oHead;
             // Number of whole 1000-item jumps, for example index 2500 gives 2.
-            int lJump = Convert.ToInt32((lIndex - (lIndex % JUMP_FACTOR)) / 1000.0);
+            int lJump = Convert.ToInt32((lIndex - (lIndex % JUMP_FACTOR)) / (JUMP_FACTOR * 1.0));
             if (lJump > 0)
             {
                 for (int l = 0; l < lJump; l++)

@@ -343,11 +343,11 @@ namespace DG.Utils
         {
             switch (iDirection)
             {
-                case 1:
+                case Consts.ROUND_UP:
                     return RoundIntUpToIncrement(inc, val);
-                case 2:
+                case Consts.ROUND_DOWN:
                     return RoundIntDownToIncrement(inc, val);
-                case 3:
+                case Consts.ROUND_NEAREST:
                     return RoundIntToNearestIncrement(inc, val);
                 default:
                     return val;

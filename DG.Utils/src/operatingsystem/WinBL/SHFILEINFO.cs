@@ -11,7 +11,7 @@ namespace DG.Utils.operatingsystem.WinBL
         public IntPtr hIcon;
         public int iIcon;
         public uint dwAttributes; 
-        [MarshalAs(UnmanagedType.ByValTStr,SizeConst=260)]
+        [MarshalAs(UnmanagedType.ByValTStr,SizeConst=Consts.MAX_PATH)]
         public string szDisplayName;
         [MarshalAs(UnmanagedType.ByValTStr,SizeConst=80)]
         public string szTypeName;

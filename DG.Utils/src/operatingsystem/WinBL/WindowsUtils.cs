@@ -133,7 +133,7 @@ namespace DG.Utils.operatingsystem.WinBL
 				this.StandardBias = this.DaylightBias + (int)System.Math.Round(t.GetDaylightChanges(DateTime.Now.Year).Delta.TotalMinutes);
 				// Returns 2 while daylight time is in effect and 1 otherwise, the same values
 				// Win32 uses for daylight and standard.
-				return 2;
+				return Consts.TIME_ZONE_ID_DAYLIGHT;
 			}
 			else 
 			{
