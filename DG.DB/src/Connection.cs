@@ -288,7 +288,7 @@ namespace DG.DB
                 _bOpenNewConnections = false;
                 // 240 seconds is a 4 minute timeout, the same default that GetPrivateConnection
                 // uses.
-                _iCommandTimeout = 240;
+                _iCommandTimeout = DG.DB.Utils.Basic.DEFAULT_COMMAND_TIMEOUT;
 
                 // The flags are stored through GetCred and SetCred. In a web context they land in
                 // the current request's Items, so later requests read them as unset.
@@ -1114,7 +1114,7 @@ namespace DG.DB
         public static ConnectionClass GetPrivateConnection(string sServer, string sDatabase, string sUser, string sPassword, string sAppName)
         {
             // 240 seconds is a 4 minute timeout, the same default as the class initializer.
-            return GetPrivateConnection(sServer, sDatabase, sUser, sPassword, sAppName, 240);  //4 minute timeout default
+            return GetPrivateConnection(sServer, sDatabase, sUser, sPassword, sAppName, DG.DB.Utils.Basic.DEFAULT_COMMAND_TIMEOUT);  //4 minute timeout default
         }
 
         public static ConnectionClass GetPrivateConnection(string sServer, string sDatabase, string sUser, string sPassword, string sAppName, int iCommandTimeout)

@@ -78,7 +78,7 @@ namespace DG.DB
         private string         _sUser;
         private string         _sPassword;
         private string         _sAppName;
-        private int            _iCommandTimeout = 240;
+        private int            _iCommandTimeout = Basic.DEFAULT_COMMAND_TIMEOUT;
         private List<string>   _stTrans = new List<string>(50);
         #endregion
 
@@ -562,7 +562,7 @@ namespace DG.DB
         /// <param name="sAppName"></param>
         public void PrepConnection(string sServer, string sDatabase, string sUser, string sPassword, string sAppName)
         {
-            PrepConnection(sServer, sDatabase, sUser, sPassword, sAppName, 240);
+            PrepConnection(sServer, sDatabase, sUser, sPassword, sAppName, Basic.DEFAULT_COMMAND_TIMEOUT);
         } // PrepConnection
 
         public void PrepConnection(string sServer, string sDatabase, string sUser, string sPassword, string sAppName, int iCommandTimeout)
