@@ -2195,14 +2195,14 @@ END");
 							}
 
 							// Allow Balance Sheet penetrate to override the protection, otherwise don't allow and send an error message.
-							if((lFormID == 10 || lFormID == 245) && Core.GetRights("GLOverrideProtection") > 0 )
+							if((lFormID == Consts.SH_IO_frmGLJournalEdit || lFormID == Consts.SH_IO_frmGLJournalDetailEdit) && Core.GetRights("GLOverrideProtection") > 0 )
 							{
 								strErrorMessage = Resources.Strings.MessageStringGet(ME_NAME, "StrerrormessageDoYouWantToOverrideNOTEThisCouldCauseYourBalanceSheetToNoLongerReconcileWithOtherSupportingDetailReports", new object[]{  strErrorMessage });
-								iErrorSeverity = 2;
+								iErrorSeverity = Consts.GL_Protection_ErrMsg_Warn;
 							}
 							else 
 							{
-								iErrorSeverity = 1;
+								iErrorSeverity = Consts.GL_Protection_ErrMsg_Prevent;
 							}
 							
 							bResult = false;
@@ -2230,11 +2230,11 @@ END");
 						if (bAccountTypeExpected)
 						{
 							strErrorMessage = Resources.Strings.MessageStringGet(ME_NAME, "StrerrormessageDoYouWantToProtectTheStraccountnumbernameAccountAsAnStrlkupaccountprotectiontypePROTECTEDAccount", new object[]{  strErrorMessage, strAccount, strSelectedAcctProtection });
-							iErrorSeverity = 2;
+							iErrorSeverity = Consts.GL_Protection_ErrMsg_Warn;
 						}
 						else
 						{
-							iErrorSeverity = 1;
+							iErrorSeverity = Consts.GL_Protection_ErrMsg_Prevent;
 						}
 
 						bResult = false;
@@ -2243,7 +2243,7 @@ END");
 					{
 						strErrorMessage = Resources.Strings.MessageStringGet(ME_NAME, "StraccountnumbernameIsAnoraStrselectedaccounttypeAccountTypeStrexpectedaccounttypes", new object[]{  strAccount, AnOrA(strLAccountType), strLAccountType, strExpectedAccountTypes }); 
 						strErrorMessage = Resources.Strings.MessageStringGet(ME_NAME, "StrerrormessageAreYouSureYouWantToUseThisAccount", new object[]{  strErrorMessage }); 
-						iErrorSeverity = 2;
+						iErrorSeverity = Consts.GL_Protection_ErrMsg_Warn;
 						bResult = false;
 					}
 
