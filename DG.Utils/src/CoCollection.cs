@@ -330,10 +330,9 @@ namespace DG.Utils
                 oNode = oNode.oNext;
             }
 
-            CoCollectionNode<T>  res = oNode;
             _lLastIndex = lIndex;
             _oLastNode = oNode;
-            return res;
+            return oNode;
         }
 
         public T this[int lIndex]

@@ -103,11 +103,10 @@ namespace DG.Utils {
 				return_value = return_value.oNext;
 			}
 
-			CoCollectionTreeNode<T> oReturn = return_value;
 			// Caches the result so the next sequential call takes the fast path.
 			_lLastIndex = lIndex;
 			_oLastNode = return_value;
-			return oReturn;
+			return return_value;
 		}
 
 		public T this[int lIndex]

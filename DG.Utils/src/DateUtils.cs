@@ -166,8 +166,7 @@ namespace DG.Utils
       // Counts calendar months and ignores the day. The 31st of one month to the 1st of the next
       // is 1, while the 1st to the 31st of the same month is 0. The result is negative when
       // dtEndDate is earlier.
-      int monthdiff = (dtEndDate.Month - dtInitialDate.Month) + 12 * (dtEndDate.Year - dtInitialDate.Year);
-      return monthdiff;
+      return (dtEndDate.Month - dtInitialDate.Month) + 12 * (dtEndDate.Year - dtInitialDate.Year);
     }
 
     /// <summary>
