@@ -22,14 +22,12 @@ namespace DG.Utils.LBI
 				if(sRealName.Substring(Math.Max(0, sRealName.Length - 4), Math.Min(4, sRealName.Length)).ToLower() != ".dll")
 					sRealName += ".dll";
 				
-				Assembly newAssembly = Assembly.LoadFrom(sRealName); 
-				return newAssembly;    
+				return Assembly.LoadFrom(sRealName);
 			}
 			catch 
 			{
 				
-				Assembly newAssembly = Assembly.Load(sAssemblyName); 
-				return newAssembly;    
+				return Assembly.Load(sAssemblyName);
 			}
 		}
 

@@ -12,8 +12,7 @@ namespace DG.Utils.LBI
 		{
 			// Looks up a class named "Export", the same name the export module uses, so one
 			// library can serve both.
-			IStockPriceCheck newStockPriceCheckMod = (IStockPriceCheck)(AssemblyLoader.GetAssemblyObject(sPriceCheckMod, "Export"));
-			return newStockPriceCheckMod;
+			return (IStockPriceCheck)(AssemblyLoader.GetAssemblyObject(sPriceCheckMod, "Export"));
 			
 		}
 
