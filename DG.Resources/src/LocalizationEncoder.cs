@@ -59,8 +59,7 @@ namespace DG.Resources
         {
             foreach (string s in SpecialChars)
             {
-                string a = GetSpecialCode(s);
-                sInput = sInput.Replace(a, String.Empty);
+                sInput = sInput.Replace(GetSpecialCode(s), String.Empty);
             }
             return sInput;
         }

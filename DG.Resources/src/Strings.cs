@@ -215,9 +215,8 @@ namespace DG.Resources
         {
             // Splits at every "<@0...>" placeholder. Only placeholders 01 to 09 match the pattern,
             // so "<@10>" stays in the text.
-            string[] arstrParsedMessageString = Regex.Split(sMessageStringWithParamPlaceholders, @"\<@0.*?\>",
+            return Regex.Split(sMessageStringWithParamPlaceholders, @"\<@0.*?\>",
                 RegexOptions.IgnoreCase);
-            return arstrParsedMessageString;
         }
 
         /// <summary>
