@@ -387,9 +387,7 @@ namespace DG.DB
 				}
 			}
 
-			string sFinalSQLString = sbRetVal.ToString();
-
-			return sFinalSQLString;
+			return sbRetVal.ToString();
 		}
 
 		public bool IsEmpty

@@ -592,9 +592,7 @@ namespace DG.DB.Parsing
         public SQLToken nextToken ()
         {
 
-            SQLToken ret = internalnextToken ();
-
-            return ret;
+            return internalnextToken ();
         }
         #endregion
 
@@ -895,9 +893,7 @@ namespace DG.DB.Parsing
                             // Any keyword that no case above handled is mapped by name straight to
                             // its TokenKeywordType.
                             TokenKeywordType kw = (TokenKeywordType) Enum.Parse ( typeof ( TokenKeywordType ), word.ToUpper () );
-                            SQLToken temp = new SQLToken ( TokenType.Keyword, kw, word );
-
-                            return temp;
+                            return new SQLToken ( TokenType.Keyword, kw, word );
 
                         }
                         else if ( Enum.IsDefined ( typeof ( LogicalOps ), word.ToUpper () ) )
@@ -916,8 +912,7 @@ namespace DG.DB.Parsing
                             // identifiers, possibly multi-part.
                             word = extractMultiPartIdentifier ( word );
 
-                            SQLToken temp = new SQLToken ( TokenType.Identifier, TokenKeywordType.NotSpecified, word );
-                            return temp;
+                            return new SQLToken ( TokenType.Identifier, TokenKeywordType.NotSpecified, word );
                         }
 
                     }
