@@ -40,13 +40,13 @@ namespace DG.Utils.LBI
 			Assembly newAssembly = AssemblyLoader.GetAssembly(sAssemblyName); 
 			Object assemblyObj = null;
 
-			foreach(Type Func in newAssembly.GetTypes())
+			foreach(Type oType in newAssembly.GetTypes())
 			{
 
-				if(Func.IsClass && Func.Name.Equals(sClassName))
+				if(oType.IsClass && oType.Name.Equals(sClassName))
 				{
 					// Needs a public parameterless constructor, otherwise CreateInstance throws.
-					assemblyObj = Activator.CreateInstance(Func);					
+					assemblyObj = Activator.CreateInstance(oType);					
 					break;
 				}
 			}

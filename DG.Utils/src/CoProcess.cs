@@ -43,12 +43,12 @@ namespace DG.Utils
       int replyint = 0;
       // Bytes are taken from last to first and each digit is prepended, so the text follows array
       // order, high nibble first. {0x1F, 0xA0} gives "0x1FA0", and an empty array gives "0x".
-      int MyNum2 = AR.GetUpperBound(0);          // return the last array position
+      int iUpperBound = AR.GetUpperBound(0);     // return the last array position
 
       tmpstr = "";
-      if (MyNum2 >= 0)                              // If there is something there, not empty
+      if (iUpperBound >= 0)                         // If there is something there, not empty
       {
-        for (int x = MyNum2; x >= 0; x--)
+        for (int x = iUpperBound; x >= 0; x--)
         {
 
           // Take the low 4 bits

@@ -485,21 +485,21 @@ namespace DG.Utils
 
         // Walks back from just before the unit over spaces and digits, e.g. "1 DAY 2 HOURS" with
         // HOUR keeps " 2 ".
-        int i_e = iResult - 1;
-        int i_z = 0;
+        int iPos = iResult - 1;
+        int iKeepLength = 0;
 
-        while (i_e >= 0)
+        while (iPos >= 0)
         {
-          if (sSpan[i_e] != ' ')
+          if (sSpan[iPos] != ' ')
           {
-            if (sSpan[i_e] < '0' || sSpan[i_e] > '9')
+            if (sSpan[iPos] < '0' || sSpan[iPos] > '9')
               break;
           }
-          i_e--;
-          i_z++;
+          iPos--;
+          iKeepLength++;
         }
 
-        sSpan = StringUtils.Right(sSpan, i_z);
+        sSpan = StringUtils.Right(sSpan, iKeepLength);
         return iResult;
       }
 

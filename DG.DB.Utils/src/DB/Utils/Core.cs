@@ -438,7 +438,7 @@ AND u.name = 'dbo' ");
 		{
 			if (!(string.IsNullOrEmpty(_sEmbeddedSystemSyncScript)))
 			{
-				string Lsd = Connection.ChangeDatabase(Environment.Common.SystemDatabaseName);
+				string lDB = Connection.ChangeDatabase(Environment.Common.SystemDatabaseName);
 				try
 				{
 					string sErrMsg = "";
@@ -453,7 +453,7 @@ AND u.name = 'dbo' ");
 				}
 				finally
 				{
-					Connection.ChangeDatabase(Lsd);
+					Connection.ChangeDatabase(lDB);
 				}
 			}
 		}
