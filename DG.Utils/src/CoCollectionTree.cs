@@ -179,7 +179,7 @@ namespace DG.Utils {
 			// items without keys.
 			if (_lCount > 0)
 			{
-				throw new Exception(((32768).ToString() + ", CoCollectionTree, Keyed Access can't be turned on after cocollectiontree is populated." + ", " + ", ") ?? "");
+				throw new Exception((Consts.CO_ERR_GENERAL.ToString() + ", CoCollectionTree, Keyed Access can't be turned on after cocollectiontree is populated." + ", " + ", ") ?? "");
 			}
 
 			_bKeyedAccessEnabled = true;
@@ -213,7 +213,7 @@ namespace DG.Utils {
 					}
 					else
 					{
-						throw new Exception(((32768).ToString() + ", CoCollectionTree, Keyed access has not been enabled.  You can't supply a key without enabling it." + ", " + ", ") ?? "");
+						throw new Exception((Consts.CO_ERR_GENERAL.ToString() + ", CoCollectionTree, Keyed access has not been enabled.  You can't supply a key without enabling it." + ", " + ", ") ?? "");
 					}
 				}
 
@@ -326,7 +326,7 @@ namespace DG.Utils {
 			}
 			else
 			{
-				throw new Exception(((32768).ToString() + ", CoCollectionTree, Keyed access has not been enabled.  You can't change an item key without enabling it." + ", " + ", ") ?? "");
+				throw new Exception((Consts.CO_ERR_GENERAL.ToString() + ", CoCollectionTree, Keyed access has not been enabled.  You can't change an item key without enabling it." + ", " + ", ") ?? "");
 			}
 		}
 
