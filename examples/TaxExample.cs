@@ -1,4 +1,4 @@
-// Example of the ERP's part with the tax plug-ins of 002 (quateMex.dll), as the ERP does it: load
+// Example of the ERP's part with the tax plug-ins of quateMex (quateMex.dll), as the ERP does it: load
 // AvaTaxEngine and CommonTaxEngine by class name, load and save their settings, then calculate,
 // commit and cancel the tax of a two-line A/R invoice, and cancel once more. Avalara answers
 // through the adapter stand-in, Exactor through the stand-in responder that this example starts

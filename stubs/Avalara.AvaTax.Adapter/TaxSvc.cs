@@ -1,5 +1,5 @@
 // Stand-in for the Avalara AvaTax SOAP adapter (Avalara.AvaTax.Adapter), which is not served.
-// Used by 002 quateMex (cyriVan.AvaTaxEngine, quateMex.AvalaraTaxEngine), its tests and the
+// Used by quateMex (cyriVan.AvaTaxEngine, quateMex.AvalaraTaxEngine), its tests and the
 // example. It calls no server: GetTax taxes each line at the Rate its caller has set (exempt lines
 // at none), keeps invoices in this process so PostTax and CancelTax can find them by document
 // code, and answers an unknown document with an error. Ping refuses a missing account or licence.

@@ -1,6 +1,6 @@
 // Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by SolmeNo Payment.cs (AR receipts) and JALDETIX_VendorPayment.cs (AP payments), whose
-// payment details ESNService reads back, and by the tax engines of 002 quateMex (client registry,
+// payment details ESNService reads back, and by the tax engines of quateMex (client registry,
 // customer, warehouse, branch and balance-sheet-group lookups).
 // The receipt, payment and deposit-detail objects hold what the callers set. The GL branches are
 // those the ERP loaded (whoever hosts the engines adds them); a balance-sheet group follows from

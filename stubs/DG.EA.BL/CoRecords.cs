@@ -1,6 +1,6 @@
 // Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
 // Used by SolmeNo (ARUtils.ValidatePayment, Payment.cs, JALDETIX_VendorPayment.cs, pipCustomerUtils)
-// and by the tax engines of 002 quateMex (the A/R invoice's lines and ship-to, the customer's tax number).
+// and by the tax engines of quateMex (the A/R invoice's lines and ship-to, the customer's tax number).
 // Only the members those callers use. Number lookups and invoice loading read the ERP database
 // through DG.DB; saving a customer is the ERP's own work and is refused.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
-// Used by the tax engines of 002 quateMex. A document's tax details collect the basis of its
+// Used by the tax engines of quateMex. A document's tax details collect the basis of its
 // lines (unit amount times quantity, per branch and division) and carry the engines' results; the
 // ERP's item, flag and invoice-limit tax exceptions are not applied. The client registry holds
 // what the ERP loads at sign-in: here it starts empty and whoever hosts the engines fills it.

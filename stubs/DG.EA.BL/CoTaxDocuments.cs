@@ -1,5 +1,5 @@
 // Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
-// Used by the tax engines of 002 quateMex (cyriVan and quateMex TaxUtils, AddressUtil and the
+// Used by the tax engines of quateMex (cyriVan and quateMex TaxUtils, AddressUtil and the
 // engines): the taxable documents (A/R invoice, sales order, quote and fulfilment, service call,
 // contract billing, A/P voucher) and their lines hold what the ERP loaded into them. Addresses
 // that AddressUtil reads as fields by name are fields. The customers are those the ERP loaded

@@ -1,5 +1,5 @@
 // Stand-in for the ERP's business layer (DG.EA.BL), which is not served.
-// Used by the tax engines of 002 quateMex: the tax modules they name and the module of a
+// Used by the tax engines of quateMex: the tax modules they name and the module of a
 // document. The ERP itself loads the engines from quateMex.dll by class name.
 
 namespace DG.EA.BL
