@@ -699,6 +699,11 @@ namespace DG.Utils
                     if (d != null)
                     {
                         _colKeyedAccess = d;
+                        // The nodes get their keys back too, since Sort reads keys from the nodes.
+                        foreach (keyvalue oKeyValue in d.Values)
+                        {
+                            get_Node(oKeyValue.lIndex).Key = oKeyValue.sKey;
+                        }
                     }
                 }
             }

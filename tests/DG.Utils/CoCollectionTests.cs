@@ -137,6 +137,8 @@ namespace Backend.Tests.DG.Utils
             Assert.Equal(0, col.get_ItemByKey("a").V);
             Assert.Equal(1, col.get_ItemByKey("b").V);
             Assert.False(col.ContainsKey("c"));
+            col.Sort((l, r) => r.V.CompareTo(l.V));
+            Assert.Equal(1, col.get_IndexByKey("a"));
         }
 
         [Fact]
