@@ -823,14 +823,13 @@ namespace DG.Utils
                 T oClone = null;
                 oClone = (T)((IClonableObject)this[iAdditionalIndex]).Clone();
                 m.Add(oClone);
-
-                _colCopyStack.Push(m);
-                m = null;
                 i.Add(iAdditionalIndex);
-
-                _colCopyInTransactionIndexesStack.Push(i);
-                _colCopyInTransactionCountStack.Push(j);
             }
+            _colCopyStack.Push(m);
+            m = null;
+
+            _colCopyInTransactionIndexesStack.Push(i);
+            _colCopyInTransactionCountStack.Push(j);
             i = null;
         }
 

@@ -163,6 +163,7 @@ namespace Backend.Tests.DG.Utils
             col.Add(new Item(1));
             col.BeginState_ByIndexes(new System.Collections.Generic.List<int> { 1 });
             col.BeginState_ByIndexes_AppendTo(0);
+            col.BeginState_ByIndexes_AppendTo(1);
             col[0].V = 50;
             col[1].V = 51;
             col.Add(new Item(2));
