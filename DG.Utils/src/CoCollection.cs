@@ -415,13 +415,13 @@ namespace DG.Utils
             if (_bKeyedAccessEnabled == true)
             {
                 lIndex = get_IndexByKey(sOldKey);
-                // The node's own Key field is left unchanged, so Sort and other code that reads
-                // node keys still sees the old key.
                 _colKeyedAccess.Remove(sOldKey);
                 theKV = new keyvalue();
                 theKV.lIndex = lIndex;
                 theKV.sKey = sNewKey;
                 _colKeyedAccess.Add(sNewKey, theKV);
+                // The node's own Key field is renamed too, because Sort reads keys from the nodes.
+                get_Node(lIndex).Key = sNewKey;
             }
             else
             {
@@ -546,8 +546,7 @@ namespace DG.Utils
             // Reconstruct the main collection
             for (int i = 0; i < indexArray.Length; i++)
             {
-                // Keys are read from the nodes, so they stay with their items. A key renamed
-                // through ChangeKey goes back to its node's original key.
+                // Keys are read from the nodes, so they stay with their items.
                 if (_bKeyedAccessEnabled)
                     col.Add(this[indexArray[i]], this.get_Node(indexArray[i]).Key);
                 else

@@ -191,6 +191,9 @@ namespace Backend.Tests.DG.Utils
             Item it = col.pop();
             Assert.Equal(0, it.V);
             Assert.Equal(2, col.Count);
+            col.ChangeKey("b", "bb");
+            col.Sort((l, r) => l.V.CompareTo(r.V));
+            Assert.Equal(0, col.get_IndexByKey("bb"));
         }
     }
 }
