@@ -223,8 +223,8 @@ namespace DG.Utils
         }
 
         /// <summary>
-        /// Carries through the trailing 9s. Examples: "199" becomes "200", "99" becomes "100", and
-        /// "A8" becomes "A9".
+        /// Carries through the trailing 9s. Examples: "199" becomes "200", "99" becomes "100",
+        /// "A8" becomes "A9", and "A9" becomes "A10".
         /// </summary>
         private static string IncrementNumericStringPositiveOne(string sValue)
         {
@@ -249,10 +249,10 @@ namespace DG.Utils
                 bRecurse = true;
                 while (bRecurse)
                 {
-                    if (curLong - lLoopCounter == 0)
+                    if (curLong - lLoopCounter == 0 || !char.IsDigit(sValue[curLong - lLoopCounter - 1]))
                     {
                         // The pad character makes room for the new leading 1. The final substring
-                        // then keeps none of the old characters.
+                        // then keeps only the characters before the run of 9s.
                         sValue += " ";
                         curbuffVal = new StringBuilder("1" + curbuffVal.ToString());
                         bRecurse = false;

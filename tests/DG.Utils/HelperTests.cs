@@ -99,6 +99,7 @@ namespace Backend.Tests.DG.Utils
         public void AddNumericStringCarriesThroughTrailingNines()
         {
             Assert.Equal("INV0100", Numeric.AddNumericString("INV0099", 1));
+            Assert.Equal("INV100", Numeric.AddNumericString("INV99", 1));
             Assert.Equal("100", Numeric.AddNumericString("98", 2));
             Assert.Equal("1", Numeric.AddNumericString("", 1));
         }
