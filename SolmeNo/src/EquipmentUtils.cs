@@ -171,12 +171,16 @@ namespace SolmeNo
 
                     int attributeID = 0;
                     // A property with no ID is matched by attribute name. Its ID is then filled in
-                    // from the existing row for this machine, or set to 0 when there is none.
+                    // from the existing row for this machine, or set to 0 when there is none. An
+                    // unknown name rolls back the whole set and returns.
                     if (customProperty.ID <= 0)
                     {
                         attributeID = Utils.getIDFromNumber("SHAttributes", "SHAttributeID", "AttributeName", customProperty.Name);
                         if (attributeID == 0)
+                        {
+                            Connection.RollbackTrans("SaveEquipmentCustomProperties");
                             return;
+                        }
 
                         customProperty.ID = CustomPropertyExistsForEquipment(equipment.EquipmentID, attributeID);
                     }
