@@ -143,8 +143,6 @@ namespace PriviLix.InetPipeline
             {
                 ServicesHost.StartServices();
 
-                _shouldStop = false;
-
                 // Polls every 100 ms. After RequestStop, the join waits up to about that long plus
                 // the time StopServices takes.
                 while (!_shouldStop)
@@ -153,6 +151,8 @@ namespace PriviLix.InetPipeline
                 }
 
                 ServicesHost.StopServices();
+
+                _shouldStop = false;
             }
 
             public void RequestStop()

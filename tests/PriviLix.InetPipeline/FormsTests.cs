@@ -96,6 +96,29 @@ namespace Backend.Tests.PriviLix.InetPipeline
             Assert.Matches("ESNService.SerializedContract - .*Application is not properly configured", panes[1]);
         }
 
+        // Stop clicked at once after Start reaches the host thread before its services are up.
+        [Fact]
+        public void TheEmulatorHostStopsWhenTheStopComesBeforeItsServicesAreUp()
+        {
+            var dir = CopyHost(out _);
+            try
+            {
+                Assert.True(RunInHostFolder<bool>(dir, () =>
+                {
+                    var type = typeof(Emulator).GetNestedType("ServicesHostProxy", BindingFlags.NonPublic);
+                    var proxy = Activator.CreateInstance(type, new ServicesAssemblies());
+                    type.GetMethod("RequestStop").Invoke(proxy, null);
+                    var host = new Thread(() => type.GetMethod("Start").Invoke(proxy, null)) { IsBackground = true };
+                    host.Start();
+                    AppDomain.CurrentDomain.SetData("result", host.Join(10000));
+                }));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void TheSetupFormSavesTheExternalIPWhereTheHostReadsItOnItsNextStart()
         {
