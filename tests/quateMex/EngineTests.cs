@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
+using Avalara.AvaTax.Adapter.TaxService;
 using DG.DB;
 using DG.EA.BL;
 using DG.Exceptions;
 using DG.Utils.LBI;
+using quateMex;
 using Xunit;
 
 namespace Backend.Tests.quateMex
@@ -31,6 +34,20 @@ namespace Backend.Tests.quateMex
 
             ApplicationException ex = Assert.Throws<ApplicationException>(() => engine.CancelTax("TMP1", "CO1"));
             Assert.Contains("Document TMP1 was not found.", ex.Message);
+        }
+
+        [Fact]
+        public void MappedTaxResultsKeepEveryDetailOfEachLineWithItsTaxCode()
+        {
+            TaxLine line = new TaxLine { TaxCode = "P1" };
+            line.TaxDetails.Add(new TaxDetail { JurisName = "STATE" });
+            line.TaxDetails.Add(new TaxDetail { JurisName = "CITY" });
+            GetTaxResult res = new GetTaxResult();
+            res.TaxLines.Add(line);
+
+            DORRORELTaxResult mapped = new AvalaraTaxEngine().MapOntoTaxResult(res);
+            Assert.Equal(new[] { "STATE", "CITY" }, mapped.TaxDetails.Select(d => d.JurisName));
+            Assert.All(mapped.TaxDetails, d => Assert.Equal("P1", d.TaxCode));
         }
 
         [Fact]

@@ -100,9 +100,14 @@ namespace quateMex {
                 TotalAmount = currency.ConvertTo( avaRes.TotalAmount ),
                 TotalTaxCalculated = avaRes.TotalTaxCalculated
             };
-            // Each tax line's details are mapped and then tagged with that line's tax code.
+            // Each tax line's details are mapped, tagged with that line's tax code and added to
+            // the result.
             foreach ( TaxLine tl in avaRes.TaxLines ) {
-                MapOntoTaxDetail( tl.TaxDetails ).TaxCode = tl.TaxCode;
+                foreach ( TaxDetail td in tl.TaxDetails ) {
+                    DORRORELTaxDetail d = MapOntoTaxDetail( td );
+                    d.TaxCode = tl.TaxCode;
+                    dgRes.TaxDetails.Add( d );
+                }
             }
             return dgRes;
         }
