@@ -203,8 +203,8 @@ namespace DG.DB
         }
 
         /// <summary>
-        /// Resets every SQLField member to a type default: 0 for integers and doubles, "" for
-        /// strings, Basic.DateNull for dates and false for booleans.
+        /// Resets every SQLField member to a type default: 0 for integers, doubles and currency,
+        /// "" for strings, Basic.DateNull for dates and false for booleans.
         /// </summary>
         public static void Clear<T>(T obj)
         {
@@ -250,8 +250,10 @@ namespace DG.DB
                                 doTemp = (int)0;
                                 break;
                             case "System.Double":
-                            case "DG.DB.currency":
                                 doTemp = (double)0;
+                                break;
+                            case "DG.DB.currency":
+                                doTemp = (currency)0;
                                 break;
                             case "System.String":
                                 doTemp = "";

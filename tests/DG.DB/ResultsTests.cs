@@ -70,6 +70,7 @@ namespace Backend.Tests.DG.DB
             [SQLField("ID", false, true)] public int ID;
             [SQLField("Name", true)] public string Name;
             [SQLField("Amount", true)] public double Amount;
+            [SQLField("Amount", true)] public currency Balance;
             [SQLField("Since", true)] public DateTime Since { get; set; }
             [SQLField("Active", true)] public bool Active;
             [SQLField("Visits", true, false, "ForceInt")] public int Visits;
@@ -105,6 +106,7 @@ namespace Backend.Tests.DG.DB
             Assert.Equal("", c.Name);
             Assert.Equal(global::DG.DB.Utils.Basic.DateNull, c.Since);
             Assert.False(c.Active);
+            Assert.Equal((currency)0, c.Balance);
         }
 
         [Fact]
