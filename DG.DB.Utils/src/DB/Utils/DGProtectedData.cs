@@ -215,8 +215,8 @@ END
             requestVal.PlainValue = testValue;
 
             testResult = realvalue.CompareTo(requestVal);
-            // Every attempt, successful or not, goes through SetAccessFailure, but only failures
-            // are recorded.
+            // Every attempt, successful or not, goes through SetAccessFailure: a failure is
+            // recorded and a success clears the failure count.
             SetAccessFailure(Context, User, realvalue.Name, testResult);
 
             if (testResult)
@@ -308,6 +308,17 @@ WHERE Name = [@User] AND Context = [@Context]
                 s.addInt("@LockoutMinutes", LockoutMinutes);
                 s.addInt("@MaxFails", MaxFails);
                 s.addString("@Name", Name);
+                Connection.ExecuteSQLString(s);
+            }
+            else
+            {
+                // A match ends the run of failures, so only consecutive failures lead to a lockout.
+                SQLString s = new SQLString(@"
+UPDATE ProtectedDataFailures SET
+    FailCount = 0
+WHERE Name = [@User] AND Context = [@Context]");
+                s.addString("@User", User);
+                s.addString("@Context", Context.ToString());
                 Connection.ExecuteSQLString(s);
             }
         }
