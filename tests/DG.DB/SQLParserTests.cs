@@ -17,6 +17,9 @@ namespace Backend.Tests.DG.DB
             Assert.Equal(" WHERE ( (a = 1 AND b LIKE 'x%')) ", p.PartialQuery(QueryParts.Where));
             Assert.Equal("total", p.oQuery.selectPart.selectFields[2].name);
             Assert.Equal("t1", p.oQuery.fromPart.fromSources[0].value);
+
+            p.Parse("SELECT a FROM t GROUP BY a ORDER BY a");
+            Assert.Equal(" SELECT  a  FROM t  GROUP BY a  ORDER BY a ASC ", p.oQuery.Reconstitute());
         }
 
         [Fact]

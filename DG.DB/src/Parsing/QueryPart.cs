@@ -17,8 +17,8 @@ namespace DG.DB.Parsing
 		public GroupPart groupPart = new GroupPart();
 
 		/// <summary>
-		/// Rebuilds SQL by joining the chosen parts in the fixed order SELECT, FROM, WHERE, ORDER
-		/// BY, GROUP BY. Each part adds its own leading keyword and spacing, and an empty part adds
+		/// Rebuilds SQL by joining the chosen parts in the fixed order SELECT, FROM, WHERE, GROUP
+		/// BY, ORDER BY. Each part adds its own leading keyword and spacing, and an empty part adds
 		/// nothing.
 		/// </summary>
 		public string Reconstitute()
@@ -40,13 +40,13 @@ namespace DG.DB.Parsing
 			{
 				sqlString += wherePart.ToString();
 			}
-			if (DG.Common.Utils.Enum.HasFlag(parts, QueryParts.OrderBy))
-			{
-				sqlString += orderPart.ToString();
-			}
 			if (DG.Common.Utils.Enum.HasFlag(parts, QueryParts.GroupBy))
 			{
 				sqlString += groupPart.ToString();
+			}
+			if (DG.Common.Utils.Enum.HasFlag(parts, QueryParts.OrderBy))
+			{
+				sqlString += orderPart.ToString();
 			}
 			return sqlString;
 		}
