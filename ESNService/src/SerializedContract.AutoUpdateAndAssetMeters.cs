@@ -14,7 +14,7 @@ namespace PriviLix.GARBERO.ESNService
 		#endregion
 		#region Functions
 
-		/// <param name="environment">This is the URL for sql update file</param>
+		/// <param name="environment">This is the URL for sql update file; it must be the one set in AutoUpdateSqlUrl</param>
 		public TALVIVEXAutoUpdate TALVIVEXAutoUpdate(string pgmid, string userid, string password,
 			string dataBaseInstance, string environment, List<KeyValuePair<string, string>> additionalParameters)
 		{
@@ -160,9 +160,11 @@ namespace PriviLix.GARBERO.ESNService
 
 
 
+		// Only the address that the AutoUpdateSqlUrl setting holds is fetched; any other gives string.Empty.
 		string getURL(string environment)
 		{
-			return environment;
+			string url = System.Configuration.ConfigurationManager.AppSettings["AutoUpdateSqlUrl"] ?? string.Empty;
+			return url != string.Empty && environment == url ? url : string.Empty;
 		}
 
 

@@ -67,13 +67,37 @@ namespace Backend.Tests.ESNService
             Assert.Equal(("Failure", "Invalid Environment."), (next.Status, next.StatusDescription));
         }
 
+        private const string UpdateAddress = "file:///nonexistent/update.sql";
+
+        [Fact]
+        public void AutoUpdateFetchesOnlyTheAddressThatItsSettingHolds()
+        {
+            var answer = new SerializedContract().TALVIVEXAutoUpdate("pgm", "admin", "pw", "CO1", UpdateAddress, null).Single();
+
+            Assert.Equal(("Failure", "Invalid Environment."), (answer.Status, answer.StatusDescription));
+        }
+
         [Fact]
         public void AutoUpdateChecksTheCallerBeforeFetchingTheScript()
         {
-            var answer = new SerializedContract().TALVIVEXAutoUpdate("pgm", "admin", "pw", "CO1", "file:///nonexistent/update.sql", null).Single();
+            // Run where the config holds the address, as the service's would.
+            var config = Path.GetTempFileName();
+            File.WriteAllText(config, $"<configuration><appSettings><add key='AutoUpdateSqlUrl' value='{UpdateAddress}' /></appSettings></configuration>");
+            var domain = AppDomain.CreateDomain("configured", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("result",
+                    new SerializedContract().TALVIVEXAutoUpdate("pgm", "admin", "pw", "CO1", UpdateAddress, null).Single()));
+                var answer = (autoUpdate)domain.GetData("result");
 
-            Assert.Equal("Failure", answer.Status);
-            Assert.Contains("Unable to obtain database connection information", answer.StatusDescription);
+                Assert.Equal("Failure", answer.Status);
+                Assert.Contains("Unable to obtain database connection information", answer.StatusDescription);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
         }
 
         [Fact]
