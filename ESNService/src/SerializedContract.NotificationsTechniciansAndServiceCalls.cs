@@ -793,6 +793,9 @@ namespace PriviLix.GARBERO.ESNService
 							bootstrapperFilename = ze.FileName;
 						}
 
+						// An entry whose full path leaves the folder is refused.
+						if (!Path.GetFullPath(Path.Combine(path, ze.FileName)).StartsWith(path + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+							throw new IOException(ResErrors.FILE_NOT_CREATED.Replace("[FILESPEC]", ze.FileName).Replace("[EXCEPTION]", string.Empty));
 						ze.Extract(path, ExtractExistingFileAction.OverwriteSilently);
 					}
 				}
