@@ -315,6 +315,9 @@ namespace PriviLix.GARBERO.ESNService
 				}
 				else
 				{
+					record._Status = ResStrings.FAILURE;
+					record._StatusDescription = string.Format(ResErrors.INVOICE_NOT_FOUND, internalInvoiceNumber);
+					returnVal.Add(record);
 					DBUtils.CloseConnection();
 				}
 			}
