@@ -740,9 +740,12 @@ namespace PriviLix.GARBERO.ESNService
 
             }
 
-            // This point is reached only when no detail rows are found, returning an empty list
-            // with no status entry after closing the connection.
+            // This point is reached only when no detail rows are found, returning the invoice as
+            // not found after closing the connection.
             SolmeNo.DBUtils.CloseConnection();
+            _itemInInvoiceDetail._Status = SolmeNo.Resources.ResStrings.FAILURE;
+            _itemInInvoiceDetail._StatusDescription = string.Format(SolmeNo.Resources.ResErrors.INVOICE_NOT_FOUND, internalInvoiceNumber);
+            _invoiceDetail.Add(_itemInInvoiceDetail);
             return _invoiceDetail;
         }
     }

@@ -38,8 +38,7 @@ namespace PriviLix.GARBERO.ESNService
 
 		/// <summary>
 		/// Returns one invoice header built from the first detail row, with a line for each detail
-		/// row. If no rows come back, the collection is returned empty, with no SUCCESS or FAILURE
-		/// entry.
+		/// row. If no rows come back, the invoice is reported not found.
 		/// </summary>
 		public CustomerInvoiceDetailExt GetCustomerInvoiceDetailExt(string pgmid, 
 			string userid, 
@@ -185,6 +184,12 @@ namespace PriviLix.GARBERO.ESNService
 					_customerInvoiceDetailExt._Status = ResStrings.SUCCESS;
 					_customerInvoiceDetailExt._StatusDescription = String.Empty;
 
+					_invoiceDetails.Add(_customerInvoiceDetailExt);
+				}
+				else
+				{
+					_customerInvoiceDetailExt._Status = ResStrings.FAILURE;
+					_customerInvoiceDetailExt._StatusDescription = string.Format(ResErrors.INVOICE_NOT_FOUND, internalInvoiceNumber);
 					_invoiceDetails.Add(_customerInvoiceDetailExt);
 				}
 			}
