@@ -831,13 +831,11 @@ namespace PriviLix.GARBERO.ESNService
                     talviVexGetCustomerServiceSummary2.ServiceCalls = callsArray;
                     talviVexGetCustomerServiceSummary2.Status = ResStrings.SUCCESS;
                     talviVexGetCustomerServiceSummary2.StatusDescription = string.Empty;
-                    privilixResultSet.Add(talviVexGetCustomerServiceSummary2);
                 }
                 else
                 {
                     talviVexGetCustomerServiceSummary2.Status = ResStrings.SUCCESS;
                     talviVexGetCustomerServiceSummary2.StatusDescription = ResErrors.NO_DATA_RETURNED;
-                    privilixResultSet.Add(talviVexGetCustomerServiceSummary2);
                 }
 
                 DG.DB.Connection.CloseResults(oRs);
@@ -847,7 +845,6 @@ namespace PriviLix.GARBERO.ESNService
                 _oLog.Debug(ex.Message);
                 talviVexGetCustomerServiceSummary2.Status = ResStrings.FAILURE;
                 talviVexGetCustomerServiceSummary2.StatusDescription = ex.Message;
-                privilixResultSet.Add(talviVexGetCustomerServiceSummary2);
             }
             finally
             {

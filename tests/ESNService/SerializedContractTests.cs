@@ -42,6 +42,15 @@ namespace Backend.Tests.ESNService
             Assert.Contains("Unable to obtain database connection information", answer._StatusDescription);
         }
 
+        [Fact]
+        public void CustomerServiceSummaryAnswersWithOneEntry()
+        {
+            var answer = new SerializedContract().TALVIVEXGetCustomerServiceSummary2("pgm", "admin", "pw", "CO1", "C1", DateTime.Now, null).Single();
+
+            Assert.Equal("Failure", answer.Status);
+            Assert.Contains("Unable to obtain database connection information", answer.StatusDescription);
+        }
+
         private static autoUpdate AutoUpdate() => new SerializedContract().TALVIVEXAutoUpdate("pgm", "admin", "pw", "", "", null).Single();
 
         [Fact]
