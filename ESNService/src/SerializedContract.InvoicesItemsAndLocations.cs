@@ -428,9 +428,9 @@ namespace PriviLix.GARBERO.ESNService
 
                 // Only OPEN (amount due is not zero) and CLOSED (amount due is zero) narrow the
                 // list, in any letter case. Any other status returns invoices of both kinds.
-                if ("OPEN".Equals(invoiceStatus.ToUpper()))
+                if ("OPEN".Equals(invoiceStatus?.ToUpper()))
                     oSQL.Append(" AND (i.Due <> 0) ");
-                else if ("CLOSED".Equals(invoiceStatus.ToUpper()))
+                else if ("CLOSED".Equals(invoiceStatus?.ToUpper()))
                     oSQL.Append(" AND (i.Due = 0) ");
 
                 Results results;

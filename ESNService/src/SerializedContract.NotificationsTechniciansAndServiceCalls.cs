@@ -942,7 +942,7 @@ namespace PriviLix.GARBERO.ESNService
 					desiredOperator = " AND ";
 				}
 				// filter for open
-				if ("OPEN".Equals(invoiceStatus.ToUpper()))
+				if ("OPEN".Equals(invoiceStatus?.ToUpper()))
 				{
 					if (excludeNegativeBalances)
 					{
@@ -954,7 +954,7 @@ namespace PriviLix.GARBERO.ESNService
 					}
 					desiredOperator = " AND ";
 				}
-				else if ("CLOSED".Equals(invoiceStatus.ToUpper()))
+				else if ("CLOSED".Equals(invoiceStatus?.ToUpper()))
 				{
 					sql.Append(string.Format("{0}(i.Due = 0) ", desiredOperator));
 					desiredOperator = " AND ";

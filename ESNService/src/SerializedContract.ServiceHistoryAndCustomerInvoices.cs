@@ -536,7 +536,7 @@ namespace PriviLix.GARBERO.ESNService
                 }
 
                 // where clause for invoice status
-                if ("OPEN".Equals(invoiceStatus.ToUpper()))
+                if ("OPEN".Equals(invoiceStatus?.ToUpper()))
                 {
                     // With excludeNegativeBalances, credit balances are dropped from OPEN results;
                     // otherwise any non-zero due, positive or negative, counts as open.
@@ -545,11 +545,11 @@ namespace PriviLix.GARBERO.ESNService
                     else
                         _ss.Append(" AND (i.Due <> 0) ");
                 }
-                else if ("CLOSED".Equals(invoiceStatus.ToUpper()))
+                else if ("CLOSED".Equals(invoiceStatus?.ToUpper()))
                 {
                     _ss.Append(" AND (i.Due = 0) ");
                 }
-                else if ("ZERODOLLAR".Equals(invoiceStatus.ToUpper()))
+                else if ("ZERODOLLAR".Equals(invoiceStatus?.ToUpper()))
                 {
                     // A zero-total invoice still needs a non-negative due amount to qualify, so a
                     // zero-total document carrying a credit balance is excluded.
