@@ -164,7 +164,7 @@ namespace PriviLix.GARBERO.ESNService
 		string getURL(string environment)
 		{
 			string url = System.Configuration.ConfigurationManager.AppSettings["AutoUpdateSqlUrl"] ?? string.Empty;
-			return url != string.Empty && environment == url ? url : string.Empty;
+			return environment == url ? url : string.Empty;
 		}
 
 
